@@ -1,0 +1,212 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using BRITEVEX.Contans;
+using BRITEVEX.DB;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+using Sequence = DG.Tweening.Sequence;
+using Button = UnityEngine.UI.Button;
+
+namespace BRITEVEX.Battle
+{
+    /// <summary>
+    /// Ranged foe that stands AttackRange away from the hero on one side and fires a projectile
+    /// named by nameWeapon.
+    /// </summary>
+    public class M2Enemy : UnitEnemyObject
+    {
+        
+        [SerializeField] private M2DB[] dblv;
+
+        private bool isAttack;
+        private bool isFindTarget = true;
+
+        private float a;
+        private float playerTemp;
+        private float pos;
+
+        private IEnumerator coroutine;
+        public string nameWeapon;
+
+        public override void LauchEnemy(int level, CONSTANTS.Difficulty diff, bool isSpawnHealth)
+        {
+            hitPoint = dblv[level - 1].health;
+            damage = dblv[level - 1].damage;
+            runSpeed = dblv[level - 1].moveSpeed.MoveSpeed();
+            // Unlike the mini-boss, the reciprocal is compared directly to timeToAttack, so a
+            // timeperSec of 4 gives a 0.25 second wait.
+            attackPersecond = 1 / dblv[level - 1].timeperSec;
+            exp = dblv[level - 1].exp;
+            base.LauchEnemy(level, diff, isSpawnHealth);
+        }
+
+        public override void Update()
+        {
+            if (heroPlayer == null)
+            {
+                FindHero();
+            }
+            
+            // If FindHero leaves heroPlayer null, this line throws.
+            if (!heroPlayer.isAlive)
+            {
+                return;
+            }
+            
+            if (!isCanDo)
+            {
+                return;
+            }
+            if (isAlive)
+            {
+                timeToAttack += Time.deltaTime;
+                Move();
+            }
+           
+        }
+
+        public override void Move()
+        {
+            if (anim.GetCurrentAnimatorStateInfo(0).IsName("HitDown"))
+                return;
+
+            if (anim.GetCurrentAnimatorStateInfo(0).IsName("Attack"))
+                return;
+
+            if (isFindTarget)
+            {
+                anim.ResetTrigger("Attack");
+                // There are two standing spots, one AttackRange to each side of the hero.
+                var temp1 = heroPlayer.transform.position.x + AttackRange;
+                var temp2 = heroPlayer.transform.position.x - AttackRange;
+
+               
+
+                // GetPosGave's x acts as the left edge and y as the right edge; a spot past an
+                // edge is swapped for the other side's spot.
+                if (temp2 <= BattleManager.ins.GetPosGave().x)
+                {
+
+                    temp2 = temp1;
+                   
+                }
+
+                if (temp1 >= BattleManager.ins.GetPosGave().y)
+                {
+                  
+                    temp1 = temp2;
+                }
+
+                // On a tie the left spot (temp2) is chosen.
+                if (Mathf.Abs(temp1 - transform.position.x) < Mathf.Abs(temp2 - transform.position.x))
+                {
+                    pos = temp1;
+                }else
+                {
+                    pos = temp2;
+                }
+                
+                var a = pos - transform.position.x;
+                
+                if (a > 0)
+                {
+                    if (!isFacingRight)
+                    {
+                        Flip();
+                    }
+                }
+                else
+                {
+                    if (isFacingRight)
+                    {
+                        Flip();
+                    }
+                }
+
+
+                anim.SetFloat("Move", Mathf.Abs(4));
+                var t = runSpeed * Time.deltaTime;
+                
+                transform.position = Vector2.MoveTowards(transform.position
+                    , new Vector2(pos, transform.position.y),
+                    t);
+
+                // Exact float equality works here because MoveTowards returns the target itself
+                // once within one step.
+                if (transform.position.x == pos)
+                {
+                    var distance = heroPlayer.transform.position.x - transform.position.x;
+                
+                    if (distance > 0)
+                    {
+                        if (!isFacingRight)
+                        {
+                            Flip();
+                        }
+                    }
+                    else
+                    {
+                        if (isFacingRight)
+                        {
+                            Flip();
+                        }
+                    }
+                    
+                    isAttack = true;
+                    isFindTarget = false;
+                    anim.SetFloat("Move", 0);
+                   
+                }
+            }
+
+            else if (isAttack)
+            {
+                var distance = heroPlayer.transform.position.x - transform.position.x;
+
+                // This condition is true unless the distance is exactly AttackRange, so the foe
+                // almost always goes back to seeking right after arriving.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange))
+                {
+                    isFindTarget = true;
+                    isAttack = false;
+                    return;
+                }
+
+                isFindTarget = false;
+
+                if (timeToAttack >=  attackPersecond)
+                {
+                    DoAttack();
+                }
+            }
+        }
+        
+        public override void OnHitAttack()
+        {
+            
+            if (heroPlayer == null)
+            {
+                return;
+            }
+            GameObject weapons = BattleManager.ins.CreateProjectile(nameWeapon);
+
+            weapons.transform.position = ShootBone;
+            // The projectile's scale is mirrored to match the facing.
+            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
+            weapons.transform.SetParent(BattleManager.ins.transform);
+            weapons.GetComponent<ProjectileObject>().FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit, 1f);
+        }
+
+        public void ProjectOnHit(ProjectileObject obj)
+        {
+            if (heroPlayer != null && heroPlayer.isAlive)
+            {
+                heroPlayer.TakeDamage(damage);
+            }
+
+        }
+    }
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using BRITEVEX.Contans;
+using BRITEVEX.DB;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+using Sequence = DG.Tweening.Sequence;
+using Button = UnityEngine.UI.Button;
+
+namespace BRITEVEX.Battle
+{
+    /// <summary>
+    /// Ranged foe like M2 that fires "WeaponM3" from the head bone at the hero's head and bursts on
+    /// impact.
+    /// </summary>
+    public class M3Enemy : UnitEnemyObject
+    {
+        
+        /// <summary>
+        /// It reads the same M2DB table type as M2Enemy.
+        /// </summary>
+        [SerializeField] private M2DB[] dblv;
+
+        private bool isAttack;
+        private bool isFindTarget = true;
+      
+        private float a;
+        private float playerTemp;
+        private float pos;
+
+        private IEnumerator coroutine;
+        
+        
+        public override void LauchEnemy(int level, CONSTANTS.Difficulty diff, bool isSpawnHealth)
+        {
+            hitPoint = dblv[level - 1].health;
+            damage = dblv[level - 1].damage;
+            runSpeed = dblv[level - 1].moveSpeed.MoveSpeed();
+            // The reciprocal of timeperSec is the attack wait in seconds.
+            attackPersecond = 1 / dblv[level - 1].timeperSec;
+            exp = dblv[level - 1].exp;
+            base.LauchEnemy(level, diff, isSpawnHealth);
+           
+        }
+
+        public override void Update()
+        {
+            if (heroPlayer == null)
+            {
+                FindHero();
+            }
+           
+            // If FindHero leaves heroPlayer null, this line throws.
+            if(!heroPlayer.isAlive)
+            {
+                return;
+            }
+            if (!isCanDo)
+            {
+                return;
+            }
+            if (isAlive)
+            {
+                timeToAttack += Time.deltaTime;
+                Move();
+            }
+            
+        }
+
+        public override void Move()
+        {
+            if (anim.GetCurrentAnimatorStateInfo(0).IsName("HitDown"))
+                return;
+
+            if (anim.GetCurrentAnimatorStateInfo(0).IsName("Attack"))
+                return;
+            
+
+            if (isFindTarget)
+            {
+                 anim.ResetTrigger("Attack");
+     
+
+                var temp1 = heroPlayer.transform.position.x + AttackRange;
+                var temp2 = heroPlayer.transform.position.x - AttackRange;
+
+               
+
+                // GetPosGave's x and y are used as the left and right limits for the standing
+                // spot.
+                if (temp2 <= BattleManager.ins.GetPosGave().x)
+                {
+
+                    temp2 = temp1;
+                   
+                }
+
+                if (temp1 >= BattleManager.ins.GetPosGave().y)
+                {
+                  
+                    temp1 = temp2;
+                }
+
+                if (Mathf.Abs(temp1 - transform.position.x) < Mathf.Abs(temp2 - transform.position.x))
+                {
+                    pos = temp1;
+                }else
+                {
+                    pos = temp2;
+                }
+                
+                var a = pos - transform.position.x;
+                
+                if (a > 0)
+                {
+                    if (!isFacingRight)
+                    {
+                        Flip();
+                    }
+                }
+                else
+                {
+                    if (isFacingRight)
+                    {
+                        Flip();
+                    }
+                }
+
+
+                anim.SetFloat("Move", Mathf.Abs(4));
+                var t = runSpeed * Time.deltaTime;
+                
+                transform.position = Vector2.MoveTowards(transform.position
+                    , new Vector2(pos, transform.position.y),
+                    t);
+
+                // MoveTowards lands exactly on the target, which makes this equality reachable.
+                if (transform.position.x == pos)
+                {
+                    var distance = heroPlayer.transform.position.x - transform.position.x;
+                
+                    if (distance > 0)
+                    {
+                        if (!isFacingRight)
+                        {
+                            Flip();
+                        }
+                    }
+                    else
+                    {
+                        if (isFacingRight)
+                        {
+                            Flip();
+                        }
+                    }
+                    
+                    isAttack = true;
+                    isFindTarget = false;
+                    anim.SetFloat("Move", 0);
+                   
+                }
+            }
+
+            else if (isAttack)
+            {
+                // These clauses together are true unless the distance is exactly AttackRange.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                    || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange))
+                {
+                    isFindTarget = true;
+                    isAttack = false;
+                    return;
+                }
+
+                isFindTarget = false;
+
+                if (timeToAttack >=  attackPersecond)
+                {
+                    DoAttack();
+                }
+            }
+        }
+
+        public override void OnHitAttack()
+        {
+            if (heroPlayer == null)
+            {
+                return;
+            }
+
+            GameObject weapons = BattleManager.ins.CreateProjectile("WeaponM3");
+
+            weapons.transform.position = HeadShootBone;
+            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
+            weapons.transform.SetParent(BattleManager.ins.transform);
+            weapons.GetComponent<ProjectileObject>().FlyToPostionM3(heroPlayer.HeadPosition, ProjectOnHit, 1f);
+           
+        }
+
+        public virtual void ProjectOnHit(ProjectileObject obj)
+        {
+            if (heroPlayer != null && heroPlayer.isAlive)
+            {
+                  // The burst effect appears at the hero's feet position and not at the
+                  // projectile.
+                  GameObject vfxBoom = BattleManager.ins.CreateVFX("VFXBombM3");
+                vfxBoom.transform.position = heroPlayer.transform.position;
+                vfxBoom.transform.SetParent(BattleManager.ins.transform);
+                heroPlayer.TakeDamage(damage);
+            }
+
+        }
+    }
+}
