@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using SM.Components;
-using SM.Contans;
+using BRITEVEX.Contans;
 using BRITEVEX.Achievement;
 using BRITEVEX.DailyQuest;
 using TMPro;
@@ -433,7 +432,7 @@ void Init(){
         boosterInformation.name = "HP Potion";
         boosterInformation.des = "Instant health regeneration";
         boosterInformation.value = 5;
-        boosterInformation.type = BRITEVEX.Map.Types.GEM;
+        boosterInformation.type = BRITEVEX.Map.Types.Gem;
 
         boosterInformations.Add(boosterInformation);
 
@@ -441,35 +440,35 @@ void Init(){
         boosterInformation.name = "Power Potion";
         boosterInformation.des = "Use to make character RAGE";
         boosterInformation.value = 500;
-        boosterInformation.type = BRITEVEX.Map.Types.GOLD;
+        boosterInformation.type = BRITEVEX.Map.Types.Gold;
         boosterInformations.Add(boosterInformation);
 
         boosterInformation = new BRITEVEX.Map.BoosterContainer();
         boosterInformation.name = "Damage Potion";
         boosterInformation.des = "Gain 30% extra damage for this battle";
         boosterInformation.value = 500;
-        boosterInformation.type = BRITEVEX.Map.Types.GOLD;
+        boosterInformation.type = BRITEVEX.Map.Types.Gold;
         boosterInformations.Add(boosterInformation);
 
         boosterInformation = new BRITEVEX.Map.BoosterContainer();
         boosterInformation.name = "Coin Magnet";
         boosterInformation.des = "Automatically collect coins";
         boosterInformation.value = 50;
-        boosterInformation.type = BRITEVEX.Map.Types.GOLD;
+        boosterInformation.type = BRITEVEX.Map.Types.Gold;
         boosterInformations.Add(boosterInformation);
 
         boosterInformation = new BRITEVEX.Map.BoosterContainer();
         boosterInformation.name = "Speed Booster";
         boosterInformation.des = "Gain 30% extra movement speed ";
         boosterInformation.value = 200;
-        boosterInformation.type = BRITEVEX.Map.Types.GOLD;
+        boosterInformation.type = BRITEVEX.Map.Types.Gold;
         boosterInformations.Add(boosterInformation);
 
         boosterInformation = new BRITEVEX.Map.BoosterContainer();
         boosterInformation.name = "Critical Booster";
         boosterInformation.des = "Increase critical rate gained from combo kills ";
         boosterInformation.value = 500;
-        boosterInformation.type = BRITEVEX.Map.Types.GOLD;
+        boosterInformation.type = BRITEVEX.Map.Types.Gold;
         boosterInformations.Add(boosterInformation);
 
         // The six counters line up by index with the six boosters in boosterInformations.

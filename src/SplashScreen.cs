@@ -1,11 +1,9 @@
-using BRITEVEX.Abstract;
 using BRITEVEX.Battle;
 using BRITEVEX.UISystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using BRITEVEX.SoundManager;
 
 /// <summary>
 /// Splash screen built on UISystemScreen. Its Start and Update are empty, so all behaviour comes

@@ -704,7 +704,7 @@ namespace BRITEVEX.Battle
         {
             // BattleManager.ins must exist by Start. From then on, the battle-wide speed event
             // drives this Animator.
-            BattleManager.ins.SpeedAnimation.AddListener(SetSpeedAnimation);
+            BattleManager.ins.OnSpeedAnimation += SetSpeedAnimation;
         }
 
         public void SetAnimation(UnitState state)

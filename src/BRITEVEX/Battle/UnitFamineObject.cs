@@ -36,13 +36,13 @@ namespace BRITEVEX.Battle
             // Starting the timer partly filled shortens only the first wait. For example, with a
             // 10 s cooldown and valueSkill[15] = 20, the timer starts at 8, so the skill is ready
             // after 2 s.
-            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100);
+            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100f);
             timeSkill2 = timetoSkill2;
-            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100);
+            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100f);
             timeSkill3 = timetoSkill3;
-            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100);
+            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100f);
             timeSkill4 = timetoSkill4;
-            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100);
+            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100f);
             timeFlash = timePerFlash;
             timeAttack2 = timeToAttack2;
             BattleManager.ins.InfinityAttack2Hero();

@@ -568,17 +568,17 @@ namespace BRITEVEX.Battle
         {
             level = Perloader.ins.level;
             maxhitPoint = herodblv[Perloader.ins.levelHealth - 1].health;
-            maxhitPoint += maxhitPoint * (valueSkill[1] / 100);
+            maxhitPoint += maxhitPoint * (valueSkill[1] / 100f);
             currenthitPoint = maxhitPoint;
             maxExp = BRITEVEX.Contans.CONSTANTS.ExpLevel[level - 1];
             currentExp = Perloader.ins.Exp;
             damageWeapon1 = herodblv[Perloader.ins.levelWeapon1 - 1].damage;
-            damageWeapon1 += damageWeapon1 * (valueSkill[5] / 100);
+            damageWeapon1 += damageWeapon1 * (valueSkill[5] / 100f);
             // Booster 2 adds 30% to weapon 1 damage after the skill bonus, so 100 becomes 130.
             damageWeapon1 += LevelManager.ins.boosterCanUse[2] ? damageWeapon1 * 0.3f : 0;
 
             damageWeapon2 = herodblv[Perloader.ins.levelWeapon2 - 1].damage2;
-            damageWeapon2 += damageWeapon2 * (valueSkill[6] / 100);
+            damageWeapon2 += damageWeapon2 * (valueSkill[6] / 100f);
             runSpeed = (herodblv[Perloader.ins.levelSpeed - 1].moveSpeed).MoveSpeed();
             // Booster 4 adds 30% to run speed.
             runSpeed += LevelManager.ins.boosterCanUse[4] ? runSpeed * 0.3f : 0;
@@ -589,8 +589,8 @@ namespace BRITEVEX.Battle
             maxBullet += (valueSkill[11]);
 
             defMissNumber = herodblv[Perloader.ins.levelArmor - 1].isDef;
-            defMissNumber += defMissNumber * (valueSkill[2] / 100);
-            defNumber = valueSkill[2] / 100;
+            defMissNumber += defMissNumber * (valueSkill[2] / 100f);
+            defNumber = valueSkill[2] / 100f;
 
             DamegeSkill1Modified += (valueSkill[0] + valueSkill[7]) / 100f;
             DamegeSkill2Modified += (valueSkill[4] + valueSkill[7]) / 100f;
@@ -599,9 +599,9 @@ namespace BRITEVEX.Battle
             // Booster 5 halves the combo needed for a guaranteed crit, from 10 to 5.
             numberComboToCrit = LevelManager.ins.boosterCanUse[5] ? 5 : 10;
 
-            DamegeSkill1Modified = 0.1f + (valueSkill[0] / 100);
-            DamegeSkill2Modified = 0.15f + (valueSkill[4] / 100);
-            DamegeSkill3Modified = 0.2f + (valueSkill[9] / 100);
+            DamegeSkill1Modified = 0.1f + (valueSkill[0] / 100f);
+            DamegeSkill2Modified = 0.15f + (valueSkill[4] / 100f);
+            DamegeSkill3Modified = 0.2f + (valueSkill[9] / 100f);
         }
 
         /// <summary>
@@ -629,13 +629,13 @@ namespace BRITEVEX.Battle
         public virtual void LauchHero()
         {
             timeSkill1 = timetoSkill1;
-            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100);
+            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100f);
             timeSkill2 = timetoSkill2;
-            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100);
+            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100f);
             timeSkill3 = timetoSkill3;
-            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100);
+            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100f);
             timeSkill4 = timetoSkill4;
-            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100);
+            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100f);
 
             timeFlash = timePerFlash;
 
@@ -1214,7 +1214,7 @@ namespace BRITEVEX.Battle
             }
         }
 
-        public void TakeDamage(float amount, bool critical)
+        public void TakeDamage(float amount, bool critical = false)
         {
             if (!isAlive)
             {
@@ -2025,7 +2025,7 @@ namespace BRITEVEX.Battle
         {
             if (isAlive)
             {
-                this.currenthitPoint += maxhitPoint * ((float)health + (float)(valueSkill[14] / 100));
+                this.currenthitPoint += maxhitPoint * ((float)health + (float)(valueSkill[14] / 100f));
                 if (currenthitPoint >= maxhitPoint)
                 {
                     currenthitPoint = maxhitPoint;

@@ -192,6 +192,7 @@ namespace BRITEVEX.UI.Main
             rankBtn.onClick.AddListener(OnRankDialog);
             tournamentBtn.onClick.AddListener(OpenTournament);
             leaderBoardBtn.onClick.AddListener(OpenLeaderBoardDialog);
+            adsBtn.onClick.AddListener(OnAds);
             // A pending screen request opens once on start and is then reset to Main so it does
             // not reopen next time.
             switch (Perloader.ins.screenFirst)
@@ -477,9 +478,9 @@ namespace BRITEVEX.UI.Main
         /// </summary>
         private void OpenHero()
         {
-            // Swaps between the two heroes and refreshes labels, models and stats; in both
-            // branches values are read from hero1DB and scaled by the level 10 entry (index 9),
-            // unlike Init, which scales by index 19.
+            // Swaps between the two heroes and refreshes labels, models and stats; each hero's
+            // values are read from its own table and scaled by the level 20 entry (index 19), as
+            // in Init.
             if(Perloader.ins.indexHero ==0)
             {
                 Perloader.ins.indexHero = 1;
@@ -488,14 +489,14 @@ namespace BRITEVEX.UI.Main
                 herosObj[1].SetActive(true);
                 herosObjSlot[0].SetActive(true);
                 herosObjSlot[1].SetActive(false);
-                sliderAttack.value = (hero1DB[Perloader.ins.levelWeapon1Hero2 - 1].damage + hero1DB[Perloader.ins.levelWeapon2Hero2 - 1].damage2) / (hero1DB[9].damage + hero1DB[9].damage2);
-                sliderHealth.value = (hero1DB[Perloader.ins.levelHealthHero2 - 1].health) / (hero1DB[9].health);
-                sliderShield.value = (hero1DB[Perloader.ins.levelArmorHero2 - 1].isDef ) / (hero1DB[9].isDef );
-                sliderMove.value = (hero1DB[Perloader.ins.levelSpeedHero2 - 1].moveSpeed ) / (hero1DB[9].moveSpeed );
-                attackTxt.text = (Mathf.Ceil(hero1DB[Perloader.ins.levelWeapon1Hero2 - 1].damage + hero1DB[Perloader.ins.levelWeapon2Hero2 - 1].damage2)).ToString();
-                healthTxt.text = (hero1DB[Perloader.ins.levelHealthHero2 - 1].health).ToString();
-                shieldTxt.text = (hero1DB[Perloader.ins.levelArmorHero2 - 1].isDef).ToString();
-                moveTxt.text = (hero1DB[Perloader.ins.levelSpeedHero2 - 1].moveSpeed).ToString();
+                sliderAttack.value = (hero2DB[Perloader.ins.levelWeapon1Hero2 - 1].damage + hero2DB[Perloader.ins.levelWeapon2Hero2 - 1].damage2) / (hero2DB[19].damage + hero2DB[19].damage2);
+                sliderHealth.value = (hero2DB[Perloader.ins.levelHealthHero2 - 1].health) / (hero2DB[19].health);
+                sliderShield.value = (hero2DB[Perloader.ins.levelArmorHero2 - 1].isDef ) / (hero2DB[19].isDef );
+                sliderMove.value = (hero2DB[Perloader.ins.levelSpeedHero2 - 1].moveSpeed ) / (hero2DB[19].moveSpeed );
+                attackTxt.text = (Mathf.Ceil(hero2DB[Perloader.ins.levelWeapon1Hero2 - 1].damage + hero2DB[Perloader.ins.levelWeapon2Hero2 - 1].damage2)).ToString();
+                healthTxt.text = (hero2DB[Perloader.ins.levelHealthHero2 - 1].health).ToString();
+                shieldTxt.text = (hero2DB[Perloader.ins.levelArmorHero2 - 1].isDef).ToString();
+                moveTxt.text = (hero2DB[Perloader.ins.levelSpeedHero2 - 1].moveSpeed).ToString();
             }else
             {
                 Perloader.ins.indexHero = 0;
@@ -504,10 +505,10 @@ namespace BRITEVEX.UI.Main
                 herosObj[1].SetActive(false);
                 herosObjSlot[0].SetActive(false);
                 herosObjSlot[1].SetActive(true);
-                sliderAttack.value = (hero1DB[Perloader.ins.levelWeapon1 - 1].damage + hero1DB[Perloader.ins.levelWeapon2 - 1].damage2) / (hero1DB[9].damage + hero1DB[9].damage2);
-                sliderHealth.value = (hero1DB[Perloader.ins.levelHealth - 1].health) / (hero1DB[9].health);
-                sliderShield.value = (hero1DB[Perloader.ins.levelArmor - 1].isDef) / (hero1DB[9].isDef);
-                sliderMove.value = (hero1DB[Perloader.ins.levelSpeed - 1].moveSpeed) / (hero1DB[9].moveSpeed);
+                sliderAttack.value = (hero1DB[Perloader.ins.levelWeapon1 - 1].damage + hero1DB[Perloader.ins.levelWeapon2 - 1].damage2) / (hero1DB[19].damage + hero1DB[19].damage2);
+                sliderHealth.value = (hero1DB[Perloader.ins.levelHealth - 1].health) / (hero1DB[19].health);
+                sliderShield.value = (hero1DB[Perloader.ins.levelArmor - 1].isDef) / (hero1DB[19].isDef);
+                sliderMove.value = (hero1DB[Perloader.ins.levelSpeed - 1].moveSpeed) / (hero1DB[19].moveSpeed);
                 attackTxt.text = (Mathf.Ceil(hero1DB[Perloader.ins.levelWeapon1 - 1].damage + hero1DB[Perloader.ins.levelWeapon2 - 1].damage2)).ToString();
                 healthTxt.text = (hero1DB[Perloader.ins.levelHealth - 1].health).ToString();
                 shieldTxt.text = (hero1DB[Perloader.ins.levelArmor - 1].isDef).ToString();

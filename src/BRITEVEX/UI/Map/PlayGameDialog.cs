@@ -276,15 +276,14 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						// Buy is enabled only when the balance is strictly greater than the price,
-						// so at 100 gold a 100-gold booster stays disabled.
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						// Buy is enabled when the balance covers the price, as OnBuy accepts it.
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					// Clicking a booster that is already selected deselects it. It can only be
@@ -304,13 +303,13 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					if (circles[number].activeInHierarchy) { circles[number].SetActive(false); }
@@ -328,13 +327,13 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					if (circles[number].activeInHierarchy) { circles[number].SetActive(false); }
@@ -352,13 +351,13 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					if (circles[number].activeInHierarchy) { circles[number].SetActive(false); }
@@ -376,13 +375,13 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[number].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[number].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					if (circles[number].activeInHierarchy) { circles[number].SetActive(false); }
@@ -401,13 +400,13 @@ namespace BRITEVEX.UI.Map
 					if (Perloader.ins.boosterInformations[number].type == BRITEVEX.Map.Types.Gold)
 					{
 						goldOrGem.sprite = goldorGemSprite[0];
-						if (Perloader.ins.boosterInformations[5].value < Perloader.ins.Gold) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[5].value <= Perloader.ins.Gold) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					else
 					{
 						goldOrGem.sprite = goldorGemSprite[1];
-						if (Perloader.ins.boosterInformations[5].value < Perloader.ins.Gem) { btnBuy.interactable = true; }
+						if (Perloader.ins.boosterInformations[5].value <= Perloader.ins.Gem) { btnBuy.interactable = true; }
 						else { btnBuy.interactable = false; }
 					}
 					if (circles[number].activeInHierarchy) { circles[number].SetActive(false); }

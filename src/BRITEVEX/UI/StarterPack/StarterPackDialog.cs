@@ -16,7 +16,7 @@ namespace BRITEVEX.UI.StarterPack
 			btnBuy.onClick.AddListener(OnBuy);
 		}
 		void OnBuy(){
-			
+			IAP.IAPManager.ins.BuyStarterPack();
 		}
 	}
 }

@@ -1359,7 +1359,7 @@ namespace BRITEVEX.UI.Upgrade
                     Perloader.ins.Gem -= int.Parse(costText.text);
                     // Slot 17 of the daily quest counters counts upgrades. It is incremented for
                     // both opening and leveling.
-                    DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[17]++;
+                    BRITEVEX.DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[17]++;
                 }
                 else
                 {
@@ -1375,7 +1375,7 @@ namespace BRITEVEX.UI.Upgrade
                 if (Perloader.ins.SkillPoint >= int.Parse(costText.text.Split()[0]))
                 {
                     Perloader.ins.SkillPoint -= int.Parse(costText.text.Split()[0]);
-                    DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[17]++;
+                    BRITEVEX.DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[17]++;
                     SetSkillPoint();
                     // Successors are opened before the level increment below. Checks in
                     // UnlockSkillAfter that read this skill's own level see it still at 0.

@@ -1,0 +1,10 @@
+// The battle scene.
+namespace GameHost
+{
+    public static partial class Scenes
+    {
+        static void BuildBattle()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.DailyQuest
+{
+    public enum TypeBonusDailyQuest
+    {
+        Coin,
+        Gem
+    }
+}

@@ -1,0 +1,62 @@
+using BRITEVEX.UI.Achievement;
+using BRITEVEX.UI.Exit;
+using BRITEVEX.UI.Main;
+using BRITEVEX.UI.Map;
+using BRITEVEX.UI.Notification;
+using BRITEVEX.UI.Setting;
+using BRITEVEX.UI.Shop;
+using BRITEVEX.UI.StarterPack;
+using BRITEVEX.UI.Upgrade;
+using BRITEVEX.UI.VideoRewards;
+using BRITEVEX.UISystem;
+using UnityEngine;
+
+/// <summary>
+/// The menu scene's screens and dialogs. The splash shows until the profile is loaded (a name is
+/// registered), then the main hub; the back key opens the exit dialog.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public static GameManager ins;
+    public SplashScreen splashScreen;
+    public MainScreen mainScreen;
+    public SettingDialog settingDialog;
+    public NotificationDialog notificationDialog;
+    public ExitDialog exitDialog;
+    public AchievementDialog achievementDialog;
+    public StarterPackDialog starterPackDialog;
+    public ShopDialog shopDialog;
+    public VideoRewardsDialog videoRewardsDialog;
+    public MapScreen mapScreen;
+    public PlayGameDialog playGameDialog;
+    // Screens whose classes come with later issues.
+    public UpgradeScreen upgradeScreen;
+    public UISystemScreen dailyQuestDialog;
+    public UISystemScreen invesmentDialog;
+    public UISystemScreen rankStatsDialog;
+    public UISystemScreen leaderboardDialog;
+
+    void Awake()
+    {
+        ins = this;
+    }
+
+    void Start()
+    {
+        splashScreen.Show();
+    }
+
+    void Update()
+    {
+        // "0" is Perloader's name of a profile not yet registered.
+        if (splashScreen.gameObject.activeSelf && Perloader.ins.Name != "0")
+        {
+            splashScreen.Hide();
+            mainScreen.Show();
+        }
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            exitDialog.Show();
+        }
+    }
+}
