@@ -23,7 +23,7 @@ namespace GameHost
             Scenes.Register();
             Scenes.BuildPersistent();
             StubEngine.LoadScene("Menu");
-            StubEngine.Frame();
+            Step();
         }
 
         /// <summary>Runs one command line and returns what it prints.</summary>
@@ -50,6 +50,14 @@ namespace GameHost
             }
         }
 
+        /// <summary>Two frames after an input: what it switched on starts, as a player's next touch
+        /// comes frames later.</summary>
+        static void Step()
+        {
+            StubEngine.Frame();
+            StubEngine.Frame();
+        }
+
         string Done()
         {
             if (StubEngine.QuitRequested) Ended = true;
@@ -68,7 +76,7 @@ namespace GameHost
             else if (button == null) return name + " is no button";
             else if (!button.IsInteractable()) return name + " is off";
             else button.onClick.Invoke();
-            StubEngine.Frame();
+            Step();
             return Done();
         }
 
@@ -83,7 +91,7 @@ namespace GameHost
             if (input != null) input.text = p[1];
             else if (slider != null && float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var v)) slider.value = v;
             else return p[0] + " takes no value";
-            StubEngine.Frame();
+            Step();
             return Done();
         }
 
@@ -97,7 +105,7 @@ namespace GameHost
                 if (down && c is IPointerDownHandler d) d.OnPointerDown(data);
                 if (!down && c is IPointerUpHandler u) u.OnPointerUp(data);
             }
-            StubEngine.Frame();
+            Step();
             return Done();
         }
 
@@ -109,7 +117,7 @@ namespace GameHost
             if (p[0] == "Jump") Input.SetButton("Jump", down);
             else if (Enum.TryParse<KeyCode>(p[0], out var k)) Input.SetKey(k, down);
             else return "unknown key: " + p[0];
-            StubEngine.Frame();
+            Step();
             return Done();
         }
 

@@ -22,6 +22,8 @@ namespace GameHost
             BuildUpgrade(gm, canvas);
             BuildSetting(gm, canvas);
             BuildMap(gm, canvas);
+            BuildShop(gm, canvas);
+            BuildRanks(gm, canvas);
             gm.notificationDialog = Dialog<NotificationDialog>(canvas);
             gm.exitDialog = Dialog<ExitDialog>(canvas);
             Build.Fill(root);

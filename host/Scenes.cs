@@ -52,7 +52,8 @@ namespace GameHost
         static void BuildServices(Transform root)
         {
             Build.Make<FireBaseManager>(root);
-            Build.Make<IAPManager>(root);
+            BuildIAP(root);
+            Build.Make<AdManager>(root);
             BuildLoadingPanel(root);
         }
     }

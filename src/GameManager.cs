@@ -29,12 +29,11 @@ public class GameManager : MonoBehaviour
     public VideoRewardsDialog videoRewardsDialog;
     public MapScreen mapScreen;
     public PlayGameDialog playGameDialog;
-    // Screens whose classes come with later issues.
     public UpgradeScreen upgradeScreen;
-    public UISystemScreen dailyQuestDialog;
-    public UISystemScreen invesmentDialog;
-    public UISystemScreen rankStatsDialog;
-    public UISystemScreen leaderboardDialog;
+    public BRITEVEX.UI.DailyQuest.DailyQuestDialog dailyQuestDialog;
+    public BRITEVEX.Investment.InvestmentDialog invesmentDialog;
+    public BRITEVEX.UI.Rank.RankAndStatsDialog rankStatsDialog;
+    public BRITEVEX.UI.LeaderBoardDialog.LeaderboardDialog leaderboardDialog;
 
     void Awake()
     {
@@ -44,19 +43,28 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         splashScreen.Show();
+        ShowMainWhenLoaded();
     }
 
     void Update()
     {
-        // "0" is Perloader's name of a profile not yet registered.
+        ShowMainWhenLoaded();
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            exitDialog.Show();
+        }
+    }
+
+    /// <summary>
+    /// The splash gives way to the hub once the profile is loaded: a name is registered ("0" is
+    /// Perloader's name of a profile not yet registered).
+    /// </summary>
+    void ShowMainWhenLoaded()
+    {
         if (splashScreen.gameObject.activeSelf && Perloader.ins.Name != "0")
         {
             splashScreen.Hide();
             mainScreen.Show();
-        }
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            exitDialog.Show();
         }
     }
 }

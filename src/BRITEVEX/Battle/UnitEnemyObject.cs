@@ -1,4 +1,5 @@
 using UnityEngine;
+using Spine.Unity;
 using BRITEVEX.Contans;
 using UnityEngine.Events;
 

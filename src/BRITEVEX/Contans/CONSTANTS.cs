@@ -11,6 +11,11 @@ namespace BRITEVEX.Contans
         public static int[] ExpLevel = new int[19] { 300, 600, 1000, 1500, 2200, 3000, 4000, 5200, 6600, 8200, 10000, 12000, 14500, 17000, 20000, 23500, 27500, 32000, 37000 };
 
         /// <summary>
+        /// The ranks' names, read as NameLevel[level - 1], one per rank of Perloader.AddRank.
+        /// </summary>
+        public static string[] NameLevel = new string[19] { "Recruit", "Private", "Private First Class", "Corporal", "Sergeant", "Staff Sergeant", "Sergeant First Class", "Master Sergeant", "Sergeant Major", "Warrant Officer", "Second Lieutenant", "First Lieutenant", "Captain", "Major", "Lieutenant Colonel", "Colonel", "Brigadier General", "Major General", "General" };
+
+        /// <summary>
         /// In this order: the code compares (diff > maxDiff) and indexes toggles by (int)diff.
         /// </summary>
         public enum Difficulty { Normal, Hard, Crazy }

@@ -127,11 +127,9 @@ namespace BRITEVEX.UI.LeaderBoardDialog
                     // Sort depends on CoinLeaderBoardContainer's comparison, and the list is not
                     // sorted if the task failed.
                     _data.Sort();
-                    // ContinueWith runs without a scheduler argument, so OpenScroller may run off
-                    // Unity's main thread.
                     OpenScroller();
                 }
-            });
+            }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

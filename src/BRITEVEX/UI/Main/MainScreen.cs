@@ -337,7 +337,7 @@ namespace BRITEVEX.UI.Main
                 }
             }
             ///CHECK RANK
-            for (int i = 0; i < Perloader.ins.level - 1; i++)
+            for (int i = 0; i < Perloader.ins.level; i++)
             {
                 if (i != 0)
                 {
