@@ -23,7 +23,7 @@ namespace GameHost
             Build.Set(bm, "heroPosition", new Vector3(-4, 0, 0));
             Build.Set(bm, "coinPrefab", Pickup<CoinScripts>(prefabs));
             Build.Set(bm, "healthPrefab", Pickup<HealthScripts>(prefabs));
-            Build.Set(bm, "prefabs", new GameObject[0]);
+            Build.Set(bm, "prefabs", new[] { Shot(prefabs), Build.Make<EffectHitScripts>(prefabs, "HitEffectGun").gameObject });
             Build.Child<Transform>(bm, "demonDie").gameObject.SetActive(false);
             var sound = Build.Make<SoundBackGround>(bm.transform);
             sound.gameObject.AddComponent<AudioSource>();
@@ -59,6 +59,7 @@ namespace GameHost
             var canvas = Build.Obj("Canvas", null, false);
             BuildHud(bm, canvas.transform);
 
+            Build.Fill(prefabs.Find("HitEffectGun").gameObject);
             var roots = new[] { bm.gameObject, spawner.gameObject, texts.gameObject, cam, ground, canvas };
             FillBut(bm.gameObject, (bm, "heroPlayer"));
             foreach (var root in roots) if (root != bm.gameObject) Build.Fill(root);
@@ -75,15 +76,21 @@ namespace GameHost
             On<Text>(bm, "bulletText", canvas);
             On<Transform>(bm, "backGroundRage", canvas).gameObject.SetActive(false);
             On<Transform>(bm, "effectSkill", canvas).gameObject.SetActive(false);
-            Build.Array<Image>(bm, "coolDownFills", 6, canvas);
-            var skills = Build.Array<ButtonScripts>(bm, "skillButtons", 3, canvas);
-            for (int i = 0; i < skills.Length; i++) skills[i].type = CONSTANTS.ButtonType.Skill2 + i;
-            var potions = Build.Array<ButtonScripts>(bm, "potionButtons", 2, canvas);
-            potions[0].type = CONSTANTS.ButtonType.HpPotion;
-            potions[1].type = CONSTANTS.ButtonType.PowerPotion;
-            Build.Array<Text>(bm, "potionTexts", 2, canvas);
-            foreach (var type in new[] { CONSTANTS.ButtonType.Attack, CONSTANTS.ButtonType.Attack2, CONSTANTS.ButtonType.Jump, CONSTANTS.ButtonType.Flash, CONSTANTS.ButtonType.Skill1 })
-                Build.Make<ButtonScripts>(canvas, "btn" + type).type = type;
+            // The on-screen buttons; skills 1 to 4, the dash and the gun carry their cooldown covers,
+            // the potions their counts.
+            var buttons = new ButtonScripts[10];
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                var type = (CONSTANTS.ButtonType)i;
+                buttons[i] = Build.Make<ButtonScripts>(canvas, "btn" + type);
+                buttons[i].type = type;
+            }
+            var covers = new[] { CONSTANTS.ButtonType.Skill1, CONSTANTS.ButtonType.Skill2, CONSTANTS.ButtonType.Skill3, CONSTANTS.ButtonType.Skill4, CONSTANTS.ButtonType.Flash, CONSTANTS.ButtonType.Attack2 };
+            Build.Set(bm, "coolDownFills", Array.ConvertAll(covers, t => Build.Make<Image>(buttons[(int)t].transform, "coolDown")));
+            foreach (var fill in (Image[])Build.Get(bm, "coolDownFills")) fill.fillAmount = 0;
+            Build.Set(bm, "skillButtons", new[] { buttons[5], buttons[6], buttons[7] });
+            Build.Set(bm, "potionButtons", new[] { buttons[8], buttons[9] });
+            Build.Set(bm, "potionTexts", new[] { Build.Make<Text>(buttons[8].transform, "count"), Build.Make<Text>(buttons[9].transform, "count") });
             Build.Make<VirtualJoystick>(canvas);
             Build.Data(Build.Make<Animator>(canvas, "DamageImage"), "damageImageAnimator.json");
 
@@ -191,6 +198,7 @@ namespace GameHost
             enemy.gameObject.AddComponent<AudioSource>();
             Build.Data(enemy, settings);
             var body = Body(enemy.transform, animator);
+            enemy.anim = body.GetComponent<Animator>();
             body.type = TypeCharacter.Enemy;
             body.unitEnemyObject = enemy;
             Build.Blanks(enemy, "attackClip", 1);
@@ -199,6 +207,20 @@ namespace GameHost
             Build.Child<Transform>(enemy, "posTextHealth").localPosition = new Vector3(0, 1.6f, 0);
             FillBut(enemy.gameObject, (enemy, "heroPlayer"), (body, "unitHeroObject"));
             return enemy.gameObject;
+        }
+
+        /// <summary>Hero 1's bullet: a trigger that flies without gravity.</summary>
+        static GameObject Shot(Transform prefabs)
+        {
+            var shot = Build.Make<ShotProjectileObject>(prefabs, "ShotGun");
+            var body = shot.gameObject.AddComponent<Rigidbody2D>();
+            body.gravityScale = 0;
+            body.mass = 0.1f;
+            var box = shot.gameObject.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(0.3f, 0.1f);
+            Build.Make<SkeletonAnimator>(shot.transform, "skeleton");
+            return shot.gameObject;
         }
 
         /// <summary>A coin or health item: it falls to the ground and plays its sound when picked.</summary>
