@@ -88,6 +88,9 @@ namespace GameHost
                     if (value == null) f.SetValue(c, System.Array.CreateInstance(t.GetElementType(), 0));
                     continue;
                 }
+                // Unity's serializer makes every serialized event, so none is null.
+                if (value == null && typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract)
+                    f.SetValue(c, Activator.CreateInstance(t));
                 if (!typeof(Object).IsAssignableFrom(t) || (value is Object o && o != null)) continue;
                 if (t.IsAbstract && t != typeof(Component)) continue;
                 if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))

@@ -25,6 +25,7 @@ namespace GameHost
             Build.Set(bm, "healthPrefab", Pickup<HealthScripts>(prefabs));
             Build.Set(bm, "prefabs", new[] { Shot(prefabs), Build.Make<EffectHitScripts>(prefabs, "HitEffectGun").gameObject });
             Build.Child<Transform>(bm, "demonDie").gameObject.SetActive(false);
+            Heroes(bm, prefabs);
             var sound = Build.Make<SoundBackGround>(bm.transform);
             sound.gameObject.AddComponent<AudioSource>();
             Build.Blanks(sound, "clips", 3);
@@ -33,6 +34,8 @@ namespace GameHost
             var spawner = Build.Obj("SpawnEnemyManager", null, false).AddComponent<SpawnEnemyManager>();
             spawner.enemyPertabs = new GameObject[Enum.GetValues(typeof(CONSTANTS.EnemyName)).Length];
             spawner.enemyPertabs[(int)CONSTANTS.EnemyName.M1] = Enemy<M1Enemy>(prefabs, "m1.json", "m1Animator.json");
+            BuildEnemies(prefabs, spawner.enemyPertabs, bm);
+            BuildBosses(prefabs, spawner.enemyPertabs, bm);
 
             var texts = Build.Obj("CombatTextManager", null, false).AddComponent<CombatTextManager>();
             var text = Build.Make<CombatText>(prefabs);
@@ -60,7 +63,9 @@ namespace GameHost
             BuildHud(bm, canvas.transform);
 
             Build.Fill(prefabs.Find("HitEffectGun").gameObject);
-            var roots = new[] { bm.gameObject, spawner.gameObject, texts.gameObject, cam, ground, canvas };
+            // The camera starts first, as the scripts' execution order has it, so that it hears the
+            // SpawnPlayer that BattleManager raises in its Start.
+            var roots = new[] { cam, bm.gameObject, spawner.gameObject, texts.gameObject, ground, canvas };
             FillBut(bm.gameObject, (bm, "heroPlayer"));
             foreach (var root in roots) if (root != bm.gameObject) Build.Fill(root);
             foreach (var root in roots) root.SetActive(true);
@@ -182,6 +187,7 @@ namespace GameHost
                 var muzzle = Build.Obj("muzzle" + i, hero.transform);
                 Build.Set(hero, "effectShoot" + i, Build.Make<SkeletonAnimation>(muzzle.transform, "effectShoot" + i));
             }
+            Hero1Skills(hero, body);
             FillBut(hero.gameObject, (body, "unitEnemyObject"));
             return hero.gameObject;
         }

@@ -194,7 +194,7 @@ namespace BRITEVEX.Battle
                 }
                 if (Mathf.Abs(_distance) <= AttackRange)
                 {
-                    if (((type == Type.STATICSHOOT) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
+                    if (((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
                     {
                         DoAttack();
                     }
@@ -235,7 +235,7 @@ namespace BRITEVEX.Battle
 
                 if (Mathf.Abs(_distance) <= AttackRange)
                 {
-                    if (((type == Type.STATICSHOOT) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
+                    if (((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
                     {
                         AttackRage();
                     }
@@ -277,7 +277,7 @@ namespace BRITEVEX.Battle
                 countStep1 += 1;
                 if (distance <= (AttackRange + 0.25f))
                 {
-                    if ((type == Type.STATICSHOOT) ? (disY <= .5f) : true)
+                    if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                     {
                         heroPlayer.TakeDamage(damage, false);
                         isAttack2 = true;
@@ -298,7 +298,7 @@ namespace BRITEVEX.Battle
                 
                 if (distance <= (AttackRange + 0.25f))
                 {
-                    if ((type == Type.STATICSHOOT) ? (disY <= .5f) : true)
+                    if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                     {
                         // In phase two, only a landed melee hit leads to the Step3 teleport. A
                         // miss does nothing more.

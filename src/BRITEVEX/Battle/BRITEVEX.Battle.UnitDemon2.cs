@@ -1,5 +1,5 @@
 namespace BRITEVEX.Battle {
-	using BRITEVEX.Contans.CONSTANTS;
+	using static BRITEVEX.Contans.CONSTANTS;
 	using System.Collections.Generic;
 	using UnityEngine;
 

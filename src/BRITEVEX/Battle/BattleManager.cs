@@ -589,7 +589,8 @@ namespace BRITEVEX.Battle
             hero.gameObject.SetActive(false);
             heroPlayer = demon;
             SpawnPlayer.Invoke();
-            BarHitPoint();
+            // A new demon works out its stats in its Start, a frame later.
+            StartCoroutine(LauchHud());
         }
 
         public void WhenChangeHero()

@@ -77,7 +77,7 @@ namespace BRITEVEX.Battle
             float disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (Mathf.Abs(_distance) <= AttackRange)
             {
-                if (((type == Type.STATICSHOOT) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
+                if (((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
                 {
                     DoAttack();
                 }
@@ -104,7 +104,7 @@ namespace BRITEVEX.Battle
             // damage.
             if (distance <= (AttackRange + 0.25f))
             {
-                if ((type == Type.STATICSHOOT) ? (disY <= .5f) : true)
+                if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                 {
                     heroPlayer.TakeDamage(damage, false);
                 }

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameData;
-using Stat;
 using BRITEVEX.DB;
 
 namespace BRITEVEX.Battle

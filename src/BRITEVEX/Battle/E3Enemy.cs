@@ -35,9 +35,10 @@ namespace BRITEVEX.Battle
             exp = dblv[level - 1].exp;
             if (rigid != null)
             {
-                // Gravity is reset on every launch because Die turns it on. Without this, a reused
-                // enemy would fall.
+                // Gravity and the fall's speed are reset on every launch because Die sets them.
+                // Without this, a reused enemy would fall.
                 rigid.gravityScale = 0;
+                rigid.velocity = Vector2.zero;
             }
             // This clears the landing flag so the Dead2 animation can play again on a later death.
             reallyDie = false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BRITEVEX.DB;
-using Stat;
 using BRITEVEX.Contans;
 namespace BRITEVEX.Battle
 {
@@ -79,10 +78,10 @@ namespace BRITEVEX.Battle
             }
             if (Mathf.Abs(_distance) <= ((count == 0) ? Attack2Range : AttackRange))
             {
-                // For TypeEnemy._1, the vertical gap must also be at most 0.5. The wait is 1 /
+                // For Ground types, the vertical gap must also be at most 0.5. The wait is 1 /
                 // attackPersecond, which equals timeperSec; for example, timeperSec 2 means one
                 // attack every 2 seconds.
-                if ((type == CONSTANTS.TypeEnemy._1 ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
+                if ((type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
                 {
                     DoAttack();
                 }
@@ -105,9 +104,8 @@ namespace BRITEVEX.Battle
             // when the hit frame plays, so a hero who stepped away escapes it.
             if (distance <= ((count == 0 ? Attack2Range : AttackRange) + 0.25f))
             {
-                if (type == CONSTANTS.TypeEnemy._1 ? distanceZ <= 0.5f : true)
+                if (type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true)
                 {
-                    heroPlayer.TakeDamage(damage, false);
                     if (count == 0)
                     {
                         count = 1;

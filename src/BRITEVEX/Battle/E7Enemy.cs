@@ -1,7 +1,6 @@
 using UnityEngine;
 using BRITEVEX.Contans;
 using BRITEVEX.DB;
-using Stat;
 
 namespace BRITEVEX.Battle
 {
@@ -112,9 +111,9 @@ namespace BRITEVEX.Battle
             }
             if (Mathf.Abs(_distance) <= ((count == 0f) ? Attack2Range : AttackRange))
             {
-                // The wait is 1 / attackPersecond, which equals timeperSec seconds. Type _1 also
-                // needs a vertical gap of 0.5 or less.
-                if ((type == CONSTANTS.TypeEnemy._1 ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
+                // The wait is 1 / attackPersecond, which equals timeperSec seconds. Ground types
+                // also need a vertical gap of 0.5 or less.
+                if ((type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
                 {
                     DoAttack();
                 }
@@ -137,7 +136,7 @@ namespace BRITEVEX.Battle
             // moves the cycle to the follow-up attack, which deals damage2.
             if (distance <= ((count == 0f ? Attack2Range : AttackRange) + 0.5f))
             {
-                if (type == CONSTANTS.TypeEnemy._1 ? distanceZ <= 0.5f : true)
+                if (type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true)
                 {
                     if (count == 0f)
                     {

@@ -65,9 +65,9 @@ namespace BRITEVEX.Battle
             var distance2 = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (Mathf.Abs(_distance) <= AttackRange)
             {
-                // With the Rotation move type the hero must also be within 0.5 units vertically;
+                // A Ground enemy needs the hero within 0.5 units vertically;
                 // other types skip the vertical check.
-                if ((type == CONSTANTS.TypeMove.Rotation
+                if ((type == CONSTANTS.EnemyType.Ground
                         ? distance2 <= 0.5f
                         : true) &&
                     timeToAttack >= 1 / attackPersecond)
@@ -102,7 +102,7 @@ namespace BRITEVEX.Battle
 
             // The hit is checked with 0.25 of slack beyond AttackRange, so a hero drifting
             // slightly out during the swing is still struck.
-            if (distance <= AttackRange + 0.25f && (type == CONSTANTS.TypeMove.Rotation ? distance2 <= 0.5f : true))
+            if (distance <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Ground ? distance2 <= 0.5f : true))
             {
                 heroPlayer.TakeDamage(damage);
             }

@@ -1,9 +1,7 @@
 using DarkTonic.MasterAudio;
 using DarkTonic.MasterAudio.Examples;
 using BRITEVEX.Contans;
-using BRITEVEX.Data;
 using BRITEVEX.DB;
-using BRITEVEX.PluginUDP;
 using BRITEVEX.UI;
 using System;
 using System.Linq;
@@ -193,7 +191,7 @@ namespace BRITEVEX.Battle
             float disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (Mathf.Abs(_distance) <= AttackRange)
             {
-                if (((type == Type.STATICSHOOT) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
+                if (((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true) && timeToAttack >= (1f / attackPersecond))
                 {
                     // No attack starts while the jump animation plays, even in range with the
                     // cooldown done.
@@ -277,7 +275,7 @@ namespace BRITEVEX.Battle
             // Hit reach is 0.25 beyond AttackRange, measured in full 2D distance, not x alone.
             if (distance <= (AttackRange + 0.25f))
             {
-                if ((type == Type.STATICSHOOT) ? (disY <= .5f) : true)
+                if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                 {
                     heroPlayer.TakeDamage(dm, false);
                     // A landed hit returns early, so only a missed heavy attack arms the leap

@@ -1,6 +1,4 @@
-using GameData;
 using BRITEVEX.DB;
-using Stat;
 using UnityEngine;
 
 namespace BRITEVEX.Battle

@@ -190,6 +190,7 @@ namespace BRITEVEX.Battle
                 {
                     isRage = false;
                     rageObj.SetActive(false);
+                    BattleManager.ins.OnOffBackGroundRage(false);
                 }
             }
             // This is a pending volley from a time when no enemies were alive. Each knife not yet
