@@ -164,32 +164,15 @@ namespace GameHost
         /// <summary>Hero 1 (sword and gun), tagged Player, standing on the ground layer.</summary>
         static GameObject Hero1(Transform prefabs)
         {
-            var hero = Build.Make<UnitHeroObject>(prefabs);
-            hero.tag = "Player";
-            hero.gameObject.layer = LayerMask.NameToLayer("Player");
-            hero.gameObject.AddComponent<Rigidbody2D>();
-            var box = hero.gameObject.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(0.6f, 1.5f);
-            box.offset = new Vector2(0, 0.75f);
-            JsonUtility.FromJsonOverwrite(Build.ReadData("hero1DB.json").Replace("\"hero1DB\"", "\"herodblv\""), hero);
-            Build.Data(hero, "hero1.json");
-            hero.groundLayer = LayerMask.GetMask("Ground");
-            var body = Body(hero.transform, "hero1Animator.json");
-            body.type = TypeCharacter.Hero;
-            body.unitHeroObject = hero;
-            hero.unitAnim = body;
-            Build.Blanks(hero, "attackClip", 5);
-            Build.Blanks(hero, "skillClips", 4);
-            Build.Child<Transform>(hero, "rageObj").gameObject.SetActive(false);
+            var hero = Unit<UnitHeroObject>(prefabs, "hero1DB.json", "hero1.json", "hero1Animator.json");
             // The muzzle flashes are moved by their parents.
             for (int i = 1; i <= 2; i++)
             {
                 var muzzle = Build.Obj("muzzle" + i, hero.transform);
                 Build.Set(hero, "effectShoot" + i, Build.Make<SkeletonAnimation>(muzzle.transform, "effectShoot" + i));
             }
-            Hero1Skills(hero, body);
-            FillBut(hero.gameObject, (body, "unitEnemyObject"));
-            return hero.gameObject;
+            Hero1Skills(hero, hero.unitAnim);
+            return Done(hero);
         }
 
         /// <summary>An enemy on its settings (DB rows, range, coins) from data/, tagged Enemy.</summary>
