@@ -82,9 +82,14 @@ namespace Tests
             // Level 1: the opening blow (at 2.5) deals damage2 14, the next ones damage1 9.
             Assert.Equal(14, hp - Hero.currenthitPoint);
             Assert.True(Hero.transform.position.x - e5.transform.position.x > 2);
+            // Its clip then pushes it on (impulse 4 to the side it faces); the ground's friction
+            // stops it in the short reach, where it strikes again.
+            Assert.True(e5.GetComponent<Rigidbody2D>().velocity.x > 3);
             hp = Hero.currenthitPoint;
             WaitUntil(p, () => Hero.currenthitPoint < hp);
             Assert.Equal(9, hp - Hero.currenthitPoint);
+            Assert.Equal(0, e5.GetComponent<Rigidbody2D>().velocity.x);
+            Assert.InRange(Hero.transform.position.x - e5.transform.position.x, 0, 1);
 
             // Once the hero is out of the long reach again, it opens anew.
             p.Do("stick 1", "wait 1", "stick 0");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine 2D physics (Physics2D, Collider2D, Box/Circle/CapsuleCollider2D, Rigidbody2D, LayerMask): axis-aligned boxes, gravity, resting on static ground, OnTriggerEnter2D.
+// Stand-in for UnityEngine 2D physics (Physics2D, Collider2D, Box/Circle/CapsuleCollider2D, Rigidbody2D, LayerMask): axis-aligned boxes, gravity, resting on static ground with friction, OnTriggerEnter2D.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -110,7 +110,7 @@ namespace UnityEngine
             else this.force += force;
         }
 
-        /// <summary>One step: gravity and forces, move, then rest on top of any static solid box it came down into.</summary>
+        /// <summary>One step: gravity and forces, move, then rest on top of any static solid box it came down into, losing sideways speed to friction.</summary>
         internal void Step(float dt, List<Collider2D> live)
         {
             velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
@@ -134,6 +134,8 @@ namespace UnityEngine
             {
                 transform.position += new Vector3(0, lift, 0);
                 if (velocity.y < 0) velocity = new Vector2(velocity.x, 0);
+                // Friction of the default material (0.4) against the ground slows the sideways slide.
+                velocity.x = Mathf.MoveTowards(velocity.x, 0, 0.4f * -Physics2D.gravity.y * gravityScale * dt);
             }
         }
     }
