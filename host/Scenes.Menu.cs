@@ -7,6 +7,7 @@ using BRITEVEX.UI.Setting;
 using BRITEVEX.UISystem;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -60,12 +61,22 @@ namespace GameHost
         static void BuildSetting(GameManager gm, Transform canvas)
         {
             var setting = gm.settingDialog = Dialog<SettingDialog>(canvas);
-            var mix = Build.Make<MixLevels>(gm.transform);
+            var mix = Mix(gm.transform);
             VolumeSlider(setting, "sliderBG").onValueChanged.AddListener(mix.SetMusicLv);
             VolumeSlider(setting, "sliderFX").onValueChanged.AddListener(mix.SetSfxLv);
         }
 
-        static Slider VolumeSlider(SettingDialog setting, string field)
+        /// <summary>The game's one mixer asset, shared by the scenes (made anew at each start).</summary>
+        static AudioMixer mixer;
+
+        static MixLevels Mix(Transform parent)
+        {
+            var mix = Build.Make<MixLevels>(parent);
+            mix.masterMixer = mixer;
+            return mix;
+        }
+
+        static Slider VolumeSlider(Component setting, string field)
         {
             var slider = Build.Child<Slider>(setting, field);
             slider.minValue = -80;

@@ -20,6 +20,7 @@ namespace GameHost
         /// panel and the services.</summary>
         public static void BuildPersistent()
         {
+            mixer = new UnityEngine.Audio.AudioMixer { name = "masterMixer" };
             var root = Build.Obj("Perloader", null, false);
             var perloader = root.AddComponent<Perloader>();
             var achievements = Build.Child<AchievementManager>(perloader, "achievementManager");

@@ -1,4 +1,5 @@
 using BRITEVEX.Battle;
+using BRITEVEX.Contans;
 using BRITEVEX.DailyQuest;
 using UnityEngine;
 using Xunit;
@@ -56,6 +57,14 @@ namespace Tests
             Assert.True(Hero.transform.position.y > 0);
             p.Do("wait 1", "press btnAttack", "wait 6", "release btnAttack");
             Assert.True(BattleManager.ins.maxCombo > 0);
+
+            // Once the first checkpoint is clear the next gate opens: the camera follows the hero
+            // past the first screen.
+            p.Do("key L down");
+            for (int i = 0; i < 200 && (int)Field(BattleManager.ins, "checkPoint") == 0; i++) p.Do("wait 1");
+            p.Do("key L up", "stick 1", "wait 3", "stick 0", "wait 1");
+            Assert.True(Hero.transform.position.x > CONSTANTS.gate1_2.x);
+            Assert.True(Mathf.Abs(Camera.main.transform.position.x - Hero.transform.position.x) < 0.1f);
 
             Fight(p);
             Assert.Equal(15, BattleManager.ins.enemyM1);

@@ -1,5 +1,6 @@
 using System.Linq;
 using BRITEVEX.Battle;
+using BRITEVEX.Contans;
 using BRITEVEX.DB;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,7 +14,8 @@ namespace Tests
 
         /// <summary>The boss level of the map with its boss only (the other slots of the level data
         /// emptied): the first two checkpoints end at once and the boss comes last, at its gate.
-        /// Returns once it stands by the hero, who waits at the right end of the first screen.</summary>
+        /// Returns once it stands by the hero, who has walked on (the camera following) to the
+        /// middle of the last section and waits there.</summary>
         static Play Boss<T>(int world, int map, out T boss) where T : UnitEnemyObject
         {
             var p = new Play(seed: 1);
@@ -27,10 +29,13 @@ namespace Tests
             foreach (var f in typeof(LevelDB).GetFields().Where(f => f.Name.StartsWith("countEnemy") && f.Name != "countEnemy3_3_1"))
                 f.SetValue(row, 0);
             SceneManager.LoadScene("Battle");
-            p.Do("stick 1", "wait 5", "stick 0");
+            p.Do("stick 1", "wait 0.1");
+            for (int i = 0; i < 150 && Hero.transform.position.x < (CONSTANTS.gate3_1.x + CONSTANTS.gate3_2.x) / 2; i++) p.Do("wait 0.1");
+            p.Do("stick 0");
             for (int i = 0; i < 60 && Object.FindObjectOfType<T>() == null; i++) p.Do("wait 0.5");
             boss = Object.FindObjectOfType<T>();
             for (int i = 0; i < 60 && Distance(boss) > boss.AttackRange + 0.1f; i++) p.Do("wait 0.25");
+            Assert.True(Distance(boss) <= boss.AttackRange + 0.1f);
             return p;
         }
 
@@ -56,9 +61,10 @@ namespace Tests
             return hp - Hero.currenthitPoint;
         }
 
+        /// <summary>Runs frame by frame until the condition holds (up to a limit).</summary>
         static void WaitUntil(Play p, System.Func<bool> done, float limit = 30)
         {
-            for (float t = 0; t < limit && !done(); t += 0.05f) p.Do("wait 0.05");
+            for (float t = 0; t < limit && !done(); t += 1 / 60f) p.Do("wait 0.0167");
             Assert.True(done());
         }
 
@@ -107,6 +113,7 @@ namespace Tests
             Assert.True(Mathf.Abs(lights[0].transform.position.x - lights[1].transform.position.x) > gap);
 
             // A dodged swing turns its next boss attack into a summon by a flash of light.
+            WaitUntil(p, () => !In(b3, "Attack"));
             WaitUntil(p, () => In(b3, "Attack"));
             p.Do("stick -1", "wait 0.6", "stick 0");
             WaitUntil(p, () => Object.FindObjectOfType<M1MiniBossEnemy>() != null, 3);
@@ -131,8 +138,9 @@ namespace Tests
             Bare();
             var db = ((B10DB[])GameHost.Build.Get(b10, "dblv"))[b10.level - 1];
             // A landed blow: it steps back, throws its weapon, then charges into the hero.
-            Assert.Equal(db.damage, NextHit(p), 3);
+            WaitUntil(p, () => In(b10, "Attack"), 3);
             var x = b10.transform.position.x;
+            Assert.Equal(db.damage, NextHit(p), 3);
             WaitUntil(p, () => In(b10, "AttackStyle"), 3);
             Assert.True(Mathf.Abs(b10.transform.position.x - Hero.transform.position.x) > Mathf.Abs(x - Hero.transform.position.x) + 0.5f);
             WaitUntil(p, () => Play.Shown("WeaponB10"), 3);

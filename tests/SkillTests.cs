@@ -34,7 +34,7 @@ namespace Tests
 
         static void Press(Play p, string button) => p.Do("press " + button, "release " + button);
 
-        /// <summary>Skill 4 after its first cooldown (Octarine Core's 5% of 120 s).</summary>
+        /// <summary>Skill 4 6.5 s into the level, with that moment's enemies about.</summary>
         static UnitHeroObject Demon(Play p)
         {
             p.Do("wait 4.5");
@@ -163,6 +163,20 @@ namespace Tests
             p.Do("wait 0.5");
             Assert.True(hero.isAlive);
             Assert.Equal(demon.transform.position.x, hero.transform.position.x, 1);
+            // The hero's skill 4 timer stood still while the demon fought; its cover says so.
+            Assert.Matches("coolDown \\[fill 0\\.9", p.Do("show btnSkill4"));
+        }
+
+        [Fact]
+        public void OctarineCoreLeavesSkillsReadyAndShortensTheirCooldown()
+        {
+            using var p = Battle(() => { Perloader.ins.SkillLevel[4] = 1; Perloader.ins.SkillLevel[15] = 5; });
+            Assert.Contains("coolDown [fill 0]", p.Do("show btnSkill2"));
+            Press(p, "btnSkill2");
+            Assert.True(Play.Shown("effectSkill"));
+            // Level 5 takes 20% off: 32 s become 25.6 s, half of it gone after 12.8 s.
+            p.Do("wait 12.8");
+            Assert.Matches("coolDown \\[fill 0\\.(49|5)", p.Do("show btnSkill2"));
         }
 
         [Fact]

@@ -151,13 +151,16 @@ namespace UnityEngine
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabledValue && b.go.activeInHierarchy;
 
+        static long awakes;
+
+        /// <summary>Start for each behaviour awoken since, in the order they woke.</summary>
         static void RunStarts()
         {
             bool any = true;
             while (any)
             {
                 any = false;
-                foreach (var b in behaviours.ToArray())
+                foreach (var b in behaviours.OrderBy(b => b.awakeOrder).ToArray())
                     if (b.awoken && !b.started && Live(b))
                     {
                         b.started = true;
@@ -192,6 +195,7 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
+                b.awakeOrder = ++awakes;
                 Messages.Call(b, Messages.Awake);
             }
             if (b.enabledValue && !b.destroyed && b.go.activeInHierarchy) Messages.Call(b, Messages.OnEnable);

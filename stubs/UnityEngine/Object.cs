@@ -223,6 +223,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
+        internal long awakeOrder;
 
         /// <summary>Runs the routine up to its first yield now, then each frame as its yields say.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)

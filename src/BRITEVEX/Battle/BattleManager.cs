@@ -185,7 +185,11 @@ namespace BRITEVEX.Battle
             }
             for (int i = 0; i < coolDownFills.Length; i++)
             {
-                if (timeCoolDown[i] > 0f)
+                if (i < 4)
+                {
+                    coolDownFills[i].fillAmount = SkillCoolDown(i);
+                }
+                else if (timeCoolDown[i] > 0f)
                 {
                     timeCoolDown[i] -= Time.deltaTime;
                     coolDownFills[i].fillAmount = timeCoolDown[i] / coolDown[i];
@@ -560,6 +564,18 @@ namespace BRITEVEX.Battle
         public void OnAttack2()
         {
             CoolDown(5, heroPlayer.timeToAttack2);
+        }
+
+        /// <summary>
+        /// The share of skill index + 1's cooldown still to run on the fighter's own timer (the
+        /// demon has its own; the hero's stand still while the demon fights).
+        /// </summary>
+        float SkillCoolDown(int index)
+        {
+            var h = heroPlayer;
+            float[] time = { h.timeSkill1, h.timeSkill2, h.timeSkill3, h.timeSkill4 };
+            float[] cool = { h.timetoSkill1, h.timetoSkill2, h.timetoSkill3, h.timetoSkill4 };
+            return Mathf.Clamp(1f - time[index] / cool[index], 0f, 1f);
         }
 
         void CoolDown(int index, float time)

@@ -27,22 +27,20 @@ namespace BRITEVEX.Battle
         private bool isFollow;
         private List<KnifeProjectile> knifeProjectiles;
         /// <summary>
-        /// Skill timers start partly charged by the percentage in valueSkill[15]. The dash and the
-        /// knife volley start fully charged.
+        /// Skill timers start fully charged, and valueSkill[15] shortens the skill cooldowns by its
+        /// percentage. The dash and the knife volley start fully charged.
         /// </summary>
         public override void LauchHero()
         {
             timeSkill1 = timetoSkill1;
-            // Starting the timer partly filled shortens only the first wait. For example, with a
-            // 10 s cooldown and valueSkill[15] = 20, the timer starts at 8, so the skill is ready
-            // after 2 s.
-            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100f);
+            // For example, with a 10 s cooldown and valueSkill[15] = 20, the cooldown becomes 8 s.
+            timetoSkill1 -= timetoSkill1 * (valueSkill[15] / 100f);
             timeSkill2 = timetoSkill2;
-            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100f);
+            timetoSkill2 -= timetoSkill2 * (valueSkill[15] / 100f);
             timeSkill3 = timetoSkill3;
-            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100f);
+            timetoSkill3 -= timetoSkill3 * (valueSkill[15] / 100f);
             timeSkill4 = timetoSkill4;
-            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100f);
+            timetoSkill4 -= timetoSkill4 * (valueSkill[15] / 100f);
             timeFlash = timePerFlash;
             timeAttack2 = timeToAttack2;
             BattleManager.ins.InfinityAttack2Hero();

@@ -623,19 +623,19 @@ namespace BRITEVEX.Battle
 
         /// <summary>
         /// Skill timers count up, and a skill is ready once its timer reaches timetoSkillN.
-        /// Starting each timer at its cooldown makes every skill usable at once. Slot 15 lowers
-        /// that starting value, so it delays the first use by that percentage.
+        /// Starting each timer at its cooldown makes every skill usable at once. Slot 15 (Octarine
+        /// Core) shortens every skill's cooldown by that percentage.
         /// </summary>
         public virtual void LauchHero()
         {
             timeSkill1 = timetoSkill1;
-            timeSkill1 -= timeSkill1 * (valueSkill[15] / 100f);
+            timetoSkill1 -= timetoSkill1 * (valueSkill[15] / 100f);
             timeSkill2 = timetoSkill2;
-            timeSkill2 -= timeSkill2 * (valueSkill[15] / 100f);
+            timetoSkill2 -= timetoSkill2 * (valueSkill[15] / 100f);
             timeSkill3 = timetoSkill3;
-            timeSkill3 -= timeSkill3 * (valueSkill[15] / 100f);
+            timetoSkill3 -= timetoSkill3 * (valueSkill[15] / 100f);
             timeSkill4 = timetoSkill4;
-            timeSkill4 -= timeSkill4 * (valueSkill[15] / 100f);
+            timetoSkill4 -= timetoSkill4 * (valueSkill[15] / 100f);
 
             timeFlash = timePerFlash;
 
