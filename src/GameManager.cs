@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The splash gives way to the hub once the profile is loaded: a name is registered ("0" is
-    /// Perloader's name of a profile not yet registered).
+    /// Perloader's name of a profile not yet registered). The hub's centre shows the saved hero.
     /// </summary>
     void ShowMainWhenLoaded()
     {
@@ -65,6 +65,7 @@ public class GameManager : MonoBehaviour
         {
             splashScreen.Hide();
             mainScreen.Show();
+            mainScreen.OnShow();
         }
     }
 }

@@ -54,6 +54,10 @@ namespace Tests
             Assert.Contains("moveTxt \"110\"", main);
             Assert.Equal(488f / 598f, Play.Find("sliderHealth").GetComponent<Slider>().value, 4);
             Assert.Equal(1, Perloader.ins.indexHero);
+            // The next start shows the saved hero.
+            p.Do("quit");
+            p.Start();
+            Assert.Contains("nameHeroText \"Farmine\"", p.Do("wait 0.1", "show MainScreen"));
             main = p.Do("click btnHero", "show MainScreen");
             Assert.Contains("nameHeroText \"Slayer\"", main);
             Assert.Contains("attackTxt \"16\"", main);
