@@ -124,9 +124,9 @@ namespace GameHost
         string Stick(string arg)
         {
             if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var x)) return "stick needs a number";
-            var stick = Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == "VirtualJoystick");
+            var stick = Object.FindObjectOfType<BRITEVEX.Battle.VirtualJoystick>();
             if (stick == null) return "no joystick";
-            Build.Set(stick, "InputDirection", new Vector3(Mathf.Clamp(x, -1, 1), 0, 0));
+            stick.InputDirection = new Vector3(Mathf.Clamp(x, -1, 1), 0, 0);
             return "";
         }
 
