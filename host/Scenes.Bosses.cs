@@ -15,7 +15,8 @@ namespace GameHost
             enemies[(int)CONSTANTS.EnemyName.B3] = Boss<B3Enemy>(prefabs, "b3.json", "b3Animator.json");
             enemies[(int)CONSTANTS.EnemyName.B20] = Boss<B20Enemy>(prefabs, "b20.json", "b20Animator.json");
             enemies[(int)CONSTANTS.EnemyName.M1MiniBoss] = Enemy<M1MiniBossEnemy>(prefabs, "m1MiniBoss.json", "m1Animator.json");
-            // B10 is heavy: the push of its step back (an impulse of 40) moves it about a unit.
+            // B10 is heavy: the push of its step back (an impulse of 40) moves it about half a unit
+            // against the ground's friction.
             var b10 = Boss<B10Enemy>(prefabs, "b10.json", "b10Animator.json");
             b10.GetComponent<Rigidbody2D>().mass = 20;
             Build.Blanks(b10.GetComponent<B10Enemy>(), "clipSkillAttack", 1);
