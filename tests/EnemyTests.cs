@@ -185,6 +185,24 @@ namespace Tests
             Assert.True(Pooled("VFXT1"));
         }
 
+        /// <summary>Strikes every enemy after each frame's Update, as a sword's clip event can
+        /// the frame an enemy comes.</summary>
+        class StrikeAfterUpdate : MonoBehaviour
+        {
+            void LateUpdate()
+            {
+                foreach (var e in SpawnEnemyManager.ins.GetEnemyAlive()) e.TakeDamage(1000, false, false);
+            }
+        }
+
+        [Fact]
+        public void EnemyStruckTheFrameItComesDiesAndTheLevelEnds()
+        {
+            using var p = Battle(1, 1, E3);
+            new GameObject("sword").AddComponent<StrikeAfterUpdate>();
+            WaitUntil(p, () => Play.Shown("panelWin"), 120, 1);
+        }
+
         [Fact]
         public void E3FallsWhenItDiesAndM5BlastsTheHeroNearIt()
         {

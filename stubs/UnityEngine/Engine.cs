@@ -111,6 +111,8 @@ namespace UnityEngine
                 }
                 context.Drain();
                 Each(Messages.Update);
+                // As Unity's delayed calls after Update: what Update made starts before the animation runs.
+                RunStarts();
                 AfterUpdate?.Invoke(Time.deltaTime);
                 RunCoroutines(false);
                 Each(Messages.LateUpdate);
