@@ -1,3 +1,4 @@
+using BRITEVEX.Achievement;
 using BRITEVEX.Battle;
 using BRITEVEX.Contans;
 using BRITEVEX.DailyQuest;
@@ -76,6 +77,11 @@ namespace Tests
             Assert.True(Perloader.ins.Gold >= 300);
             Assert.True(Perloader.ins.ExpAll > 100);
             Assert.Equal(1, DailyQuestManager.ins.valueReallyDialyQuest[7]);
+            // Knockbacks, the best combo, the gold paid and the two missions met count for their achievements.
+            var a = AchievementManager.ins.valueReallyAchievement;
+            Assert.True(BattleManager.ins.countKnockback > 0);
+            Assert.Equal(new[] { BattleManager.ins.countKnockback, BattleManager.ins.maxCombo, 300, 2 },
+                new[] { a[(int)Achievementype.TotalKnockback], a[(int)Achievementype.TotalCombo], a[(int)Achievementype.TotalGold], a[(int)Achievementype.TotalMission] });
 
             p.Do("click mainMenuBtn", "wait 0.5");
             Assert.True(Play.Shown("MapScreen"));

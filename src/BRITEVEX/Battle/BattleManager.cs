@@ -288,7 +288,10 @@ namespace BRITEVEX.Battle
             {
                 DailyQuestManager.ins.valueReallyDialyQuest[8]++;
             }
-            AchievementManager.ins.valueReallyAchievement[(int)Achievementype.TotalGameWon]++;
+            var a = AchievementManager.ins.valueReallyAchievement;
+            a[(int)Achievementype.TotalGameWon]++;
+            a[(int)Achievementype.TotalGold] += gold;
+            a[(int)Achievementype.TotalMission] += (isMission2 ? 1 : 0) + (isMission3 ? 1 : 0);
             panelWin.Show(time);
             panelWin.CompleteMission(isMission2, isMission3, gold, exp, gem, skillPoint, best[index], true);
         }
@@ -347,6 +350,8 @@ namespace BRITEVEX.Battle
             a[(int)Achievementype.KillWeapon1] += killEnemyWeapon1;
             a[(int)Achievementype.KillWeapon2] += killEnemyWeapon2;
             a[(int)Achievementype.KillCritical] += killCritEnemy;
+            a[(int)Achievementype.TotalKnockback] += countKnockback;
+            a[(int)Achievementype.TotalCombo] += maxCombo;
         }
 
         /// <summary>
