@@ -106,7 +106,7 @@ namespace Tests
                 p.Register();
                 var board = Board(p);
                 Assert.DoesNotContain("panelLoading", board);
-                Assert.Equal(30, Regex.Matches(board, "  row\n").Count);
+                Assert.Equal(30, Regex.Matches(board, "  row\\[\\d+\\]\n").Count);
                 Assert.Matches("rankText \"1\"\\s+nameText \"P35\"\\s+scoreText \"350\"", board);
                 Assert.Matches("rankText \"30\"\\s+nameText \"P6\"\\s+scoreText \"60\"", board);
                 Assert.DoesNotContain("P5\"", board);
@@ -138,20 +138,25 @@ namespace Tests
             using var p = new Play();
             p.Register();
             A.valueReallyAchievement[0] = 5;
+            A.valueReallyAchievement[1] = 10;
             Assert.Contains("achievementRedImg", Restarted(p));
             var list = p.Do("click achievementBtn", "show myScroller");
-            Assert.Equal(A.listAchievements.Count, Regex.Matches(list, "  row\n").Count);
+            Assert.Equal(A.listAchievements.Count, Regex.Matches(list, "  row\\[\\d+\\]\n").Count);
             Assert.Contains("achievementNameTxt \"Victor\"", list);
             Assert.Contains("achievementLevelTxt \"Level 1\"", list);
             Assert.Contains("achievementValueTxt \"5/5\"", list);
             Assert.Contains("remun2Txt \"X500\"", list);
             int gold = Perloader.ins.Gold, exp = Perloader.ins.Exp;
-            p.Do("click btnClaim");
+            p.Do("click row[0]/btnClaim");
             Assert.Equal(new[] { gold + 500, exp + 50, 1 }, new[] { Perloader.ins.Gold, Perloader.ins.Exp, A.levelAchievement[0] });
-            list = p.Do("show row");
+            list = p.Do("show row[0]");
             Assert.Contains("achievementLevelTxt \"Level 2\"", list);
             Assert.Contains("achievementValueTxt \"5/25\"", list);
             Assert.Contains("btnClaim [button off]", list);
+            // Each row is reached by its index.
+            Assert.Contains("achievementNameTxt \"Challenger\"", p.Do("show row[1]"));
+            p.Do("click row[1]/btnClaim");
+            Assert.Equal(1, A.levelAchievement[1]);
             Assert.True(Play.Shown("MainScreen/achievementRedImg"));
             p.Do("click AchievementDialog/btnClose");
             Assert.False(Play.Shown("AchievementDialog"));
@@ -165,7 +170,7 @@ namespace Tests
             p.Register();
             A.levelAchievement[0] = 3;
             A.valueReallyAchievement[0] = 500;
-            var row = p.Do("click achievementBtn", "show row");
+            var row = p.Do("click achievementBtn", "show row[0]");
             Assert.Contains("achievementLevelTxt \"Level 4\"", row);
             Assert.Contains("achievementValueTxt \"500/100\"", row);
             Assert.Contains("btnClaim [button off]", row);

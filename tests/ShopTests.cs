@@ -16,7 +16,7 @@ namespace Tests
         /// <summary>Row i of the investment dialog: its claim button shown, interactable, and its done mark's sprite.</summary>
         static string Row(int i)
         {
-            var row = Play.Find("myScroller").transform.GetChild(i);
+            var row = Play.Find($"InvestmentCellView[{i}]").transform;
             var claim = row.Find("btnClaim").gameObject;
             var done = row.Find("imgDone").gameObject;
             if (done.activeSelf) return done.GetComponent<Image>().sprite.name;

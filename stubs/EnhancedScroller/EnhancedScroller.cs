@@ -19,7 +19,8 @@ namespace EnhancedUI.EnhancedScroller
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
 
-        /// <summary>Replaces the cell views: one for each of the delegate's cells, under this object, active.</summary>
+        /// <summary>Replaces the cell views: one for each of the delegate's cells, under this object, active,
+        /// named after its prefab and its index, as the host names an array's elements (row[1]).</summary>
         public void ReloadData(float scrollPositionFactor = 0)
         {
             foreach (var c in cells)
@@ -36,6 +37,7 @@ namespace EnhancedUI.EnhancedScroller
                 Delegate.GetCellViewSize(this, i);
                 var view = Delegate.GetCellView(this, i, i);
                 if (view == null) continue;
+                view.name += "[" + i + "]";
                 view.transform.SetParent(transform, false);
                 view.gameObject.SetActive(true);
                 cells.Add(view);
