@@ -34,7 +34,7 @@ namespace GameHost
             string arg = parts.Length > 1 ? parts[1].Trim() : null;
             switch (parts[0])
             {
-                case "show": return arg == null ? Show(null) : Find(arg) is GameObject g ? Show(g) : Unknown(arg);
+                case "show": return arg == null ? Show(null) : (Find(arg) ?? Find(arg, true)) is GameObject g ? Show(g) : Unknown(arg);
                 case "click": return Click(arg);
                 case "set": return SetValue(arg);
                 case "press": return Pointer(arg, true);
@@ -130,25 +130,25 @@ namespace GameHost
             return "";
         }
 
-        /// <summary>The first active object, in tree order, named NAME or whose path ends with it.</summary>
-        public static GameObject Find(string name)
+        /// <summary>The first active object (or, with <paramref name="hidden"/>, any), in tree order, named NAME or whose path ends with it.</summary>
+        public static GameObject Find(string name, bool hidden = false)
         {
             foreach (var root in StubEngine.Roots())
             {
-                var found = Find(root.transform, root.name, name);
+                var found = Find(root.transform, root.name, name, hidden);
                 if (found != null) return found;
             }
             return null;
         }
 
-        static GameObject Find(Transform t, string path, string name)
+        static GameObject Find(Transform t, string path, string name, bool hidden)
         {
-            if (!t.gameObject.activeInHierarchy) return null;
+            if (!hidden && !t.gameObject.activeInHierarchy) return null;
             if (t.name == name || path.EndsWith("/" + name)) return t.gameObject;
             for (int i = 0; i < t.childCount; i++)
             {
                 var c = t.GetChild(i);
-                var found = Find(c, path + "/" + c.name, name);
+                var found = Find(c, path + "/" + c.name, name, hidden);
                 if (found != null) return found;
             }
             return null;

@@ -31,6 +31,7 @@ namespace Tests
             using var p = new Play();
             p.Register("Ana");
             Assert.False(Play.Shown("registerPanel"));
+            Assert.Equal("registerPanel (inactive)", p.Do("show registerPanel"));
             Assert.Equal("Ana", Perloader.ins.Name);
             Assert.Contains("\"Ana\"", File.ReadAllText(p.Db));
         }
