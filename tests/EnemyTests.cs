@@ -79,15 +79,16 @@ namespace Tests
             var hp = Hero.currenthitPoint;
             WaitUntil(p, () => Hero.currenthitPoint < hp);
             var e5 = Alive<E5Enemy>();
-            // Level 1: the opening blow (at 2.5) deals damage2 14, the next ones damage1 9.
-            Assert.Equal(14, hp - Hero.currenthitPoint);
+            // Level 1: each blow deals damage1 9, and the opening one (at 2.5) damage2 14 besides,
+            // the next ones damage1 again.
+            Assert.Equal(9 + 14, hp - Hero.currenthitPoint);
             Assert.True(Hero.transform.position.x - e5.transform.position.x > 2);
             // Its clip then pushes it on (impulse 4 to the side it faces); the ground's friction
             // stops it in the short reach, where it strikes again.
             Assert.True(e5.GetComponent<Rigidbody2D>().velocity.x > 3);
             hp = Hero.currenthitPoint;
             WaitUntil(p, () => Hero.currenthitPoint < hp);
-            Assert.Equal(9, hp - Hero.currenthitPoint);
+            Assert.Equal(9 + 9, hp - Hero.currenthitPoint);
             Assert.Equal(0, e5.GetComponent<Rigidbody2D>().velocity.x);
             Assert.InRange(Hero.transform.position.x - e5.transform.position.x, 0, 1);
 
@@ -95,7 +96,7 @@ namespace Tests
             p.Do("stick 1", "wait 1", "stick 0");
             hp = Hero.currenthitPoint;
             WaitUntil(p, () => Hero.currenthitPoint < hp);
-            Assert.Equal(14, hp - Hero.currenthitPoint);
+            Assert.Equal(9 + 14, hp - Hero.currenthitPoint);
         }
 
         [Fact]

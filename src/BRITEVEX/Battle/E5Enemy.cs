@@ -106,6 +106,7 @@ namespace BRITEVEX.Battle
             {
                 if (type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true)
                 {
+                    heroPlayer.TakeDamage(damage, false);
                     if (count == 0)
                     {
                         count = 1;
