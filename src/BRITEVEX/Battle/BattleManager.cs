@@ -258,10 +258,9 @@ namespace BRITEVEX.Battle
             bool isMission2 = IsMissionDone(mission.Mission2, time);
             bool isMission3 = IsMissionDone(mission.Mission3, time);
             int diff = (int)lm.diff;
-            // Hard pays one and a half times the Normal reward, Crazy twice; each mission done
-            // gives its gems (as the level-start dialog shows them) and a skill point.
-            int gold = mission.Gold1 * (diff + 2) / 2;
-            int exp = mission.Exp1 * (diff + 2) / 2;
+            // Each mission done gives its gems (as the level-start dialog shows them) and a skill point.
+            int gold = mission.Gold1;
+            int exp = mission.Exp1;
             int gem = mission.valueGem + diff + (isMission2 ? mission.valueGem + diff + 1 : 0) + (isMission3 ? mission.valueGem + diff + 2 : 0);
             int skillPoint = 1 + (isMission2 ? 1 : 0) + (isMission3 ? 1 : 0);
 
