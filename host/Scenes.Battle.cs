@@ -112,12 +112,12 @@ namespace GameHost
             Build.Child<Button>(win, "videoX2Btn").gameObject.SetActive(false);
             Steps(On<TutorialInGame>(bm, "tutorialInGame", canvas), 3);
             var pause = Build.Make<PanelPause>(canvas);
-            // Its sliders set the volumes as the menu's settings do; its snapshots are the mixer's.
+            // Its sliders set the volumes as the menu's settings do.
             var mix = Mix(pause.transform);
             VolumeSlider(pause, "sliderBackGround").onValueChanged.AddListener(mix.SetMusicLv);
             VolumeSlider(pause, "sliderVFX").onValueChanged.AddListener(mix.SetSfxLv);
-            pause.paused = new AudioMixerSnapshot { name = "paused", audioMixer = mixer };
-            pause.unpaused = new AudioMixerSnapshot { name = "unpaused", audioMixer = mixer };
+            pause.paused = new AudioMixerSnapshot { name = "paused" };
+            pause.unpaused = new AudioMixerSnapshot { name = "unpaused" };
             Build.Make<Button>(canvas, "pauseBtn").onClick.AddListener(pause.Pause);
             foreach (var panel in new Component[] { win, pause, On<PanelLose>(bm, "panelLose", canvas), On<PanelRevive>(bm, "panelRevive", canvas), (Component)Build.Get(bm, "tutorialInGame") })
             {

@@ -138,8 +138,6 @@ namespace Firebase.Database
             this.path = path;
         }
 
-        public string Key => path.Length == 0 ? null : path[path.Length - 1];
-
         public DatabaseReference Child(string pathString)
         {
             return new DatabaseReference(path.Concat(FirebaseDatabase.Split(pathString)).ToArray());
@@ -156,7 +154,7 @@ namespace Firebase.Database
 
         public Task<DataSnapshot> GetValueAsync()
         {
-            lock (FirebaseDatabase.gate) return Task.FromResult(new DataSnapshot(Key, FirebaseDatabase.Get(path)));
+            lock (FirebaseDatabase.gate) return Task.FromResult(new DataSnapshot(FirebaseDatabase.Get(path)));
         }
 
         /// <summary>Runs the handler on the current value; a success stores what it leaves in MutableData.Value.</summary>
@@ -167,7 +165,7 @@ namespace Firebase.Database
                 TransactionResult result = transaction(new MutableData { Value = FirebaseDatabase.Export(FirebaseDatabase.Get(path)) });
                 if (result.IsSuccess)
                     FirebaseDatabase.Set(path, FirebaseDatabase.Import(result.data.Value));
-                return Task.FromResult(new DataSnapshot(Key, FirebaseDatabase.Get(path)));
+                return Task.FromResult(new DataSnapshot(FirebaseDatabase.Get(path)));
             }
         }
     }
@@ -176,13 +174,11 @@ namespace Firebase.Database
     {
         readonly object node;
 
-        internal DataSnapshot(string key, object node)
+        internal DataSnapshot(object node)
         {
-            Key = key;
             this.node = node;
         }
 
-        public string Key { get; }
         public object Value => FirebaseDatabase.Export(node);
         public bool Exists => node != null;
 
@@ -191,14 +187,8 @@ namespace Firebase.Database
             object n = node;
             foreach (string key in FirebaseDatabase.Split(path))
                 n = n is Dictionary<string, object> d && d.TryGetValue(key, out object c) ? c : null;
-            return new DataSnapshot(FirebaseDatabase.Split(path).LastOrDefault(), n);
+            return new DataSnapshot(n);
         }
-
-        /// <summary>In Firebase's key order: index keys by number first, then the others by text.</summary>
-        public IEnumerable<DataSnapshot> Children =>
-            node is Dictionary<string, object> d
-                ? d.OrderBy(e => long.TryParse(e.Key, out long n) ? n : long.MaxValue).ThenBy(e => e.Key, StringComparer.Ordinal).Select(e => new DataSnapshot(e.Key, e.Value)).ToList()
-                : new List<DataSnapshot>();
     }
 
     public class MutableData
@@ -214,11 +204,6 @@ namespace Firebase.Database
         public static TransactionResult Success(MutableData resultData)
         {
             return new TransactionResult { data = resultData };
-        }
-
-        public static TransactionResult Abort()
-        {
-            return new TransactionResult();
         }
     }
 }

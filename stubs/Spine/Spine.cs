@@ -28,15 +28,13 @@ namespace Spine
 
     public class Animation
     {
-        public string Name { get; }
         public float Duration { get; }
-        internal Animation(string name, float duration) { Name = name; Duration = duration; }
+        internal Animation(float duration) { Duration = duration; }
     }
 
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public bool Loop { get; internal set; }
         internal float time, end;
     }
@@ -55,7 +53,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             float d = length(animationName);
-            var entry = new TrackEntry { Animation = new Animation(animationName, d), TrackIndex = trackIndex, Loop = loop, end = d };
+            var entry = new TrackEntry { Animation = new Animation(d), Loop = loop, end = d };
             while (tracks.Count <= trackIndex) tracks.Add(null);
             var old = tracks[trackIndex];
             tracks[trackIndex] = entry;

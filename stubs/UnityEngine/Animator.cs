@@ -32,16 +32,12 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         readonly string layer, name, tag;
-        public float normalizedTime { get; }
-        public float length { get; }
 
-        internal AnimatorStateInfo(string layer, AnimatorStateData state, float time)
+        internal AnimatorStateInfo(string layer, AnimatorStateData state)
         {
             this.layer = layer;
             name = state?.name;
             tag = state?.tag;
-            length = state == null ? 0 : Len(state);
-            normalizedTime = state == null ? 0 : time / length;
         }
 
         internal static float Len(AnimatorStateData s) => s.length > 0 ? s.length : 1f;
@@ -117,22 +113,17 @@ namespace UnityEngine
             if (Ready() && values.ContainsKey(name)) values[name] = value;
         }
 
-        float Get(string name) => Ready() && values.TryGetValue(name, out var v) ? v : 0;
-
         public void SetTrigger(string name) => Set(name, 1);
         public void ResetTrigger(string name) => Set(name, 0);
         public void SetBool(string name, bool value) => Set(name, value ? 1 : 0);
         public void SetInteger(string name, int value) => Set(name, value);
         public void SetFloat(string name, float value) => Set(name, value);
-        public bool GetBool(string name) => Get(name) != 0;
-        public int GetInteger(string name) => (int)Get(name);
-        public float GetFloat(string name) => Get(name);
 
         public void SetLayerWeight(int layerIndex, float weight) { if (Ready() && layerIndex < layers.Length) layers[layerIndex].weight = weight; }
         public float GetLayerWeight(int layerIndex) => Ready() && layerIndex < layers.Length ? layers[layerIndex].weight : 0;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-            => Ready() && layerIndex < layers.Length ? new AnimatorStateInfo(layers[layerIndex].data.name, layers[layerIndex].state, layers[layerIndex].time) : default;
+            => Ready() && layerIndex < layers.Length ? new AnimatorStateInfo(layers[layerIndex].data.name, layers[layerIndex].state) : default;
 
         /// <summary>Jumps to the state on the first layer that has it; a state that is already playing goes on.</summary>
         public void Play(string stateName)

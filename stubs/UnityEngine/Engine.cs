@@ -18,7 +18,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> pendingDestroy = new List<Object>();
-        static readonly List<(Object obj, float due)> timedDestroy = new List<(Object, float)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly EngineContext context = new EngineContext();
         static string pendingScene;
@@ -46,7 +45,6 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
-            timedDestroy.Clear();
             context.Clear();
             pendingScene = null;
             fixedAccum = 0;
@@ -117,12 +115,6 @@ namespace UnityEngine
                 RunCoroutines(false);
                 Each(Messages.LateUpdate);
                 RunCoroutines(true);
-                for (int i = timedDestroy.Count - 1; i >= 0; i--)
-                    if (timedDestroy[i].due <= Time.time + 1e-5f)
-                    {
-                        if (!pendingDestroy.Contains(timedDestroy[i].obj)) pendingDestroy.Add(timedDestroy[i].obj);
-                        timedDestroy.RemoveAt(i);
-                    }
                 FlushDestroys();
             }
             finally { InFrame = false; }
@@ -228,11 +220,10 @@ namespace UnityEngine
                 if (child.gameObject.activeSelfValue) Collect(child.gameObject, list);
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if ((object)obj == null || obj.destroyed) return;
-            if (t > 0) timedDestroy.Add((obj, Time.time + t));
-            else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
+            if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
 
         static void FlushDestroys()

@@ -46,18 +46,9 @@ namespace UnityEngine
             pressed.Clear(); released.Clear();
         }
 
-        public static bool GetKey(KeyCode key) => held.Contains(Key(key));
         public static bool GetKeyDown(KeyCode key) => down.Contains(Key(key));
         public static bool GetKeyUp(KeyCode key) => up.Contains(Key(key));
-        public static bool GetButton(string buttonName) => held.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-
-        /// <summary>-1, 0 or 1 from the held keys of Unity's default "Horizontal" axis (arrows, A/D); not smoothed.</summary>
-        public static float GetAxis(string axisName)
-        {
-            if (axisName != "Horizontal") return 0;
-            return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1 : 0);
-        }
     }
 }

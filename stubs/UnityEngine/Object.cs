@@ -18,7 +18,6 @@ namespace UnityEngine
         static bool Dead(Object o) => (object)o == null || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => $"{name} ({GetType().FullName})";
@@ -31,9 +30,7 @@ namespace UnityEngine
         }
 
         /// <summary>Removes the object at the end of the frame.</summary>
-        public static void Destroy(Object obj) => StubEngine.Destroy(obj, 0);
-        /// <summary>Removes the object once <paramref name="t"/> seconds of scaled time have passed.</summary>
-        public static void Destroy(Object obj, float t) => StubEngine.Destroy(obj, t);
+        public static void Destroy(Object obj) => StubEngine.Destroy(obj);
         public static void DestroyImmediate(Object obj) => StubEngine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
@@ -43,13 +40,8 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone.Make(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone.Make(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-            => (T)Clone.Make(original, parent, instantiateInWorldSpace, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => (T)Clone.Make(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Clone.Make(original, parent, true, (position, rotation));
 
         /// <summary>The first component of that type on an active object (in creation order).</summary>
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -136,7 +128,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
 
         /// <summary>This object and its descendants, depth first; inactive ones left out unless asked for.</summary>
@@ -193,11 +184,8 @@ namespace UnityEngine
         internal virtual void OnEngineDetach() { }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -216,8 +204,6 @@ namespace UnityEngine
                     Messages.Call(mb, value ? Messages.OnEnable : Messages.OnDisable);
             }
         }
-
-        public bool isActiveAndEnabled => enabledValue && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -244,11 +230,6 @@ namespace UnityEngine
         {
             foreach (var co in StubEngine.coroutines)
                 if (co.owner == this && co.routine == routine) co.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.Stop();
         }
 
         public void StopAllCoroutines()
@@ -298,7 +279,6 @@ namespace UnityEngine
             set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
 
         static Quaternion FromTo(Vector3 from, Vector3 to)

@@ -57,19 +57,12 @@ namespace UnityEngine
             File.WriteAllText(path, Encoding.UTF8.GetString(ms.ToArray()));
         }
 
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
 
         public static void SetString(string key, string value) => values[key] = value ?? "";
-        public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
 
-        public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0);
         public static float GetFloat(string key, float defaultValue)
             => values.TryGetValue(key, out var v) ? v is float f ? f : v is int i ? i : defaultValue : defaultValue;
     }

@@ -80,21 +80,14 @@ namespace UnityEngine
         public string text => content;
     }
 
-    /// <summary>Plays nothing (isPlaying stays false); keeps its clip and settings.</summary>
+    /// <summary>Plays nothing; keeps its clip.</summary>
     public class AudioSource : Behaviour
     {
-        internal AudioClip lastPlayed;
-        internal bool paused;
-
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
-        public bool loop { get; set; }
-        public bool isPlaying => false;
 
-        public void Play() { lastPlayed = clip; paused = false; }
-        public void PlayOneShot(AudioClip clip) => lastPlayed = clip;
-        public void Stop() => paused = false;
-        public void Pause() => paused = true;
+        public void Play() { }
+        public void PlayOneShot(AudioClip clip) { }
+        public void Stop() { }
     }
 
     public class CanvasGroup : Behaviour

@@ -7,9 +7,7 @@ namespace UnityEngine
 
         /// <summary>The scaled length of this frame; fixedDeltaTime inside FixedUpdate.</summary>
         public static float deltaTime => StubEngine.InFixed ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
@@ -19,16 +17,14 @@ namespace UnityEngine
         {
             scale = 1;
             fixedDeltaTime = 0.02f;
-            time = unscaledTime = timeSinceLevelLoad = 0;
-            unscaledDeltaTime = frameDelta = 1f / 60;
+            time = timeSinceLevelLoad = 0;
+            frameDelta = 1f / 60;
             frameCount = 0;
         }
 
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
             frameDelta = dt * scale;
             time += frameDelta;
             timeSinceLevelLoad += frameDelta;
