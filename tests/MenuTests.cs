@@ -36,7 +36,9 @@ namespace Tests
             Perloader.ins.WatchVideo = new[] { 1, 1, 1, 1, 1 };
             p.Do("quit");
             p.Start();
-            Assert.DoesNotContain("videoRewardsImg", Hub(p));
+            var hub = Hub(p);
+            Assert.Contains("nameText \"Ana\"", hub);
+            Assert.DoesNotContain("videoRewardsImg", hub);
         }
 
         [Fact]

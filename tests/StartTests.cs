@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -21,7 +22,7 @@ namespace Tests
         {
             using var p = new Play();
             p.Do("click btnRandom");
-            var names = File.ReadAllText(Path.Combine(GameHost.Build.DataDir, "names.txt")).Split("\r\n");
+            var names = File.ReadAllText(Path.Combine(GameHost.Build.DataDir, "names.txt")).Split("\r\n", StringSplitOptions.RemoveEmptyEntries);
             Assert.Contains(Perloader.ins.GetComponentInChildren<TMPro.TMP_InputField>(true).text, names);
         }
 
