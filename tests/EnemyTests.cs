@@ -79,8 +79,8 @@ namespace Tests
             var hp = Hero.currenthitPoint;
             WaitUntil(p, () => Hero.currenthitPoint < hp);
             var e5 = Alive<E5Enemy>();
-            // Level 1: each blow deals damage1 9, and the opening one (at 2.5) damage2 14 besides,
-            // the next ones damage1 again.
+            // Level 1: every blow deals damage1 9, then the opening one (at 2.5) damage2 14 more
+            // and the next ones damage1 9 more.
             Assert.Equal(9 + 14, hp - Hero.currenthitPoint);
             Assert.True(Hero.transform.position.x - e5.transform.position.x > 2);
             // Its clip then pushes it on (impulse 4 to the side it faces); the ground's friction
