@@ -187,7 +187,7 @@ void Init(){
         dt = DateTime.Today;
         // A new day clears the five video-watch counters. oldDay is set from the save string, so
         // LoadLocal must run first.
-        if (oldDay != dt.Day)
+        if (oldDay != dt.Year * 10000 + dt.Month * 100 + dt.Day)
         {
             WatchVideo = new int[5];
         }
@@ -798,10 +798,9 @@ void Init(){
         string data = "";
 
 
-        // Only the day of the month is stored. Init compares it with today's day to clear
-        // WatchVideo, so a save made on the same day number in another month counts as the same
-        // day.
-        data += DateTime.Today.Day.ToString() + '|';
+        // The date is stored as yyyymmdd. Init compares it with today's to clear WatchVideo, so
+        // the same day number in another month counts as a new day.
+        data += (DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day).ToString() + '|';
 
         data += Gem.ToString() + '%' + Gold.ToString() + '%' + level.ToString() + '%' + Exp.ToString() + '%' + ExpAll.ToString() + '%' + GoldAll.ToString() + '%' + allEnemyKill.ToString() + '%' + indexHero.ToString() + '|';
 
@@ -1116,7 +1115,7 @@ void Init(){
 
     Debug.Log(savedData);
 
-    // Section indexes here must match the order GetSaveString writes them: 0 day, 1 currency and
+    // Section indexes here must match the order GetSaveString writes them: 0 date, 1 currency and
     // stats, 2 hero stats, 3 skill points and skills, 4 boosters, 5-7 world 1 missions, 8-9
     // achievements, 10-12 daily quests, 13 world 1 best times, 14 rank claims, 15 videos, 16-19
     // investment, 20-22 world 2 missions, 23 name, 24 tutorials, 25 achievement closes, 26 hero 2

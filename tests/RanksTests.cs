@@ -204,9 +204,12 @@ namespace Tests
             Assert.DoesNotContain("claimBtn", row);
             Assert.DoesNotContain("claimBtn", p.Do("click DailyQuestDialog/btnClose", "click dailyQuestBtn", "show dailyQuestItems[1]"));
 
+            // The same day keeps the claims; a save holding only today's day number, as one made
+            // on that day of an earlier month did, brings new quests.
+            Restarted(p);
+            Assert.Equal(1, Q.levelDialyQuestToday[1]);
             p.Do("quit");
-            var yesterday = DateTime.Today.Day == 1 ? 2 : 1;
-            File.WriteAllText(p.Prefs, Regex.Replace(File.ReadAllText(p.Prefs), "(\"SaveData\":\\s*\")\\d+\\|", "${1}" + yesterday + "|"));
+            File.WriteAllText(p.Prefs, Regex.Replace(File.ReadAllText(p.Prefs), "(\"SaveData\":\\s*\")\\d+\\|", "${1}" + DateTime.Today.Day + "|"));
             p.Start();
             p.Do("wait 0.1");
             Assert.Equal(new int[5], Q.levelDialyQuestToday);

@@ -158,7 +158,8 @@ namespace Tests
             p.Start();
             Assert.Equal(1, P.WatchVideo[0]);
             p.Do("quit");
-            File.WriteAllText(p.Prefs, Regex.Replace(File.ReadAllText(p.Prefs), "\"SaveData\": \"\\d+\\|", "\"SaveData\": \"0|"));
+            // A save holding only today's day number was made on that day of an earlier month.
+            File.WriteAllText(p.Prefs, Regex.Replace(File.ReadAllText(p.Prefs), "\"SaveData\": \"\\d+\\|", "\"SaveData\": \"" + DateTime.Today.Day + "|"));
             p.Start();
             p.Do("wait 0.1", "click videoRewardsPackBtn");
             Assert.Equal(new int[5], P.WatchVideo);

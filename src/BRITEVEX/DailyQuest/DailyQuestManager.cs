@@ -40,8 +40,8 @@ namespace BRITEVEX.DailyQuest
         }
 
         /// <summary>
-        /// Only the day of the month is compared with Perloader.ins.oldDay. For example, the 5th of
-        /// one month and the 5th of the next count as the same day and keep the old picks.
+        /// Today's date as yyyymmdd is compared with Perloader.ins.oldDay, the saved one. For
+        /// example, the 5th of one month and the 5th of the next are different days.
         /// </summary>
         public void CallRandomDailyQuest()
         {
@@ -51,7 +51,7 @@ namespace BRITEVEX.DailyQuest
             Debug.Log(time.Day + ("current date"));
             // A new day rerolls the quests and clears progress; the same day rebuilds the list
             // from the stored indices.
-            if (time.Day != Perloader.ins.oldDay)
+            if (time.Year * 10000 + time.Month * 100 + time.Day != Perloader.ins.oldDay)
             {
                 RandomDailyQuest();
             }
