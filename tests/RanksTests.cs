@@ -81,9 +81,13 @@ namespace Tests
             Assert.Contains("monsterKilledText \"40\"", stats);
             Assert.Contains("textStarWorld1 \"6/90\"", stats);
             Assert.Contains("textStarWorld2 \"2/90\"", stats);
+            Assert.DoesNotContain("achievement1", stats);
             A.valueReallyAchievement[(int)Achievementype.TotalGameWon] = 0;
+            A.achievenment3Close[0] = 2;
             stats = p.Do("click toogleRank", "click toogleStats", "show statsFrame");
             Assert.Contains("winPerText \"0%\"", stats);
+            // A badge slot filled since the last opening shows its achievement.
+            Assert.Equal("achievementSprites[2]", Play.Find("achievement1").GetComponent<UnityEngine.UI.Image>().sprite.name);
         }
 
         static string Board(Play p)

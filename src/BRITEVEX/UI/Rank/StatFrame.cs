@@ -235,6 +235,7 @@ namespace BRITEVEX.UI.Rank
             // World 3 always shows zero stars.
             textStarWorld3.text = "0/90";
             //achievement
+            btnAchievement.onClick.RemoveListener(OpenAchievement);
             btnAchievement.onClick.AddListener(OpenAchievement);
             // Activating the panel before the badges means an exception from a bad sprite index
             // still leaves the panel visible.
@@ -246,8 +247,8 @@ namespace BRITEVEX.UI.Rank
                 achievement1.gameObject.SetActive(false);
             }else
             {
-                // Once hidden, a slot is never reactivated in this method, so it stays hidden on
-                // later calls even when the slot is filled.
+                // A slot hidden on an earlier call is shown again once it is filled.
+                achievement1.gameObject.SetActive(true);
                 achievement1.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[0]];
             }
             if (AchievementManager.ins.achievenment3Close[1] == 0)
@@ -255,6 +256,7 @@ namespace BRITEVEX.UI.Rank
                 achievement2.gameObject.SetActive(false);
             }else
             {
+                achievement2.gameObject.SetActive(true);
                 achievement2.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[1]];
             }
             if (AchievementManager.ins.achievenment3Close[2] == 0)
@@ -262,6 +264,7 @@ namespace BRITEVEX.UI.Rank
                 achievement3.gameObject.SetActive(false);
             }else
             {
+                achievement3.gameObject.SetActive(true);
                 achievement3.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[2]];
             }
 
