@@ -35,8 +35,9 @@ namespace BRITEVEX.UI.Rank
 		}
 		public override void Show()
 		{
-			// The rank frame is shown every time the dialog opens, whatever the current toggle
-			// state is.
+			// The rank frame is shown every time the dialog opens; its toggle is switched back on,
+			// which turns the stats toggle and frame off.
+			toogleRank.isOn = true;
 			rankFrame.Show();
 			base.Show();
 		}
