@@ -97,6 +97,9 @@ namespace BRITEVEX.UI.LeaderBoardDialog
                 {
                     listBossFirebase = new List<object>();
                 }
+                // Firebase may run the handler more than once (first on cached data), so each run
+                // refills the list from empty.
+                _data.Clear();
 
                 foreach (var child in listBossFirebase)
                 {
