@@ -47,6 +47,7 @@ namespace BRITEVEX.Investment
                     int indexDayView1 = 7 - day;
                     Debug.Log(indexDayView1.ToString());
                     btnClaim.gameObject.SetActive(true);
+                    btnClaim.interactable = true;
                     imgDone.gameObject.SetActive(false);
                     // The current day's row gets the highlighted background.
                     if (indexDayView1 == dataIndex + 1)
@@ -87,6 +88,7 @@ namespace BRITEVEX.Investment
                     gemText.text = "70";                   
                     int indexDayView2 = 30 - day;
                     btnClaim.gameObject.SetActive(true);
+                    btnClaim.interactable = true;
                     imgDone.gameObject.SetActive(false);
                     if (indexDayView2 == dataIndex + 1)
                     {
@@ -119,9 +121,12 @@ namespace BRITEVEX.Investment
                         imgDone.gameObject.SetActive(true);
                         
                     }
-                    // Runs for every row that did not return early, so the background set above is
-                    // reset to the plain sprite.
-                    panelAll.sprite = spriteAll[0];
+                    // Rows that did not return early get the plain sprite, except the current day,
+                    // which keeps its highlight as with type 1.
+                    if (indexDayView2 != dataIndex + 1)
+                    {
+                        panelAll.sprite = spriteAll[0];
+                    }
                     break;
             }
         }
