@@ -154,12 +154,14 @@ public class Perloader : MonoBehaviour {
 
     void Start()
     {
-        // A single shared instance is kept in ins and survives scene loads.
+        // A single shared instance is kept in ins and survives scene loads; a duplicate destroys
+        // itself and stops here.
         if(ins == null)
     {
         ins = this;
     }else {
         Destroy(gameObject);
+        return;
     }
     DontDestroyOnLoad(gameObject);
 
