@@ -26,7 +26,8 @@ namespace BRITEVEX.UI.InGame
         public void Show()
         {
             gameObject.SetActive(true);
-            // The gold button is only disabled here and never re-enabled in this class.
+            // The gold button follows the gold on each Show.
+            goldRevive.interactable = true;
             if(Perloader.ins.Gold<1000)
             {
                 goldRevive.interactable = false;
