@@ -600,14 +600,14 @@ namespace BRITEVEX.UI.Upgrade
                         
                         if (Perloader.ins.indexHero == 0)
                         {
-                            if (Perloader.ins.SkillLevel[numberSkill - 1] > 0)
+                            if (Perloader.ins.SkillLevel[numberSkill - 2] > 0)
                             {                              
                                 UnLockLine(numberSkill - 1);
                             }
                         }
                         else if (Perloader.ins.indexHero == 1)
                         {
-                            if (Perloader.ins.SkillLevelHero2[numberSkill - 1] > 0)
+                            if (Perloader.ins.SkillLevelHero2[numberSkill - 2] > 0)
                             {                              
                                 UnLockLine(numberSkill - 1);
                             }
