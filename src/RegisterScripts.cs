@@ -17,10 +17,10 @@ public class RegisterScripts : MonoBehaviour
 
     private void Start()
     {
-        // Names are split on Windows line endings only; a file saved with bare newlines yields a
-        // single entry holding every name.
-        string[] tempArr = new string[1] { "\r\n" };
-        names = assetName.text.Split(tempArr, System.StringSplitOptions.None);
+        // Names are split on Windows or bare line endings; empty lines, such as after the last
+        // name, are dropped.
+        string[] tempArr = new string[2] { "\r\n", "\n" };
+        names = assetName.text.Split(tempArr, System.StringSplitOptions.RemoveEmptyEntries);
         btnRandom.onClick.AddListener(OnRandom);
     }
     /// <summary>
@@ -28,13 +28,12 @@ public class RegisterScripts : MonoBehaviour
     /// </summary>
     private void OnRandom()
     {
-        // Random.Range with ints excludes the upper bound, so the last two entries are never
-        // picked, e.g. with 10 entries only indexes 0..7 are possible.
-        int temp = Random.Range(0, names.Length - 2);
+        // Random.Range with ints excludes the upper bound, so every name can be picked.
+        int temp = Random.Range(0, names.Length);
         // Only one reroll is made, so the same name can still repeat twice in a row.
         if (temp == lastIndex)
         {
-            temp = Random.Range(0, names.Length - 2);
+            temp = Random.Range(0, names.Length);
         }
         inputText.text = names[temp];
         lastIndex = temp;
