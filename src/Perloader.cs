@@ -137,7 +137,8 @@ public class Perloader : MonoBehaviour {
         set
         {
             exp = value;
-            if (exp >= CONSTANTS.ExpLevel[level - 1])
+            // The last rank has no next one, so its exp keeps adding up.
+            if (level < CONSTANTS.ExpLevel.Length && exp >= CONSTANTS.ExpLevel[level - 1])
             {
                 // OnRankUp fires after level has already been incremented, so listeners see the
                 // new rank.

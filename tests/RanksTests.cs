@@ -62,6 +62,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLastRankKeepsGainingExp()
+        {
+            using var p = new Play();
+            p.Register();
+            Perloader.ins.level = 19;
+            Perloader.ins.Exp += 40000;
+            Perloader.ins.Exp += 10;
+            Assert.Equal(new[] { 19, 40010 }, new[] { Perloader.ins.level, Perloader.ins.Exp });
+            Assert.Contains("rankText \"General\"", p.Do("click rankBtn", "click toogleStats", "show statsFrame"));
+        }
+
+        [Fact]
         public void StatsShowWinsRateKillsAndStars()
         {
             using var p = new Play();
