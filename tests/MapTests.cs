@@ -146,6 +146,13 @@ namespace Tests
             Assert.True(Open("cellMapsWorld2[0]"));
             Assert.Contains("backBtn", map);
             Assert.DoesNotContain("nextBtn", map);
+
+            // World 1 viewed on Crazy, the map closed and shown again: world 2 still opens on Normal.
+            map = p.Do("click backBtn", "click toggleDiff[2]", "click MapScreen/btnClose", "click fightBtn", "show MapScreen");
+            Assert.Contains("mapObject[1]", map);
+            Assert.Contains("toggleDiff[0] [toggle on]", map);
+            Assert.Equal(CONSTANTS.Difficulty.Normal, LevelManager.ins.diff);
+            Assert.Equal(CONSTANTS.Difficulty.Normal, LevelManager.ins.maxDiff);
         }
 
         [Fact]

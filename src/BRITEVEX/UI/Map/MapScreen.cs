@@ -75,12 +75,12 @@ namespace BRITEVEX.UI.Map
         }
 
         /// <summary>
-        /// Rebuilds the current world's map from saved progress. number is not reset here, so a
-        /// value left from an earlier world or call stays in place when no entry in this world is
-        /// positive.
+        /// Rebuilds the current world's map from saved progress. number is reset first so a value
+        /// left from an earlier world or call does not leak in.
         /// </summary>
         public void InitScreen()
         {
+            number=0;
             if (LevelManager.ins.indexWorld == 1)
             {
                 if (holdObject != null)
