@@ -153,6 +153,17 @@ namespace Tests
             Assert.Contains("toggleDiff[0] [toggle on]", map);
             Assert.Equal(CONSTANTS.Difficulty.Normal, LevelManager.ins.diff);
             Assert.Equal(CONSTANTS.Difficulty.Normal, LevelManager.ins.maxDiff);
+
+            // World 2 cleared on every difficulty: the map shows Crazy and its missions open.
+            foreach (var w in new[] { Perloader.ins.World2Mission_Normal, Perloader.ins.World2Mission_Hard, Perloader.ins.World2Mission_Crazy })
+                for (int i = 0; i < 10; i++) w[i] = 3;
+            p.Do("quit");
+            p.Start();
+            map = p.Do("click fightBtn", "show MapScreen");
+            Assert.Contains("toggleDiff[2] [toggle on]", map);
+            Assert.Equal("mapOpenOrNot[0]", Sprite("cellMapsWorld2[9]/mapOpen"));
+            p.Do("click cellMapsWorld2[3]/button");
+            Assert.True(Play.Shown("PlayGameDialog"));
         }
 
         [Fact]

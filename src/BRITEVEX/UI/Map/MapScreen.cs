@@ -190,7 +190,7 @@ namespace BRITEVEX.UI.Map
                 else
                 {
                     // Crazy is finished in world 1, so the map moves to world 2 and rebuilds
-                    // through a recursive call. World 2 has no matching branch, so this recursion
+                    // through a recursive call. World 2 does not recurse, so this recursion
                     // happens only once.
                     LevelManager.ins.indexWorld = 2;
                     InitScreen();
@@ -290,6 +290,13 @@ namespace BRITEVEX.UI.Map
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap2(CONSTANTS.Difficulty.Crazy);
                     cellMapsWorld2[number - 20 + 1].OpenLight();
+                }
+                else
+                {
+                    // Crazy is finished in world 2 too: the map stays on Crazy with no mission lit.
+                    toggleDiff[2].isOn = true;
+                    LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
+                    InitMap2(CONSTANTS.Difficulty.Crazy);
                 }
                 #endregion
             }
