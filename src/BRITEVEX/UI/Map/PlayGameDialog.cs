@@ -86,7 +86,7 @@ namespace BRITEVEX.UI.Map
 			OnClickBooster(-1);
 			DefaultCountBooster();
 			DefaultMission();
-            nameLevel.text = "Lagash World 1-" + LevelManager.ins.indexMap;
+            nameLevel.text = "Lagash World " + LevelManager.ins.indexWorld + "-" + LevelManager.ins.indexMap;
 			base.Show();
 		}
 		void DefaultCountBooster()
