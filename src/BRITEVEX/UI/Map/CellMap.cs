@@ -34,6 +34,7 @@ namespace BRITEVEX.UI.Map
             if (isTutorials)
             {
                 {
+                    button.onClick.RemoveListener(OpenDialogFight);
                     button.onClick.AddListener(OpenDialogFight);
 
                 }
@@ -65,8 +66,9 @@ namespace BRITEVEX.UI.Map
         public void OpenLight()
         {
             lightObj.SetActive(true);
-            // UnityEvent.AddListener does not dedupe. Each call adds one more handler, so repeated
-            // calls can open the dialog more than once per click.
+            // UnityEvent.AddListener does not dedupe, so the handler is removed first and a click
+            // opens the dialog once however often the tile is lit or unlocked.
+            button.onClick.RemoveListener(OpenDialogFight);
             button.onClick.AddListener(OpenDialogFight);
         }
         public void OffLight()
@@ -169,6 +171,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
         }
@@ -261,6 +264,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
 
