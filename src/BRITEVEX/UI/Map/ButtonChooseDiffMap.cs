@@ -31,9 +31,9 @@ namespace BRITEVEX.UI.Map
         private void Start()
         {
             toggleChoose = GetComponent<Toggle>();
-            // The listener fires on both switching on and off, so ChooseDiff also runs when this
-            // toggle is turned off.
-            toggleChoose.onValueChanged.AddListener((on) => { ChooseDiff(); });
+            // The listener fires on both switching on and off; ChooseDiff runs only when this
+            // toggle is turned on.
+            toggleChoose.onValueChanged.AddListener((on) => { if (on) ChooseDiff(); });
         }
         /// <summary>
         /// check difficulti
