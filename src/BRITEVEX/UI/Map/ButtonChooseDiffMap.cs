@@ -73,12 +73,16 @@ namespace BRITEVEX.UI.Map
         /// </summary>
         private string CheckDiff()
         {
-            // Names the prerequisite mode: Hard needs normal, anything else is reported as needing
-            // hard.
+            // Names the prerequisite mode: Hard needs normal, Crazy needs hard, and Normal, blocked
+            // only in a world beyond the current one, needs the previous world's crazy.
             string diff1 = string.Empty;
             if(diff == CONSTANTS.Difficulty.Hard)
             {
                 diff1 = "normal";
+            }
+            else if(diff == CONSTANTS.Difficulty.Normal)
+            {
+                diff1 = "crazy";
             }
             else
             {
