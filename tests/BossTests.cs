@@ -178,6 +178,10 @@ namespace Tests
             Assert.Equal(db.damage2, NextHit(p), 3);
             Assert.True(In(b20, "Attack_Run"));
             Assert.Equal(db.damage3, NextHit(p), 3);
+            // The charge ends that volley: after the next charge too it swings, with no far attack left.
+            WaitUntil(p, () => In(b20, "Attack_Run"), 15);
+            WaitUntil(p, () => In(b20, "Attack") || In(b20, "Attack2"), 3);
+            Assert.True(In(b20, "Attack"));
 
             // Below half its hit points it changes form: the rage layer takes over.
             b20.TakeDamage(HitPoint(b20) * 0.6f, false, false);
@@ -193,6 +197,22 @@ namespace Tests
             p.Do("wait 1.6");
             Assert.False(Play.Shown("barBoss"));
             Assert.True(Play.Shown("panelWin"));
+        }
+
+        [Fact]
+        public void B20ChargesAfterABarrageThatFindsNoHero()
+        {
+            using var p = Boss<B20Enemy>(2, 10, out var b20);
+            Bare();
+            var db = ((B20DB[])GameHost.Build.Get(b20, "dblv"))[b20.level - 1];
+            b20.TakeDamage(HitPoint(b20) * 0.6f, false, false);
+            WaitUntil(p, () => b20.anim.GetLayerWeight(1) == 1, 3);
+            // Its rage blow fells the hero, so no laser hits: it charges, and reaches the revived hero.
+            Hero.currenthitPoint = 1;
+            WaitUntil(p, () => Play.Shown("panelRevive"), 10);
+            WaitUntil(p, () => In(b20, "Attack_Run", 1), 20);
+            p.Do("click watchVideoRevive");
+            Assert.Equal(db.damage3 * 1.2f, NextHit(p), 3);
         }
     }
 }

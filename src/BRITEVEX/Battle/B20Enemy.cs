@@ -136,8 +136,8 @@ namespace BRITEVEX.Battle
             speedLazer = Extensions.MoveSpeed(dblv[level - 1].speedLaser);
             base.LauchEnemy(level, diff, isSpawnHealth);
             ShowBarHitPoint();
-            // Holds one Step2 instance so ProjectOnHit can stop it. StartCoroutine calls elsewhere
-            // create new instances that this handle does not reference.
+            // Holds the Step2 instance that ProjectOnHit stops. OnHitAttack stores each Step2 that
+            // it starts here.
             coroutine = Step2();
         }
 
@@ -282,7 +282,7 @@ namespace BRITEVEX.Battle
                         heroPlayer.TakeDamage(damage, false);
                         isAttack2 = true;
                         countStep1 = 0;
-                        StartCoroutine(Step2());
+                        StartCoroutine(coroutine = Step2());
                         return;
                     }
                 }
@@ -290,7 +290,7 @@ namespace BRITEVEX.Battle
                 {
                     isAttack2 = true;
                     countStep1 = 0;
-                    StartCoroutine(Step2());
+                    StartCoroutine(coroutine = Step2());
                 }
             }
             else
@@ -535,6 +535,7 @@ namespace BRITEVEX.Battle
             if (isAttack2MoHit == false)
             {
                 anim.SetTrigger("RunAttackRage");
+                isAttack2Rage = false;
             }
             else
             {
@@ -542,8 +543,7 @@ namespace BRITEVEX.Battle
                 yield return new WaitForSeconds(2.5f);
                 transform.position = heroPlayer.transform.position;
                 anim.SetTrigger("Appear");
-                // Only the teleport branch clears isAttack2Rage. After the charge branch it stays
-                // set, which blocks MoveAndAttack in phase two.
+                // Both branches clear isAttack2Rage, which gives control back to MoveAndAttack.
                 isAttack2Rage = false;
             }
             yield return null;
