@@ -144,12 +144,12 @@ namespace BRITEVEX.Battle
         public override void Move()
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
-            float speed = runSpeed * Time.deltaTime;
+            float speed = RunSpeed * Time.deltaTime;
             // Chasing stops 1.25 units inside AttackRange, closer than the range that triggers
             // attacks.
             if (Mathf.Abs(distance) >= AttackRange - 1.25f)
             {
-                if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false ||
+                if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false &&
                     anim.GetCurrentAnimatorStateInfo(1).IsTag("Attack") == false)
                 {
                     transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), speed);
@@ -279,7 +279,7 @@ namespace BRITEVEX.Battle
                 {
                     if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                     {
-                        heroPlayer.TakeDamage(damage, false);
+                        heroPlayer.TakeDamage(Damage1, false);
                         isAttack2 = true;
                         countStep1 = 0;
                         StartCoroutine(coroutine = Step2());
@@ -302,7 +302,7 @@ namespace BRITEVEX.Battle
                     {
                         // In phase two, only a landed melee hit leads to the Step3 teleport. A
                         // miss does nothing more.
-                        heroPlayer.TakeDamage(damage, false);
+                        heroPlayer.TakeDamage(Damage1, false);
                         StartCoroutine(Step3());
                         isAttack2Rage = true;
                     }
@@ -375,7 +375,7 @@ namespace BRITEVEX.Battle
                 }
                 else
                 {
-                    posXTao = transform.position.x - 5;
+                    posXTao = transform.position.x - distance;
                     if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
                     {
                         posXTao = CONSTANTS.gate3_1.x + 0.5f;
@@ -460,7 +460,7 @@ namespace BRITEVEX.Battle
                 }
                 else
                 {
-                    posXTao = transform.position.x - 5;
+                    posXTao = transform.position.x - distance;
                     if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
                     {
                         posXTao = CONSTANTS.gate3_1.x + 0.5f;
