@@ -15,7 +15,7 @@ namespace Tests
         /// <summary>The boss level of the map with its boss only (the other slots of the level data
         /// emptied): the first two checkpoints end at once and the boss comes last, at its gate.
         /// Returns once it stands by the hero, who has walked on (the camera following) to the
-        /// middle of the last section and waits there.</summary>
+        /// middle of the last section and waits there. The boss's warning shows as it comes.</summary>
         static Play Boss<T>(int world, int map, out T boss) where T : UnitEnemyObject
         {
             var p = new Play(seed: 1);
@@ -34,6 +34,7 @@ namespace Tests
             p.Do("stick 0");
             for (int i = 0; i < 60 && Object.FindObjectOfType<T>() == null; i++) p.Do("wait 0.5");
             boss = Object.FindObjectOfType<T>();
+            Assert.True(Play.Find("whenBoss").GetComponent<CanvasGroup>().alpha > 0);
             for (int i = 0; i < 60 && Distance(boss) > boss.AttackRange + 0.1f; i++) p.Do("wait 0.25");
             Assert.True(Distance(boss) <= boss.AttackRange + 0.1f);
             return p;

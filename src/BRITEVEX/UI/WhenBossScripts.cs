@@ -20,13 +20,13 @@ namespace BRITEVEX.UI
             {
                 return;
             }
-            // Alpha is driven by Time.time since startup, not by time since Open.
-            fadeGr.alpha = 1f - Time.time;
-            if (Time.time > minimumLogotime && loadTime != 0f)
+            // Alpha is driven by the time since loadTime, which Open sets.
+            fadeGr.alpha = 1f - (Time.time - loadTime);
+            if (Time.time - loadTime > minimumLogotime && loadTime != 0f)
             {
-                // Once past minimumLogotime, alpha rises one per second. At 1 the group is hidden
-                // and Update stops working again.
-                fadeGr.alpha = Time.time - minimumLogotime;
+                // Once minimumLogotime has passed since loadTime, alpha rises one per second. At 1
+                // the group is hidden and Update stops working again.
+                fadeGr.alpha = Time.time - loadTime - minimumLogotime;
                 if (fadeGr.alpha >= 1)
                 {
                     fadeGr.alpha = 0f;
