@@ -22,8 +22,8 @@ public class BackgroundScripts : MonoBehaviour
     {
         float dis1 = Camera.main.transform.position.x - this.temCamera;
         
-        // A camera 10 units from its start x puts the layer 2 units past that x.
-        float newPos = this.temCamera + dis1/5f;
+        // A camera 10 units from its start x puts the layer 2 units past its own start x.
+        float newPos = this.temCamera + this.offset + dis1/5f;
         // A t of 1 snaps straight onto newPos; z is always set to 0.
         this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(newPos, this.transform.position.y, 0), 1f );
     }

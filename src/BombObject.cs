@@ -6,7 +6,7 @@ public class BombObject : MonoBehaviour
     private Transform groundCheck;
     [SerializeField]
     private LayerMask grLayerMask;
-    private float groundCheckRadius;
+    private float groundCheckRadius = 0.05f;
     [SerializeField]
     private float speedRotation = 50.0f;
     // Start is called before the first frame update
