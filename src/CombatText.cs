@@ -41,11 +41,11 @@ public class CombatText : MonoBehaviour
             {
                 // A crit pulses around 0.015 in steps of 0.001 per frame, so the pace depends on
                 // frame rate.
-                transform.localScale = new Vector3(transform.localScale.x + 0.001f, transform.localScale.x + 0.001f, transform.localRotation.z);
+                transform.localScale = new Vector3(transform.localScale.x + 0.001f, transform.localScale.x + 0.001f, transform.localScale.z);
             }
             else if (transform.localScale.x >= 0.015f)
             {
-                transform.localScale = new Vector3(transform.localScale.x - 0.001f, transform.localScale.x - 0.001f, transform.localRotation.z);
+                transform.localScale = new Vector3(transform.localScale.x - 0.001f, transform.localScale.x - 0.001f, transform.localScale.z);
             }
         }
 

@@ -35,6 +35,7 @@ namespace BRITEVEX.Battle
                 if (lifetime < 0f)
                 {
                     DestroyItSelf();
+                    return;
                 }
             }
 
