@@ -136,20 +136,20 @@ namespace BRITEVEX.Battle
             speedLazer = Extensions.MoveSpeed(dblv[level - 1].speedLaser);
             base.LauchEnemy(level, diff, isSpawnHealth);
             ShowBarHitPoint();
-            // Holds one Step2 instance so ProjectOnHit can stop it. StartCoroutine calls elsewhere
-            // create new instances that this handle does not reference.
+            // Holds the Step2 instance that ProjectOnHit stops. OnHitAttack stores each Step2 that
+            // it starts here.
             coroutine = Step2();
         }
 
         public override void Move()
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
-            float speed = runSpeed * Time.deltaTime;
+            float speed = RunSpeed * Time.deltaTime;
             // Chasing stops 1.25 units inside AttackRange, closer than the range that triggers
             // attacks.
             if (Mathf.Abs(distance) >= AttackRange - 1.25f)
             {
-                if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false ||
+                if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false &&
                     anim.GetCurrentAnimatorStateInfo(1).IsTag("Attack") == false)
                 {
                     transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), speed);
@@ -279,10 +279,10 @@ namespace BRITEVEX.Battle
                 {
                     if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                     {
-                        heroPlayer.TakeDamage(damage, false);
+                        heroPlayer.TakeDamage(Damage1, false);
                         isAttack2 = true;
                         countStep1 = 0;
-                        StartCoroutine(Step2());
+                        StartCoroutine(coroutine = Step2());
                         return;
                     }
                 }
@@ -290,7 +290,7 @@ namespace BRITEVEX.Battle
                 {
                     isAttack2 = true;
                     countStep1 = 0;
-                    StartCoroutine(Step2());
+                    StartCoroutine(coroutine = Step2());
                 }
             }
             else
@@ -302,7 +302,7 @@ namespace BRITEVEX.Battle
                     {
                         // In phase two, only a landed melee hit leads to the Step3 teleport. A
                         // miss does nothing more.
-                        heroPlayer.TakeDamage(damage, false);
+                        heroPlayer.TakeDamage(Damage1, false);
                         StartCoroutine(Step3());
                         isAttack2Rage = true;
                     }
@@ -375,7 +375,7 @@ namespace BRITEVEX.Battle
                 }
                 else
                 {
-                    posXTao = transform.position.x - 5;
+                    posXTao = transform.position.x - distance;
                     if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
                     {
                         posXTao = CONSTANTS.gate3_1.x + 0.5f;
@@ -460,7 +460,7 @@ namespace BRITEVEX.Battle
                 }
                 else
                 {
-                    posXTao = transform.position.x - 5;
+                    posXTao = transform.position.x - distance;
                     if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
                     {
                         posXTao = CONSTANTS.gate3_1.x + 0.5f;
@@ -535,6 +535,7 @@ namespace BRITEVEX.Battle
             if (isAttack2MoHit == false)
             {
                 anim.SetTrigger("RunAttackRage");
+                isAttack2Rage = false;
             }
             else
             {
@@ -542,8 +543,7 @@ namespace BRITEVEX.Battle
                 yield return new WaitForSeconds(2.5f);
                 transform.position = heroPlayer.transform.position;
                 anim.SetTrigger("Appear");
-                // Only the teleport branch clears isAttack2Rage. After the charge branch it stays
-                // set, which blocks MoveAndAttack in phase two.
+                // Both branches clear isAttack2Rage, which gives control back to MoveAndAttack.
                 isAttack2Rage = false;
             }
             yield return null;
