@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using BRITEVEX.Battle;
 using BRITEVEX.Contans;
 using UnityEngine;
@@ -165,6 +166,30 @@ namespace Tests
             Assert.Equal(demon.transform.position.x, hero.transform.position.x, 1);
             // The hero's skill 4 timer stood still while the demon fought; its cover says so.
             Assert.Matches("coolDown \\[fill 0\\.9", p.Do("show btnSkill4"));
+        }
+
+        [Fact]
+        public void DemonsHitAsHardFacingLeft()
+        {
+            // Demon 1's skills 3 and 2 and demon 2's skill 3: a blow (or tick) on an enemy behind
+            // deals twice the skill damage, as ahead.
+            foreach (var (hero, skills) in new[] { (0, new[] { 3, 2 }), (1, new[] { 3 }) })
+            {
+                using var p = Battle(() => { Perloader.ins.indexHero = hero; Perloader.ins.SkillLevel[16] = 1; Perloader.ins.SkillLevelHero2[16] = 1; });
+                var demon = Demon(p);
+                p.Do("stick -1", "wait 0.1", "stick 0");
+                Assert.False(demon.isFacingRight);
+                float twice = 2 * (float)typeof(UnitHeroObject).GetProperty("DamageSkill2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(demon);
+                foreach (var skill in skills)
+                {
+                    var e = M1(-1.5f);
+                    p.Do("wait 0.1");
+                    Press(p, "btnSkill" + skill);
+                    for (int i = 0; i < 30 && Hp(e) == 92; i++) p.Do("wait 0.05");
+                    Assert.Equal(twice, 92 - Hp(e), 3);
+                    p.Do("wait 2.5");
+                }
+            }
         }
 
         [Fact]

@@ -172,8 +172,7 @@ namespace BRITEVEX.Battle {
 						if(isFacingRight) {
 							if(list[i].transform.position.x - transform.position.x > 0) {
 								if(list[i].transform.position.x - transform.position.x < 6) {
-									// Facing right deals DamageSkill2 * 2 here, while facing left
-									// deals DamageSkill2.
+									// Either side deals DamageSkill2 * 2.
 									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
@@ -181,7 +180,7 @@ namespace BRITEVEX.Battle {
 						else {
 							if((transform.position.x - list[i].transform.position.x) > 0) {
 								if(transform.position.x - list[i].transform.position.x < 6) {
-									list[i].TakeDamage(DamageSkill2, false, false, false);
+									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
 						}

@@ -184,8 +184,8 @@ namespace BRITEVEX.Battle
                     for (int i = 0; i < listEnemy.Count; i++)
                     {
                         // Hits enemies strictly ahead and less than 4 units away on x. Y is
-                        // ignored, so height makes no difference. Facing right deals DamageSkill2
-                        // * 2, while facing left deals only DamageSkill2.
+                        // ignored, so height makes no difference. Either way it deals
+                        // DamageSkill2 * 2.
                         if (this.isFacingRight)
                         {
                             if (listEnemy[i].transform.position.x - this.transform.position.x > 0)
@@ -202,7 +202,7 @@ namespace BRITEVEX.Battle
                             {
                                 if (this.transform.position.x - listEnemy[i].transform.position.x < 4)
                                 {
-                                    listEnemy[i].TakeDamage(this.DamageSkill2, false, false, false);
+                                    listEnemy[i].TakeDamage(this.DamageSkill2 * 2, false, false, false);
                                 }
                             }
                         }
@@ -439,8 +439,8 @@ namespace BRITEVEX.Battle
         }
 
         /// <summary>
-        /// Hits every living enemy on the facing side, at any range. Like Skill2, facing right
-        /// deals double DamageSkill2.
+        /// Hits every living enemy on the facing side, at any range. Like Skill2, it deals double
+        /// DamageSkill2.
         /// </summary>
         public override void Skill3Demon()
         {
@@ -458,7 +458,7 @@ namespace BRITEVEX.Battle
                 {
                     if (listEnemy[i].transform.position.x < this.transform.position.x)
                     {
-                        listEnemy[i].TakeDamage(DamageSkill2, false, false, false);
+                        listEnemy[i].TakeDamage(DamageSkill2 * 2, false, false, false);
                     }
                 }
             }
