@@ -257,13 +257,16 @@ namespace Tests
             Assert.True(Hp(a) < 92 && Hp(b) < 92);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<BallSkill1Demon2>());
 
+            // A tower among the enemies the pull takes is passed over; the rest are pulled.
+            var tower = SpawnEnemyManager.ins.SpawnEnemy2(CONSTANTS.EnemyName.T1, 1, Hero.transform.position + new Vector3(3, 0, 0));
             var pulled = M1(4);
-            float x = pulled.transform.position.x;
+            float x = pulled.transform.position.x, towerX = tower.transform.position.x;
             p.Do("wait 0.1");
             Press(p, "btnSkill2");
             p.Do("wait 1");
             Assert.True(pulled.transform.position.x < x - 1);
             Assert.True(Hp(pulled) < 92);
+            Assert.Equal(towerX, tower.transform.position.x);
         }
 
         [Fact]

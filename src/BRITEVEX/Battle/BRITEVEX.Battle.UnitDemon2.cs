@@ -130,11 +130,9 @@ namespace BRITEVEX.Battle {
 			// in OnSkill2, not refreshed each frame.
 			if(anim.GetCurrentAnimatorStateInfo(0).IsName("Skill2")) {
 				for(int i = 0; i < listEnemys.Count; i++) {
-					// Meeting a tower or a boss-type enemy returns from Update entirely, so later
-					// enemies in the list are not pulled this frame and the clamp at the end of
-					// Update is skipped.
+					// A tower or a boss-type enemy is passed over; the rest are still pulled.
 					if(listEnemys[i].type == EnemyType.Tower || listEnemys[i].typeBeHitDown == TypeBeHitDown.Boss) {
-						return;
+						continue;
 					}
 
 					Vector2 position = isFacingRight ? skill2Right.position : skill2Left.position;
