@@ -245,6 +245,24 @@ namespace Tests
         }
 
         [Fact]
+        public void Hero2CriticalHitRaisesOnlyItsOwnBlow()
+        {
+            using var p = Battle(() => Perloader.ins.indexHero = 1);
+            var pair = new[] { M1(0.3f), M1(0.6f) };
+            p.Do("wait 0.1");
+            // The tenth hit of a combo is critical (40% more); the swing's other enemy takes the
+            // plain blow.
+            BattleManager.ins.comboEnemy = 10;
+            GameHost.Build.Set(BattleManager.ins, "timeCombo", 0f);
+            p.Do("press btnAttack");
+            for (int i = 0; i < 30 && pair.All(e => Hp(e) == 92); i++) p.Do("wait 0.05");
+            p.Do("release btnAttack");
+            float damage = (float)GameHost.Build.Get(Hero, "damageWeapon1");
+            Assert.Equal(damage * 1.4f, 92 - Hp(pair[0]), 3);
+            Assert.Equal(damage, 92 - Hp(pair[1]), 3);
+        }
+
+        [Fact]
         public void Hero2DemonThrowsBallsAndPulls()
         {
             using var p = Battle(() => { Perloader.ins.indexHero = 1; Perloader.ins.SkillLevelHero2[16] = 1; });

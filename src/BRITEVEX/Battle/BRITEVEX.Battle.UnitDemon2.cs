@@ -281,14 +281,14 @@ namespace BRITEVEX.Battle {
 			for(int i = 0; i < listEnemy.Count; i++) {
 				if(Vector3.Distance(this.transform.position, listEnemy[i].transform.position) < 0.75f) {
 					bool isCrit = IsCrit();
+					float hitDamage = damage;
 					if(isCrit) {
-						// A crit raises the shared damage variable by 40% for every later target
-						// in the same swing too. For example, 10 becomes 14 after one crit, then
-						// 19.6 after a second.
-						damage += damage * 0.4f;
+						// A crit raises this target's blow by 40%, so 10 becomes 14; the other
+						// targets of the swing take their own blow.
+						hitDamage += damage * 0.4f;
 					}
 
-					listEnemy[i].TakeDamage(damage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false);
+					listEnemy[i].TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false);
 					// enemyTakeDown is cleared and then refilled with the latest target, so the
 					// flag passed to TakeDamage is true only when the same enemy was the most
 					// recent one hit.
@@ -328,11 +328,12 @@ namespace BRITEVEX.Battle {
 
 					UnitEnemyObject enemy = collider.GetComponent<UnitEnemyObject>();
 					bool isCrit = IsCrit();
+					float hitDamage = damage;
 					if(isCrit) {
-						damage += damage * 0.4f;
+						hitDamage += damage * 0.4f;
 					}
 
-					enemy.TakeDamage(damage, isCrit, enemyTakeDown.Contains(enemy), false);
+					enemy.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(enemy), false);
 					enemyTakeDown.Clear();
 					enemyTakeDown.Add(enemy);
 				}

@@ -416,9 +416,8 @@ namespace BRITEVEX.Battle
 
         /// <summary>
         /// Hits enemies within 0.75 of the hero, then the rest in an x-by-y box at the rope bone,
-        /// without hitting anyone twice. A crit raises the shared damage variable by 40 percent, so
-        /// later targets in the same call inherit it. For example, 100 becomes 140, and after a
-        /// second crit it becomes 196.
+        /// without hitting anyone twice. A crit raises that target's blow by 40 percent, so 100
+        /// becomes 140; the other targets take their own blow.
         /// </summary>
         public override void LauchAttack(float damage, float x, float y)
         {
@@ -429,11 +428,12 @@ namespace BRITEVEX.Battle
                 if (Vector3.Distance(transform.position, allEnemy[i].transform.position) < 0.75f)
                 {
                     bool isCrit = IsCrit();
+                    float hitDamage = damage;
                     if (isCrit)
                     {
-                        damage = damage + damage * 0.4f;
+                        hitDamage = damage + damage * 0.4f;
                     }
-                    allEnemy[i].TakeDamage(damage, isCrit, enemyTakeDown.Contains(allEnemy[i]), false);
+                    allEnemy[i].TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(allEnemy[i]), false);
                     // Only the most recently hit enemy is kept, so the "taken down" flag is true
                     // only when the same enemy is hit again in a row.
                     enemyTakeDown.Clear();
@@ -454,11 +454,12 @@ namespace BRITEVEX.Battle
                     }
                     UnitEnemyObject enemy = c.GetComponent<UnitEnemyObject>();
                     bool isCrit = IsCrit();
+                    float hitDamage = damage;
                     if (isCrit)
                     {
-                        damage = damage + damage * 0.4f;
+                        hitDamage = damage + damage * 0.4f;
                     }
-                    enemy.TakeDamage(damage, isCrit, enemyTakeDown.Contains(enemy), false);
+                    enemy.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(enemy), false);
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(enemy);
                 }
