@@ -69,6 +69,26 @@ namespace Tests
         }
 
         [Fact]
+        public void VeilOfDiscordAddsToSkillDamage()
+        {
+            // Echo Slam's blow (skill 3) with Veil of Discord (slot 7) at level 1, then at level 5.
+            var hits = new float[2];
+            float damage = 0;
+            foreach (var (i, veil) in new[] { (0, 1), (1, 5) })
+            {
+                using var p = Battle(() => { Perloader.ins.SkillLevel[9] = 1; Perloader.ins.SkillLevel[7] = veil; });
+                var e = M1(1.5f);
+                p.Do("wait 0.1");
+                Press(p, "btnSkill3");
+                p.Do("wait 1");
+                hits[i] = 92 - Hp(e);
+                damage = (float)GameHost.Build.Get(Hero, "damageWeapon1");
+            }
+            // Level 1 adds 2% of weapon 1's damage, level 5 10%.
+            Assert.Equal(damage * 0.08f, hits[1] - hits[0], 3);
+        }
+
+        [Fact]
         public void SkillsOpenByTheHighestLearnedSlot()
         {
             using (var p = Battle())

@@ -599,9 +599,9 @@ namespace BRITEVEX.Battle
             // Booster 5 halves the combo needed for a guaranteed crit, from 10 to 5.
             numberComboToCrit = LevelManager.ins.boosterCanUse[5] ? 5 : 10;
 
-            DamegeSkill1Modified = 0.1f + (valueSkill[0] / 100f);
-            DamegeSkill2Modified = 0.15f + (valueSkill[4] / 100f);
-            DamegeSkill3Modified = 0.2f + (valueSkill[9] / 100f);
+            DamegeSkill1Modified += 0.1f + (valueSkill[0] / 100f);
+            DamegeSkill2Modified += 0.15f + (valueSkill[4] / 100f);
+            DamegeSkill3Modified += 0.2f + (valueSkill[9] / 100f);
         }
 
         /// <summary>
