@@ -40,17 +40,15 @@ namespace BRITEVEX.Battle
                 {
                     if (isFacingRight)
                     {
-                        // The enemy's world x is compared against the parent's local x, so the
-                        // side test only holds when the parent's local position matches world
-                        // space.
-                        if (enemys[i].transform.position.x > transform.parent.localPosition.x)
+                        // The enemy's world x is compared against the parent's world x.
+                        if (enemys[i].transform.position.x > transform.parent.position.x)
                         {
                             enemys[i].TakeDamage(Mathf.Round(damage), false, false);
                         }
                     }
                     else
                     {
-                        if (enemys[i].transform.position.x < transform.parent.localPosition.x)
+                        if (enemys[i].transform.position.x < transform.parent.position.x)
                         {
                             enemys[i].TakeDamage(Mathf.Round(damage), false, false);
                         }
