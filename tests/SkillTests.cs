@@ -244,7 +244,7 @@ namespace Tests
             var hero = Assert.IsType<UnitFamineObject>(Hero);
             Assert.Contains("bulletText \"∞\"", p.Do("show Canvas"));
             var ahead = M1(2);
-            var behind = M1(-3);
+            var behind = M1(-4);
             p.Do("wait 0.1");
             Press(p, "btnAttack2");
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<KnifeProjectile>().Length);

@@ -208,12 +208,10 @@ namespace BRITEVEX.Battle
 
                             for (int j = 0; j < enemyAll.Count; j++)
                             {
-                                // The knife's localPosition is compared with the enemy's world
-                                // position, so the distance mixes spaces because the knife is
-                                // parented to the hero.
-                                if (Vector2.Distance(knifeProjectiles[i].transform.localPosition, enemyAll[j].transform.position) < maximumDistance)
+                                // The knife's world position is compared with the enemy's.
+                                if (Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position) < maximumDistance)
                                 {
-                                    maximumDistance = Vector2.Distance(knifeProjectiles[i].transform.localPosition, enemyAll[j].transform.position);
+                                    maximumDistance = Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position);
                                     id = j;
                                 }
                             }
@@ -576,9 +574,9 @@ namespace BRITEVEX.Battle
 
                     for (int j = 0; j < enemyAll.Count; j++)
                     {
-                        if (Vector2.Distance(knifeProjectiles[0].transform.localPosition, enemyAll[j].transform.position) < maximumDistance)
+                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position) < maximumDistance)
                         {
-                            maximumDistance = Vector2.Distance(knifeProjectiles[0].transform.localPosition, enemyAll[j].transform.position);
+                            maximumDistance = Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position);
                             id = j;
                         }
                         // This inner loop runs once for every enemy checked, relaunching all three
