@@ -100,8 +100,6 @@ namespace BRITEVEX.Battle
                 float step = 5 * Time.deltaTime; // calculate distance to move
 
 
-                transform.position = Vector2.MoveTowards(transform.position, tarPos, step);
-
                 // Arrival is when the remaining distance fits within one step. The knife snaps
                 // onto the target, goes back to SimplePool, then deals damage. timeWaitMove resets
                 // so a reused knife waits again.
