@@ -758,7 +758,6 @@ namespace BRITEVEX.Battle
 
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("JumpAttack"))
             {
-                timeToJumpAttack2 += Time.deltaTime;
                 if (isWeapon1 && timeToJumpAttack1 >= timeEachJumpAttack1)
                 {
                     LauchAttack((DamageWeapon1) / 2, 2f, 2f);
@@ -768,8 +767,6 @@ namespace BRITEVEX.Battle
 
             if (anim.GetCurrentAnimatorStateInfo(1).IsName("JumpAttack"))
             {
-                timeToJumpAttack2 += Time.deltaTime;
-
                 if (!isWeapon1 && timeToJumpAttack2 >= timeEachJumpAttack2)
                 {
                     // A jump attack with the gun uses exactly one bullet however many shots it
