@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using BRITEVEX.Battle;
 using BRITEVEX.Contans;
 using UnityEngine;
@@ -65,6 +66,26 @@ namespace Tests
                 Assert.False(Play.Shown("effectSkill"));
                 Assert.Matches("coolDown \\[fill 0\\.[6-9]", p.Do("show btnSkill" + skill));
             }
+        }
+
+        [Fact]
+        public void VeilOfDiscordAddsToSkillDamage()
+        {
+            // Echo Slam's blow (skill 3) with Veil of Discord (slot 7) at level 1, then at level 5.
+            var hits = new float[2];
+            float damage = 0;
+            foreach (var (i, veil) in new[] { (0, 1), (1, 5) })
+            {
+                using var p = Battle(() => { Perloader.ins.SkillLevel[9] = 1; Perloader.ins.SkillLevel[7] = veil; });
+                var e = M1(1.5f);
+                p.Do("wait 0.1");
+                Press(p, "btnSkill3");
+                p.Do("wait 1");
+                hits[i] = 92 - Hp(e);
+                damage = (float)GameHost.Build.Get(Hero, "damageWeapon1");
+            }
+            // Level 1 adds 2% of weapon 1's damage, level 5 10%.
+            Assert.Equal(damage * 0.08f, hits[1] - hits[0], 3);
         }
 
         [Fact]
@@ -168,6 +189,30 @@ namespace Tests
         }
 
         [Fact]
+        public void DemonsHitAsHardFacingLeft()
+        {
+            // Demon 1's skills 3 and 2 and demon 2's skill 3: a blow (or tick) on an enemy behind
+            // deals twice the skill damage, as ahead.
+            foreach (var (hero, skills) in new[] { (0, new[] { 3, 2 }), (1, new[] { 3 }) })
+            {
+                using var p = Battle(() => { Perloader.ins.indexHero = hero; Perloader.ins.SkillLevel[16] = 1; Perloader.ins.SkillLevelHero2[16] = 1; });
+                var demon = Demon(p);
+                p.Do("stick -1", "wait 0.1", "stick 0");
+                Assert.False(demon.isFacingRight);
+                float twice = 2 * (float)typeof(UnitHeroObject).GetProperty("DamageSkill2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(demon);
+                foreach (var skill in skills)
+                {
+                    var e = M1(-1.5f);
+                    p.Do("wait 0.1");
+                    Press(p, "btnSkill" + skill);
+                    for (int i = 0; i < 30 && Hp(e) == 92; i++) p.Do("wait 0.05");
+                    Assert.Equal(twice, 92 - Hp(e), 3);
+                    p.Do("wait 2.5");
+                }
+            }
+        }
+
+        [Fact]
         public void OctarineCoreLeavesSkillsReadyAndShortensTheirCooldown()
         {
             using var p = Battle(() => { Perloader.ins.SkillLevel[4] = 1; Perloader.ins.SkillLevel[15] = 5; });
@@ -199,7 +244,7 @@ namespace Tests
             var hero = Assert.IsType<UnitFamineObject>(Hero);
             Assert.Contains("bulletText \"∞\"", p.Do("show Canvas"));
             var ahead = M1(2);
-            var behind = M1(-3);
+            var behind = M1(-4);
             p.Do("wait 0.1");
             Press(p, "btnAttack2");
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<KnifeProjectile>().Length);
@@ -220,6 +265,24 @@ namespace Tests
         }
 
         [Fact]
+        public void Hero2CriticalHitRaisesOnlyItsOwnBlow()
+        {
+            using var p = Battle(() => Perloader.ins.indexHero = 1);
+            var pair = new[] { M1(0.3f), M1(0.6f) };
+            p.Do("wait 0.1");
+            // The tenth hit of a combo is critical (40% more); the swing's other enemy takes the
+            // plain blow.
+            BattleManager.ins.comboEnemy = 10;
+            GameHost.Build.Set(BattleManager.ins, "timeCombo", 0f);
+            p.Do("press btnAttack");
+            for (int i = 0; i < 30 && pair.All(e => Hp(e) == 92); i++) p.Do("wait 0.05");
+            p.Do("release btnAttack");
+            float damage = (float)GameHost.Build.Get(Hero, "damageWeapon1");
+            Assert.Equal(damage * 1.4f, 92 - Hp(pair[0]), 3);
+            Assert.Equal(damage, 92 - Hp(pair[1]), 3);
+        }
+
+        [Fact]
         public void Hero2DemonThrowsBallsAndPulls()
         {
             using var p = Battle(() => { Perloader.ins.indexHero = 1; Perloader.ins.SkillLevelHero2[16] = 1; });
@@ -232,13 +295,16 @@ namespace Tests
             Assert.True(Hp(a) < 92 && Hp(b) < 92);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<BallSkill1Demon2>());
 
+            // A tower among the enemies the pull takes is passed over; the rest are pulled.
+            var tower = SpawnEnemyManager.ins.SpawnEnemy2(CONSTANTS.EnemyName.T1, 1, Hero.transform.position + new Vector3(3, 0, 0));
             var pulled = M1(4);
-            float x = pulled.transform.position.x;
+            float x = pulled.transform.position.x, towerX = tower.transform.position.x;
             p.Do("wait 0.1");
             Press(p, "btnSkill2");
             p.Do("wait 1");
             Assert.True(pulled.transform.position.x < x - 1);
             Assert.True(Hp(pulled) < 92);
+            Assert.Equal(towerX, tower.transform.position.x);
         }
 
         [Fact]

@@ -130,11 +130,9 @@ namespace BRITEVEX.Battle {
 			// in OnSkill2, not refreshed each frame.
 			if(anim.GetCurrentAnimatorStateInfo(0).IsName("Skill2")) {
 				for(int i = 0; i < listEnemys.Count; i++) {
-					// Meeting a tower or a boss-type enemy returns from Update entirely, so later
-					// enemies in the list are not pulled this frame and the clamp at the end of
-					// Update is skipped.
+					// A tower or a boss-type enemy is passed over; the rest are still pulled.
 					if(listEnemys[i].type == EnemyType.Tower || listEnemys[i].typeBeHitDown == TypeBeHitDown.Boss) {
-						return;
+						continue;
 					}
 
 					Vector2 position = isFacingRight ? skill2Right.position : skill2Left.position;
@@ -172,8 +170,7 @@ namespace BRITEVEX.Battle {
 						if(isFacingRight) {
 							if(list[i].transform.position.x - transform.position.x > 0) {
 								if(list[i].transform.position.x - transform.position.x < 6) {
-									// Facing right deals DamageSkill2 * 2 here, while facing left
-									// deals DamageSkill2.
+									// Either side deals DamageSkill2 * 2.
 									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
@@ -181,7 +178,7 @@ namespace BRITEVEX.Battle {
 						else {
 							if((transform.position.x - list[i].transform.position.x) > 0) {
 								if(transform.position.x - list[i].transform.position.x < 6) {
-									list[i].TakeDamage(DamageSkill2, false, false, false);
+									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
 						}
@@ -284,14 +281,14 @@ namespace BRITEVEX.Battle {
 			for(int i = 0; i < listEnemy.Count; i++) {
 				if(Vector3.Distance(this.transform.position, listEnemy[i].transform.position) < 0.75f) {
 					bool isCrit = IsCrit();
+					float hitDamage = damage;
 					if(isCrit) {
-						// A crit raises the shared damage variable by 40% for every later target
-						// in the same swing too. For example, 10 becomes 14 after one crit, then
-						// 19.6 after a second.
-						damage += damage * 0.4f;
+						// A crit raises this target's blow by 40%, so 10 becomes 14; the other
+						// targets of the swing take their own blow.
+						hitDamage += damage * 0.4f;
 					}
 
-					listEnemy[i].TakeDamage(damage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false);
+					listEnemy[i].TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false);
 					// enemyTakeDown is cleared and then refilled with the latest target, so the
 					// flag passed to TakeDamage is true only when the same enemy was the most
 					// recent one hit.
@@ -331,11 +328,12 @@ namespace BRITEVEX.Battle {
 
 					UnitEnemyObject enemy = collider.GetComponent<UnitEnemyObject>();
 					bool isCrit = IsCrit();
+					float hitDamage = damage;
 					if(isCrit) {
-						damage += damage * 0.4f;
+						hitDamage += damage * 0.4f;
 					}
 
-					enemy.TakeDamage(damage, isCrit, enemyTakeDown.Contains(enemy), false);
+					enemy.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(enemy), false);
 					enemyTakeDown.Clear();
 					enemyTakeDown.Add(enemy);
 				}

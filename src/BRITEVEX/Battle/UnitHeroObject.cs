@@ -599,9 +599,9 @@ namespace BRITEVEX.Battle
             // Booster 5 halves the combo needed for a guaranteed crit, from 10 to 5.
             numberComboToCrit = LevelManager.ins.boosterCanUse[5] ? 5 : 10;
 
-            DamegeSkill1Modified = 0.1f + (valueSkill[0] / 100f);
-            DamegeSkill2Modified = 0.15f + (valueSkill[4] / 100f);
-            DamegeSkill3Modified = 0.2f + (valueSkill[9] / 100f);
+            DamegeSkill1Modified += 0.1f + (valueSkill[0] / 100f);
+            DamegeSkill2Modified += 0.15f + (valueSkill[4] / 100f);
+            DamegeSkill3Modified += 0.2f + (valueSkill[9] / 100f);
         }
 
         /// <summary>
@@ -758,7 +758,6 @@ namespace BRITEVEX.Battle
 
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("JumpAttack"))
             {
-                timeToJumpAttack2 += Time.deltaTime;
                 if (isWeapon1 && timeToJumpAttack1 >= timeEachJumpAttack1)
                 {
                     LauchAttack((DamageWeapon1) / 2, 2f, 2f);
@@ -768,8 +767,6 @@ namespace BRITEVEX.Battle
 
             if (anim.GetCurrentAnimatorStateInfo(1).IsName("JumpAttack"))
             {
-                timeToJumpAttack2 += Time.deltaTime;
-
                 if (!isWeapon1 && timeToJumpAttack2 >= timeEachJumpAttack2)
                 {
                     // A jump attack with the gun uses exactly one bullet however many shots it
