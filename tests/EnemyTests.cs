@@ -143,6 +143,26 @@ namespace Tests
             WaitUntil(p, () => shooters.All(e => !e.isAlive));
             var bm = BattleManager.ins;
             Assert.Equal(new[] { 1, 1, 4 }, new[] { bm.enemyM2, bm.enemyM3, bm.killEnemyWeapon2 });
+
+            // The next section brings them again. The hero meets them near its left end, so they
+            // stand to its right, and then steps on: their spots pass x 16, where the hero's x
+            // plus a range rounds, and each still fires from there.
+            WaitUntil(p, () => (int)GameHost.Build.Get(bm, "checkPoint") == 1);
+            var next = (List<SpawnInfomation>)GameHost.Build.Get(bm, "spawns");
+            next.Clear();
+            next.AddRange(shooters.Select(e => new SpawnInfomation { type = e.nameEnemy, level = 1, time = 3 }));
+            p.Do("release btnAttack2", "stick 1");
+            WaitUntil(p, () => Hero.transform.position.x > 9, 10, 1 / 60f);
+            foreach (var walk in new[] { 0, 1 })
+            {
+                p.Do("stick 1", "wait " + walk, "stick 0");
+                var fired = new HashSet<UnitEnemyObject>();
+                WaitUntil(p, () =>
+                {
+                    fired.UnionWith(shooters.Where(e => e.isAlive && e.anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")));
+                    return fired.Count == 4;
+                }, 15, 1 / 60f);
+            }
         }
 
         [Fact]

@@ -145,7 +145,7 @@ namespace BRITEVEX.Battle
             if (isAttack)
             {
                 var direction = heroPlayer.transform.position.x - transform.position.x;
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f)
                 {
                     isFindTarget = true;
                     isAttack = false;

@@ -134,7 +134,7 @@ namespace BRITEVEX.Battle
             }
             if (isAttack)
             {
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange))
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f))
                 {
                     isFindTarget = true;
                     isAttack = false;

@@ -166,9 +166,9 @@ namespace BRITEVEX.Battle
             {
                 var distance = heroPlayer.transform.position.x - transform.position.x;
 
-                // This condition is true unless the distance is exactly AttackRange, so the foe
-                // almost always goes back to seeking right after arriving.
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange))
+                // The foe goes back to seeking once the hero has moved off AttackRange; the 0.01
+                // slack covers the rounding of the spot, the hero's x plus AttackRange.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f))
                 {
                     isFindTarget = true;
                     isAttack = false;

@@ -166,9 +166,10 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                // These clauses together are true unless the distance is exactly AttackRange.
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
-                    || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange))
+                // These clauses are true once the hero is within 1.5 or has moved off AttackRange;
+                // the 0.01 slack covers the rounding of the spot, the hero's x plus AttackRange.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f)
+                    || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f))
                 {
                     isFindTarget = true;
                     isAttack = false;
