@@ -186,9 +186,15 @@ namespace Tests
             WaitUntil(p, () => In(m6, "Thorn"), 10);
             Assert.False(Pooled("WeaponM6"));
             hp = Hero.currenthitPoint;
+            WaitUntil(p, () => In(m6, "Attack2"), 1, 1 / 60f);
+            var shot = Time.time;
             WaitUntil(p, () => Hero.currenthitPoint < hp, 3, 1 / 60f);
             Assert.Equal(6, hp - Hero.currenthitPoint);
             Assert.True(Pooled("WeaponM6"));
+            // The next shot follows a second (timeperSec 1) after this one began.
+            WaitUntil(p, () => In(m6, "Thorn"), 1, 1 / 60f);
+            WaitUntil(p, () => In(m6, "Attack2"), 2, 1 / 60f);
+            Assert.InRange(Time.time - shot, 1, 1.1f);
         }
 
         [Fact]

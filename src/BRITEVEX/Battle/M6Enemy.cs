@@ -74,9 +74,6 @@ namespace BRITEVEX.Battle
         {
            
 
-            // Update also adds deltaTime, so the attack timer advances twice per frame.
-            timeToAttack += Time.deltaTime;
-
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("HitDown"))
             {
                 return;
