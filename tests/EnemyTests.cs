@@ -100,6 +100,23 @@ namespace Tests
         }
 
         [Fact]
+        public void E7HooksTheHeroInWithItsOpeningStrikeAndLetsGoWhenItEnds()
+        {
+            using var p = Battle(1, 1, E7);
+            var hp = Hero.currenthitPoint;
+            WaitUntil(p, () => Hero.currenthitPoint < hp);
+            var e7 = Alive<E7Enemy>();
+            // Level 1: the opening strike (damage1 14) lands from its long reach (3); its hook
+            // then drags the hero onto it, and lets go when the clip ends.
+            Assert.Equal(14, hp - Hero.currenthitPoint);
+            Assert.True(Mathf.Abs(Hero.transform.position.x - e7.transform.position.x) > 2.5f);
+            WaitUntil(p, () => In(e7, "Idle"));
+            Assert.Equal(e7.transform.position.x, Hero.transform.position.x);
+            p.Do("stick 1", "wait 0.3", "stick 0");
+            Assert.True(Hero.transform.position.x - e7.transform.position.x > 1);
+        }
+
+        [Fact]
         public void MinibossBarFollowsM7WhichLeapsAfterAMissedHeavyBlow()
         {
             using var p = Battle(1, 1, M7);

@@ -141,6 +141,7 @@ namespace BRITEVEX.Battle
                     if (count == 0f)
                     {
                         count = 1f;
+                        beAttack2 = true;
                         heroPlayer.TakeDamage(damage, false);
                     }
                     else
@@ -173,6 +174,7 @@ namespace BRITEVEX.Battle
         }
         public override void OnEndAttack2()
         {
+            beAttack2 = bePullOn = false;
         }
         public override void PullOn()
         {
