@@ -38,13 +38,13 @@ namespace BRITEVEX.Battle
         }
         public override void Update()
         {
-            // FindHero runs at most once per frame, and only while no hero is known. The hero is
-            // then used directly on the next line.
+            // FindHero runs at most once per frame, and only while no hero is known. Nothing runs
+            // while the battle has none.
             if (heroPlayer == null)
             {
                 FindHero();
             }
-            if (!heroPlayer.isAlive) return;
+            if (heroPlayer == null || !heroPlayer.isAlive) return;
             if (!isCanDo) return;
             if (isAlive)
             {

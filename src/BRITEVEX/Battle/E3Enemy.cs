@@ -63,7 +63,7 @@ namespace BRITEVEX.Battle
                 return;
             }
             if(!isCanDo) return;
-            if (!heroPlayer.isAlive) return;
+            if (heroPlayer == null || !heroPlayer.isAlive) return;
             if (isAlive)
             {
                 timeToAttack += Time.deltaTime;

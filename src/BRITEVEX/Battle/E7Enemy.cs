@@ -59,7 +59,7 @@ namespace BRITEVEX.Battle
             {
                 FindHero();
             }
-            if (!heroPlayer.isAlive) return;
+            if (heroPlayer == null || !heroPlayer.isAlive) return;
             if(!isCanDo) return;
             if (isAlive)
             {

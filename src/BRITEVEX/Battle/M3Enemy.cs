@@ -53,8 +53,8 @@ namespace BRITEVEX.Battle
                 FindHero();
             }
            
-            // If FindHero leaves heroPlayer null, this line throws.
-            if(!heroPlayer.isAlive)
+            // Nothing runs while the battle has no hero.
+            if(heroPlayer == null || !heroPlayer.isAlive)
             {
                 return;
             }

@@ -50,9 +50,9 @@ namespace BRITEVEX.Battle
         public override void Update()
         {
             
-                // Unlike the other foes, this one never calls FindHero, so heroPlayer must already
-                // be set.
-                if (!heroPlayer.isAlive)
+                // Unlike the other foes, this one never calls FindHero here; nothing runs while
+                // the battle has no hero.
+                if (heroPlayer == null || !heroPlayer.isAlive)
                 {
                     return;
                 }

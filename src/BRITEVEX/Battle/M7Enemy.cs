@@ -96,13 +96,12 @@ namespace BRITEVEX.Battle
 
         public override void Update()
         {
-            // If no hero is found, the next line dereferences null. This relies on FindHero always
-            // assigning one.
+            // Nothing runs while the battle has no hero.
             if (heroPlayer == null)
             {
                 FindHero();
             }
-            if (heroPlayer.isAlive == false)
+            if (heroPlayer == null || heroPlayer.isAlive == false)
             {
                 return;
             }

@@ -277,8 +277,8 @@ namespace BRITEVEX.Battle
             if (heroPlayer == null)
                 FindHero();
 
-            // This still runs when FindHero found no hero.
-            if (!heroPlayer.isAlive)
+            // Nothing runs while the battle has no hero.
+            if (heroPlayer == null || !heroPlayer.isAlive)
                 return;
 
             if (!isCanDo)
