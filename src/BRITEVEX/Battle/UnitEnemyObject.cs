@@ -387,7 +387,7 @@ namespace BRITEVEX.Battle
                 {
                     if (type == CONSTANTS.EnemyType.Melee ? splashY <= .5f : true)
                     {
-                        heroPlayer.TakeDamage(10f, false);
+                        heroPlayer.TakeDamage(damage, false);
                     }
                 }
             }
