@@ -253,6 +253,7 @@ namespace BRITEVEX.Battle
         {
             anim = GetComponentInChildren<Animator>();
             skeletonAnimator = GetComponentInChildren<Spine.Unity.SkeletonAnimator>();
+            spriteRenderer = GetComponentInChildren<SpriteRenderer>();
             capsuleCollider = GetComponent<CapsuleCollider2D>();
             unitAnim = GetComponentInChildren<UnitAnimation>();
             rigid = GetComponent<Rigidbody2D>();
