@@ -240,6 +240,7 @@ namespace BRITEVEX.Battle
                 else
                 {
                     isStep3 = false;
+                    timeToAttack = 0;
                     anim.SetTrigger("Attack3");
                     // The leap attack adds an upward impulse of 90. The jump-state checks in
                     // Update follow from this.
