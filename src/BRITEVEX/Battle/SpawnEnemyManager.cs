@@ -89,9 +89,12 @@ namespace BRITEVEX.Battle
                 e.transform.position = new Vector2(pos.x, -0.2f);
             }
             // Stats must be loaded by LauchEnemy before the enemy joins the list that the alive
-            // checks read.
+            // checks read; a pooled enemy that comes again is in it already.
             e.LauchEnemy(level, diff, isSpawnHealth);
-            enemies.Add(e);
+            if (!enemies.Contains(e))
+            {
+                enemies.Add(e);
+            }
         }
 
         /// <summary>
@@ -102,7 +105,10 @@ namespace BRITEVEX.Battle
         {
             var obj = SimplePool.Spawn(enemyPertabs[(int)type], pos, Quaternion.identity).GetComponent<UnitEnemyObject>();
             obj.LauchEnemy(level, BRITEVEX.Contans.CONSTANTS.Difficulty.Normal, false);
-            enemiesSpecial.Add(obj);
+            if (!enemiesSpecial.Contains(obj))
+            {
+                enemiesSpecial.Add(obj);
+            }
             return obj;
         }
 
