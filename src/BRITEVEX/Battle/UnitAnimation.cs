@@ -760,7 +760,7 @@ namespace BRITEVEX.Battle
             }
             else if (type == TypeCharacter.Enemy)
             {
-                block.SetColor(fillColor, new Color(208, 208, 208, 0));
+                block.SetColor(fillColor, new Color(208 / 255f, 208 / 255f, 208 / 255f, 0));
                 meshRenderer.SetPropertyBlock(block);
                 yield return new WaitForSeconds(0.2f);
             }
