@@ -100,6 +100,23 @@ namespace Tests
         }
 
         [Fact]
+        public void E7HooksTheHeroInWithItsOpeningStrikeAndLetsGoWhenItEnds()
+        {
+            using var p = Battle(1, 1, E7);
+            var hp = Hero.currenthitPoint;
+            WaitUntil(p, () => Hero.currenthitPoint < hp);
+            var e7 = Alive<E7Enemy>();
+            // Level 1: the opening strike (damage1 14) lands from its long reach (3); its hook
+            // then drags the hero onto it, and lets go when the clip ends.
+            Assert.Equal(14, hp - Hero.currenthitPoint);
+            Assert.True(Mathf.Abs(Hero.transform.position.x - e7.transform.position.x) > 2.5f);
+            WaitUntil(p, () => In(e7, "Idle"));
+            Assert.Equal(e7.transform.position.x, Hero.transform.position.x);
+            p.Do("stick 1", "wait 0.3", "stick 0");
+            Assert.True(Hero.transform.position.x - e7.transform.position.x > 1);
+        }
+
+        [Fact]
         public void MinibossBarFollowsM7WhichLeapsAfterAMissedHeavyBlow()
         {
             using var p = Battle(1, 1, M7);
@@ -143,6 +160,26 @@ namespace Tests
             WaitUntil(p, () => shooters.All(e => !e.isAlive));
             var bm = BattleManager.ins;
             Assert.Equal(new[] { 1, 1, 4 }, new[] { bm.enemyM2, bm.enemyM3, bm.killEnemyWeapon2 });
+
+            // The next section brings them again. The hero meets them near its left end, so they
+            // stand to its right, and then steps on: their spots pass x 16, where the hero's x
+            // plus a range rounds, and each still fires from there.
+            WaitUntil(p, () => (int)GameHost.Build.Get(bm, "checkPoint") == 1);
+            var next = (List<SpawnInfomation>)GameHost.Build.Get(bm, "spawns");
+            next.Clear();
+            next.AddRange(shooters.Select(e => new SpawnInfomation { type = e.nameEnemy, level = 1, time = 3 }));
+            p.Do("release btnAttack2", "stick 1");
+            WaitUntil(p, () => Hero.transform.position.x > 9, 10, 1 / 60f);
+            foreach (var walk in new[] { 0, 1 })
+            {
+                p.Do("stick 1", "wait " + walk, "stick 0");
+                var fired = new HashSet<UnitEnemyObject>();
+                WaitUntil(p, () =>
+                {
+                    fired.UnionWith(shooters.Where(e => e.isAlive && e.anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")));
+                    return fired.Count == 4;
+                }, 15, 1 / 60f);
+            }
         }
 
         [Fact]
@@ -166,9 +203,15 @@ namespace Tests
             WaitUntil(p, () => In(m6, "Thorn"), 10);
             Assert.False(Pooled("WeaponM6"));
             hp = Hero.currenthitPoint;
+            WaitUntil(p, () => In(m6, "Attack2"), 1, 1 / 60f);
+            var shot = Time.time;
             WaitUntil(p, () => Hero.currenthitPoint < hp, 3, 1 / 60f);
             Assert.Equal(6, hp - Hero.currenthitPoint);
             Assert.True(Pooled("WeaponM6"));
+            // The next shot follows a second (timeperSec 1) after this one began.
+            WaitUntil(p, () => In(m6, "Thorn"), 1, 1 / 60f);
+            WaitUntil(p, () => In(m6, "Attack2"), 2, 1 / 60f);
+            Assert.InRange(Time.time - shot, 1, 1.1f);
         }
 
         [Fact]

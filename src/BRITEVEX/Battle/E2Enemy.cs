@@ -38,13 +38,13 @@ namespace BRITEVEX.Battle
         }
         public override void Update()
         {
-            // FindHero runs at most once per frame, and only while no hero is known. The hero is
-            // then used directly on the next line.
+            // FindHero runs at most once per frame, and only while no hero is known. Nothing runs
+            // while the battle has none.
             if (heroPlayer == null)
             {
                 FindHero();
             }
-            if (!heroPlayer.isAlive) return;
+            if (heroPlayer == null || !heroPlayer.isAlive) return;
             if (!isCanDo) return;
             if (isAlive)
             {
@@ -145,7 +145,7 @@ namespace BRITEVEX.Battle
             if (isAttack)
             {
                 var direction = heroPlayer.transform.position.x - transform.position.x;
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f)
                 {
                     isFindTarget = true;
                     isAttack = false;

@@ -96,13 +96,12 @@ namespace BRITEVEX.Battle
 
         public override void Update()
         {
-            // If no hero is found, the next line dereferences null. This relies on FindHero always
-            // assigning one.
+            // Nothing runs while the battle has no hero.
             if (heroPlayer == null)
             {
                 FindHero();
             }
-            if (heroPlayer.isAlive == false)
+            if (heroPlayer == null || heroPlayer.isAlive == false)
             {
                 return;
             }
@@ -241,6 +240,7 @@ namespace BRITEVEX.Battle
                 else
                 {
                     isStep3 = false;
+                    timeToAttack = 0;
                     anim.SetTrigger("Attack3");
                     // The leap attack adds an upward impulse of 90. The jump-state checks in
                     // Update follow from this.

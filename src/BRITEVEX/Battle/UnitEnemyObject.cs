@@ -253,6 +253,7 @@ namespace BRITEVEX.Battle
         {
             anim = GetComponentInChildren<Animator>();
             skeletonAnimator = GetComponentInChildren<Spine.Unity.SkeletonAnimator>();
+            spriteRenderer = GetComponentInChildren<SpriteRenderer>();
             capsuleCollider = GetComponent<CapsuleCollider2D>();
             unitAnim = GetComponentInChildren<UnitAnimation>();
             rigid = GetComponent<Rigidbody2D>();
@@ -277,8 +278,8 @@ namespace BRITEVEX.Battle
             if (heroPlayer == null)
                 FindHero();
 
-            // This still runs when FindHero found no hero.
-            if (!heroPlayer.isAlive)
+            // Nothing runs while the battle has no hero.
+            if (heroPlayer == null || !heroPlayer.isAlive)
                 return;
 
             if (!isCanDo)
@@ -387,7 +388,7 @@ namespace BRITEVEX.Battle
                 {
                     if (type == CONSTANTS.EnemyType.Melee ? splashY <= .5f : true)
                     {
-                        heroPlayer.TakeDamage(10f, false);
+                        heroPlayer.TakeDamage(damage, false);
                     }
                 }
             }
