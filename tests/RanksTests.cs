@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BRITEVEX.Achievement;
+using BRITEVEX.Battle;
 using BRITEVEX.DailyQuest;
 using BRITEVEX.UI.LeaderBoardDialog;
 using GameHost;
@@ -71,6 +72,19 @@ namespace Tests
             Perloader.ins.Exp += 10;
             Assert.Equal(new[] { 19, 40010 }, new[] { Perloader.ins.level, Perloader.ins.Exp });
             Assert.Contains("rankText \"General\"", p.Do("click rankBtn", "click toogleStats", "show statsFrame"));
+
+            // So does a kill's exp in battle.
+            Perloader.ins.Tutorials[2] = 1;
+            LevelManager.ins.indexWorld = 1;
+            LevelManager.ins.indexMap = 1;
+            LevelManager.ins.boosterCanUse = new bool[6];
+            LoadingPanel.ins.LoadLevel("Battle");
+            M1Enemy m1 = null;
+            for (int i = 0; i < 100 && (m1 = UnityEngine.Object.FindObjectOfType<M1Enemy>()) == null; i++) p.Do("wait 0.1");
+            m1.TakeDamage(1e6f, false, false);
+            p.Do("wait 0.1");
+            Assert.True(Perloader.ins.Exp > 40010);
+            Assert.Equal(19, BattleManager.ins.heroPlayer.level);
         }
 
         [Fact]

@@ -599,9 +599,10 @@ namespace BRITEVEX.Battle
             // Booster 5 halves the combo needed for a guaranteed crit, from 10 to 5.
             numberComboToCrit = LevelManager.ins.boosterCanUse[5] ? 5 : 10;
 
-            DamegeSkill1Modified += 0.1f + (valueSkill[0] / 100f);
-            DamegeSkill2Modified += 0.15f + (valueSkill[4] / 100f);
-            DamegeSkill3Modified += 0.2f + (valueSkill[9] / 100f);
+            // Each skill's base share adds to its slot and Veil of Discord bonuses above.
+            DamegeSkill1Modified += 0.1f;
+            DamegeSkill2Modified += 0.15f;
+            DamegeSkill3Modified += 0.2f;
         }
 
         /// <summary>
@@ -2004,7 +2005,8 @@ namespace BRITEVEX.Battle
         {
             this.currentExp += exp;
 
-            if (currentExp >= maxExp)
+            // The last rank has no next one, so its exp keeps adding up.
+            if (level < BRITEVEX.Contans.CONSTANTS.ExpLevel.Length && currentExp >= maxExp)
             {
                 currentExp = 0;
                 level += 1;
