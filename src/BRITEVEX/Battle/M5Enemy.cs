@@ -50,8 +50,8 @@ namespace BRITEVEX.Battle
             }
             
 
-                // If FindHero leaves heroPlayer null, this line throws.
-                if (!heroPlayer.isAlive)
+                // Nothing runs while the battle has no hero.
+                if (heroPlayer == null || !heroPlayer.isAlive)
                 {
                     return;
                 }
