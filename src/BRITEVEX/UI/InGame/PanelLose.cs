@@ -58,7 +58,7 @@ namespace BRITEVEX.UI.InGame
             // indexMap is 1-based, so map 1 reads missionInformations[0].
             mission2Txt.text = Perloader.ins.missionInformations[LevelManager.ins.indexMap - 1].Mission2;
             mission3Txt.text = Perloader.ins.missionInformations[LevelManager.ins.indexMap - 1].Mission3;
-            nameLevelText.text = "Lagash world 1-" + LevelManager.ins.indexMap;
+            nameLevelText.text = "Lagash world " + LevelManager.ins.indexWorld + "-" + LevelManager.ins.indexMap;
         }
     }
 }

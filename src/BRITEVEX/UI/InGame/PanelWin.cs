@@ -122,7 +122,7 @@ namespace BRITEVEX.UI.InGame
             gemText.text = gem.ToString();
             skillPointText.text = skillPoint.ToString();
             bestTimeText.text = bestTime.ToMinandSec();
-            nameLevelText.text = "Lagash world 1-" + LevelManager.ins.indexMap;
+            nameLevelText.text = "Lagash world " + LevelManager.ins.indexWorld + "-" + LevelManager.ins.indexMap;
             Perloader.ins.Gold += gold;
             Perloader.ins.GoldAll += gold;
 
