@@ -75,6 +75,8 @@ public class Perloader : MonoBehaviour {
     public float fxVol;
     public float bgVol = -10;
     public int oldDay;
+    /// <summary>Today as the save keeps it and oldDay holds it: yyyymmdd.</summary>
+    public static int Today => DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day;
 
 
 
@@ -190,7 +192,7 @@ void Init(){
         dt = DateTime.Today;
         // A new day clears the five video-watch counters. oldDay is set from the save string, so
         // LoadLocal must run first.
-        if (oldDay != dt.Year * 10000 + dt.Month * 100 + dt.Day)
+        if (oldDay != Today)
         {
             WatchVideo = new int[5];
         }
@@ -803,7 +805,7 @@ void Init(){
 
         // The date is stored as yyyymmdd. Init compares it with today's to clear WatchVideo, so
         // the same day number in another month counts as a new day.
-        data += (DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day).ToString() + '|';
+        data += Today.ToString() + '|';
 
         data += Gem.ToString() + '%' + Gold.ToString() + '%' + level.ToString() + '%' + Exp.ToString() + '%' + ExpAll.ToString() + '%' + GoldAll.ToString() + '%' + allEnemyKill.ToString() + '%' + indexHero.ToString() + '|';
 

@@ -51,7 +51,7 @@ namespace BRITEVEX.DailyQuest
             Debug.Log(time.Day + ("current date"));
             // A new day rerolls the quests and clears progress; the same day rebuilds the list
             // from the stored indices.
-            if (time.Year * 10000 + time.Month * 100 + time.Day != Perloader.ins.oldDay)
+            if (Perloader.Today != Perloader.ins.oldDay)
             {
                 RandomDailyQuest();
             }
