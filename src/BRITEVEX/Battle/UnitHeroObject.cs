@@ -1409,16 +1409,16 @@ namespace BRITEVEX.Battle
                 if (Vector3.Distance(transform.position + (isFacingRight ? BRITEVEX.Contans.CONSTANTS.halfOneX * 2f : -BRITEVEX.Contans.CONSTANTS.halfOneX * 2f), enemies[i].transform.position) < radiusCombo5Attack)
                 {
                     bool critical = IsCrit();
-                    float x;
+                    float hitDamage;
                     if (critical)
                     {
-                        x = DamageCombo6 + DamageCombo6 * 0.4f;
+                        hitDamage = DamageCombo6 + DamageCombo6 * 0.4f;
                     }
                     else
                     {
-                        x = DamageCombo6;
+                        hitDamage = DamageCombo6;
                     }
-                    enemies[i].TakeDamage(x, critical, enemyTakeDown.Contains(enemies[i]), false);
+                    enemies[i].TakeDamage(hitDamage, critical, enemyTakeDown.Contains(enemies[i]), false);
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(enemies[i]);
                 }
@@ -1444,8 +1444,8 @@ namespace BRITEVEX.Battle
             {
                 foreach (Collider2D col in hitEnemies)
                 {
-                    UnitEnemyObject x = col.GetComponent<UnitEnemyObject>();
-                    x.TakeDamage(DamageWeapon1 / 4, false, false, false);
+                    UnitEnemyObject enemy = col.GetComponent<UnitEnemyObject>();
+                    enemy.TakeDamage(DamageWeapon1 / 4, false, false, false);
                 }
             }
             if (Time.time - timeCombo8 >= timeToCombo8)
