@@ -40,9 +40,9 @@ namespace BRITEVEX.Battle
         /// lifeTime resets to 1 second on every launch, so a reused pooled bullet always gets a
         /// fresh timer.
         /// </summary>
-        public void LauchProjectile(Vector3 dic, bool isRight, float damage, bool iscrit)
+        public void LauchProjectile(Vector3 direction, bool isRight, float damage, bool iscrit)
         {
-            direction = dic;
+            this.direction = direction;
             rigid.velocity = Vector3.zero;
             this.isRight = isRight;
             this.damage = damage;

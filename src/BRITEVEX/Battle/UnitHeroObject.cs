@@ -1855,11 +1855,11 @@ namespace BRITEVEX.Battle
         {
             // The shot direction runs from the shoot bone to posFireShoot, and the projectile
             // rotation is built from that angle.
-            Vector2 dic = posFireShoot.position - Shoot1Postion;
+            Vector2 direction = posFireShoot.position - Shoot1Postion;
 
-            float angle = Mathf.Atan2(dic.y, dic.x) * Mathf.Rad2Deg;
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             Quaternion rot = Quaternion.AngleAxis(angle, Vector3.forward);
-            CreateShootInJump(dic, posFireShoot.position, rot, true);
+            CreateShootInJump(direction, posFireShoot.position, rot, true);
             CreateEffectShoot(posFireShoot.position, rot);
         }
 
@@ -1894,7 +1894,7 @@ namespace BRITEVEX.Battle
             CreateShootProjectile(false, isFacingRight ? Vector2.right : Vector2.left);
         }
 
-        private void CreateShootProjectile(bool isPos1, Vector3 dic)
+        private void CreateShootProjectile(bool isPos1, Vector3 direction)
         {
             GameObject projecttileObject = BattleManager.ins.CreateProjectile("ShotGun");
             bool critical = IsCrit2();
@@ -1907,15 +1907,15 @@ namespace BRITEVEX.Battle
             {
                 damage = totalDamageWeapon2;
             }
-            projecttileObject.GetComponent<ShotProjectileObject>().LauchProjectile(dic, isFacingRight, damage, critical);
+            projecttileObject.GetComponent<ShotProjectileObject>().LauchProjectile(direction, isFacingRight, damage, critical);
             // The force scales with the direction vector, so it assumes a unit vector, which
             // Vector2.right and Vector2.left are.
-            projecttileObject.GetComponent<Rigidbody2D>().AddForce(dic * 180f);
+            projecttileObject.GetComponent<Rigidbody2D>().AddForce(direction * 180f);
             projecttileObject.transform.position = isPos1 ? Shoot1Postion : Shoot2Postion;
             PlaySoundAttack(shootClip);
         }
 
-        private void CreateShootInJump(Vector3 dic, Vector3 pos, Quaternion rotation, bool isRight)
+        private void CreateShootInJump(Vector3 direction, Vector3 pos, Quaternion rotation, bool isRight)
         {
             GameObject projecttileObject = BattleManager.ins.CreateProjectile("ShotGun");
             bool critical = IsCrit2();
@@ -1928,8 +1928,8 @@ namespace BRITEVEX.Battle
             {
                 damage = totalDamageWeapon2;
             }
-            projecttileObject.GetComponent<ShotProjectileObject>().LauchProjectile(dic, isRight, damage, critical);
-            projecttileObject.GetComponent<Rigidbody2D>().AddForce(dic * 250f);
+            projecttileObject.GetComponent<ShotProjectileObject>().LauchProjectile(direction, isRight, damage, critical);
+            projecttileObject.GetComponent<Rigidbody2D>().AddForce(direction * 250f);
             projecttileObject.transform.position = pos;
             projecttileObject.transform.rotation = rotation;
         }
