@@ -17,7 +17,7 @@ namespace BRITEVEX.Battle
         public bool isChooseAttack;
         public float offset;
         Vector2 startPos;
-        private Vector3 oneY = new Vector3(0f, 0.75f, 0f);
+        private Vector3 aimOffset = new Vector3(0f, 0.75f, 0f);
         float timeWaitMove;
         Vector3 nextPos;
         private Vector3 tarPos;
@@ -75,7 +75,7 @@ namespace BRITEVEX.Battle
 
             // Aims 0.75 above the target's pivot, re-read every frame so the knife follows a
             // moving target.
-            tarPos = target.position + oneY;
+            tarPos = target.position + aimOffset;
 
             // When the target is to the right the angle points at tarPos. When it is to the left
             // the angle comes from the reversed vector, 180 degrees off, paired with flipX false.
@@ -126,10 +126,10 @@ namespace BRITEVEX.Battle
         /// </summary>
         private void Test()
         {
-            float x0 = startPos.x, x1 = target.position.x, distY=x1-x0;
+            float x0 = startPos.x, x1 = target.position.x, distX=x1-x0;
             float nextX = Mathf.MoveTowards(transform.position.x, x1, 5 * Time.deltaTime);
-            float baseY = Mathf.Lerp(startPos.y, target.position.y, (nextX - x0) / distY);
-            float height = (nextX - x0) * (nextX - x1) / (-0.25f * distY * distY);
+            float baseY = Mathf.Lerp(startPos.y, target.position.y, (nextX - x0) / distX);
+            float height = (nextX - x0) * (nextX - x1) / (-0.25f * distX * distX);
             nextPos =new Vector3(nextX, baseY + height, transform.position.z);
 
             var fw = LookAt2D(nextPos - transform.position, false);
