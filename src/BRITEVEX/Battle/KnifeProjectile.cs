@@ -28,8 +28,7 @@ namespace BRITEVEX.Battle
         public void LauchAttack(bool isFacingRight)
         {
             gameObject.SetActive(true);
-            var fw = Quaternion.EulerAngles(new Vector3(0f, 0f, 0f));
-            transform.rotation = fw;
+            transform.rotation = Quaternion.EulerAngles(new Vector3(0f, 0f, 0f));
 
             if (isFacingRight)
             {
@@ -81,13 +80,11 @@ namespace BRITEVEX.Battle
             // the angle comes from the reversed vector, 180 degrees off, paired with flipX false.
             if (target.position.x - transform.position.x > 0)
             {
-                var fw = LookAt2D(tarPos - transform.position, true);
-                transform.rotation = fw;
+                transform.rotation = LookAt2D(tarPos - transform.position, true);
             }
             else
             {
-                var fw = LookAt2D(transform.position - tarPos, false);
-                transform.rotation = fw;
+                transform.rotation = LookAt2D(transform.position - tarPos, false);
 
             }
 
@@ -132,8 +129,7 @@ namespace BRITEVEX.Battle
             float height = (nextX - x0) * (nextX - x1) / (-0.25f * distX * distX);
             nextPos =new Vector3(nextX, baseY + height, transform.position.z);
 
-            var fw = LookAt2D(nextPos - transform.position, false);
-            transform.rotation = fw;
+            transform.rotation = LookAt2D(nextPos - transform.position, false);
 
             transform.position = nextPos;
 
