@@ -2024,7 +2024,7 @@ namespace BRITEVEX.Battle
         {
             if (isAlive)
             {
-                this.currenthitPoint += maxhitPoint * ((float)health + (float)(valueSkill[14] / 100f));
+                this.currenthitPoint += maxhitPoint * (health + valueSkill[14] / 100f);
                 if (currenthitPoint >= maxhitPoint)
                 {
                     currenthitPoint = maxhitPoint;
