@@ -31,7 +31,7 @@ namespace BRITEVEX.Battle
 
         [SerializeField]
 
-        TargeType Type = 0;
+        TargeType Type = TargeType.None;
         [SerializeField]
 
         ProjectileType projectileType;
