@@ -203,19 +203,19 @@ namespace BRITEVEX.Battle
                     {
                         if (!knifeProjectiles[i].isChooseAttack)
                         {
-                            float maximumDistance = float.MaxValue;
-                            int id = 0;
+                            float nearestDistance = float.MaxValue;
+                            int nearestIndex = 0;
 
                             for (int j = 0; j < enemyAll.Count; j++)
                             {
                                 // The knife's world position is compared with the enemy's.
-                                if (Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position) < maximumDistance)
+                                if (Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position) < nearestDistance)
                                 {
-                                    maximumDistance = Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position);
-                                    id = j;
+                                    nearestDistance = Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position);
+                                    nearestIndex = j;
                                 }
                             }
-                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[id].transform);
+                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[nearestIndex].transform);
                         }
                     }
 
@@ -569,22 +569,22 @@ namespace BRITEVEX.Battle
             {
                 if (!knifeProjectiles[0].isChooseAttack)
                 {
-                    float maximumDistance = float.MaxValue;
-                    int id = 0;
+                    float nearestDistance = float.MaxValue;
+                    int nearestIndex = 0;
 
                     for (int j = 0; j < enemyAll.Count; j++)
                     {
-                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position) < maximumDistance)
+                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position) < nearestDistance)
                         {
-                            maximumDistance = Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position);
-                            id = j;
+                            nearestDistance = Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position);
+                            nearestIndex = j;
                         }
                         // This inner loop runs once for every enemy checked, relaunching all three
                         // knives at the nearest enemy found so far. The last launch uses the
                         // overall nearest to knife 0.
                         for (int i = 0; i < knifeProjectiles.Count; i++)
                         {
-                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[id].transform);
+                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[nearestIndex].transform);
                         }
                     }
                 }
