@@ -23,7 +23,7 @@ namespace BRITEVEX.Battle
         public float attackRange2;
         private bool isAttack2;
         private bool isSkill2_2 = false;
-        private float timeCheck = 0;
+        private float timeEachSkill2_2 = 0;
         private bool isFollow;
         private List<KnifeProjectile> knifeProjectiles;
         /// <summary>
@@ -375,8 +375,8 @@ namespace BRITEVEX.Battle
 
         private void TakeDamageSkill2()
         {
-            timeCheck += Time.deltaTime;
-            if (timeCheck >= 0.1f)
+            timeEachSkill2_2 += Time.deltaTime;
+            if (timeEachSkill2_2 >= 0.1f)
             {
                 var arrEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
                 for (int i = 0; i < arrEnemy.Count; i++)
@@ -388,7 +388,7 @@ namespace BRITEVEX.Battle
                         arrEnemy[i].TakeDamage(DamageWeapon1, false, false, false);
                     }
                 }
-                timeCheck = 0;
+                timeEachSkill2_2 = 0;
             }
 
         }
@@ -419,7 +419,7 @@ namespace BRITEVEX.Battle
         /// </summary>
         public override void LauchAttack(float damage, float x, float y)
         {
-            List<UnitEnemyObject> listenemy = new List<UnitEnemyObject>();
+            List<UnitEnemyObject> listEnemyEachAttack = new List<UnitEnemyObject>();
             var allEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
             for (int i = 0; i < allEnemy.Count; i++)
             {
@@ -436,7 +436,7 @@ namespace BRITEVEX.Battle
                     // only when the same enemy is hit again in a row.
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(allEnemy[i]);
-                    listenemy.Add(allEnemy[i]);
+                    listEnemyEachAttack.Add(allEnemy[i]);
                 }
             }
             Collider2D[] colliders =
@@ -446,7 +446,7 @@ namespace BRITEVEX.Battle
             {
                 foreach (Collider2D c in colliders)
                 {
-                    if (listenemy.Contains(c.GetComponent<UnitEnemyObject>()))
+                    if (listEnemyEachAttack.Contains(c.GetComponent<UnitEnemyObject>()))
                     {
                         continue;
                     }
