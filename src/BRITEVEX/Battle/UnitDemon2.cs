@@ -164,21 +164,21 @@ namespace BRITEVEX.Battle {
 				}
 
 				if(timeEachSkill3_2 >= timeEachtoSkill3_2) {
-					List<UnitEnemyObject> list = SpawnEnemyManager.ins.GetEnemyAlive();
+					List<UnitEnemyObject> listEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
 
-					for(int i = 0; i < list.Count; i++) {
+					for(int i = 0; i < listEnemy.Count; i++) {
 						if(isFacingRight) {
-							if(list[i].transform.position.x - transform.position.x > 0) {
-								if(list[i].transform.position.x - transform.position.x < 6) {
+							if(listEnemy[i].transform.position.x - transform.position.x > 0) {
+								if(listEnemy[i].transform.position.x - transform.position.x < 6) {
 									// Either side deals DamageSkill2 * 2.
-									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
+									listEnemy[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
 						}
 						else {
-							if((transform.position.x - list[i].transform.position.x) > 0) {
-								if(transform.position.x - list[i].transform.position.x < 6) {
-									list[i].TakeDamage(DamageSkill2 * 2, false, false, false);
+							if((transform.position.x - listEnemy[i].transform.position.x) > 0) {
+								if(transform.position.x - listEnemy[i].transform.position.x < 6) {
+									listEnemy[i].TakeDamage(DamageSkill2 * 2, false, false, false);
 								}
 							}
 						}
@@ -274,7 +274,7 @@ namespace BRITEVEX.Battle {
 		/// Enemies within 0.75 units are hit first, then the box at the chosen attack position is
 		/// checked. Enemies already struck are skipped, so each enemy is hit at most once per call.
 		/// </summary>
-		private void LauchAttack1(int number, float damage, float x, float y) {
+		private void LauchAttack1(int attackNumber, float damage, float x, float y) {
 			List<UnitEnemyObject> listEnemyEachAttack = new List<UnitEnemyObject>();
 			List<UnitEnemyObject> listEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
 
@@ -300,13 +300,13 @@ namespace BRITEVEX.Battle {
 
 			Vector3 positionAttack = Vector3.zero;
 
-			if(number == 1) {
+			if(attackNumber == 1) {
 				positionAttack = Attack1PostionDemon2;
 			}
-			else if(number == 2) {
+			else if(attackNumber == 2) {
 				positionAttack = Attack2PostionDemon2;
 			}
-			else if(number == 3) {
+			else if(attackNumber == 3) {
 				positionAttack = Attack3PostionDemon2;
 			}
 
