@@ -24,7 +24,7 @@ namespace BRITEVEX.Battle
                 skeletonAnimation.AnimationState.SetAnimation(0, animationName, false);
             }
         }
-        void OnEndSpineAnimation(Spine.TrackEntry t)
+        void OnEndSpineAnimation(Spine.TrackEntry trackEntry)
         {
             BattleManager.ins.Lose();
         }
