@@ -22,8 +22,8 @@ namespace BRITEVEX.Battle
             {
                 // Damage is on between the start and the completion of an animation, so it lasts
                 // exactly one play of skill1.
-                skeletonAnimation.state.Complete += new Spine.AnimationState.TrackEntryDelegate(OnEndSpineAnimation);
-                skeletonAnimation.state.Start += new Spine.AnimationState.TrackEntryDelegate(OnStartSpineAnimation);
+                skeletonAnimation.state.Complete += OnEndSpineAnimation;
+                skeletonAnimation.state.Start += OnStartSpineAnimation;
             }
         }
 
