@@ -23,7 +23,7 @@ namespace BRITEVEX.Battle
         public float attackRange2;
         private bool isAttack2;
         private bool isSkill2_2 = false;
-        private float timeCheck = 0;
+        private float timeEachSkill2_2 = 0;
         private bool isFollow;
         private List<KnifeProjectile> knifeProjectiles;
         /// <summary>
@@ -203,19 +203,19 @@ namespace BRITEVEX.Battle
                     {
                         if (!knifeProjectiles[i].isChooseAttack)
                         {
-                            float maximumDistance = float.MaxValue;
-                            int id = 0;
+                            float nearestDistance = float.MaxValue;
+                            int nearestIndex = 0;
 
                             for (int j = 0; j < enemyAll.Count; j++)
                             {
                                 // The knife's world position is compared with the enemy's.
-                                if (Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position) < maximumDistance)
+                                if (Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position) < nearestDistance)
                                 {
-                                    maximumDistance = Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position);
-                                    id = j;
+                                    nearestDistance = Vector2.Distance(knifeProjectiles[i].transform.position, enemyAll[j].transform.position);
+                                    nearestIndex = j;
                                 }
                             }
-                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[id].transform);
+                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[nearestIndex].transform);
                         }
                     }
 
@@ -375,8 +375,8 @@ namespace BRITEVEX.Battle
 
         private void TakeDamageSkill2()
         {
-            timeCheck += Time.deltaTime;
-            if (timeCheck >= 0.1f)
+            timeEachSkill2_2 += Time.deltaTime;
+            if (timeEachSkill2_2 >= 0.1f)
             {
                 var arrEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
                 for (int i = 0; i < arrEnemy.Count; i++)
@@ -388,7 +388,7 @@ namespace BRITEVEX.Battle
                         arrEnemy[i].TakeDamage(DamageWeapon1, false, false, false);
                     }
                 }
-                timeCheck = 0;
+                timeEachSkill2_2 = 0;
             }
 
         }
@@ -419,7 +419,7 @@ namespace BRITEVEX.Battle
         /// </summary>
         public override void LauchAttack(float damage, float x, float y)
         {
-            List<UnitEnemyObject> listenemy = new List<UnitEnemyObject>();
+            List<UnitEnemyObject> listEnemyEachAttack = new List<UnitEnemyObject>();
             var allEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
             for (int i = 0; i < allEnemy.Count; i++)
             {
@@ -436,7 +436,7 @@ namespace BRITEVEX.Battle
                     // only when the same enemy is hit again in a row.
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(allEnemy[i]);
-                    listenemy.Add(allEnemy[i]);
+                    listEnemyEachAttack.Add(allEnemy[i]);
                 }
             }
             Collider2D[] colliders =
@@ -446,7 +446,7 @@ namespace BRITEVEX.Battle
             {
                 foreach (Collider2D c in colliders)
                 {
-                    if (listenemy.Contains(c.GetComponent<UnitEnemyObject>()))
+                    if (listEnemyEachAttack.Contains(c.GetComponent<UnitEnemyObject>()))
                     {
                         continue;
                     }
@@ -569,22 +569,22 @@ namespace BRITEVEX.Battle
             {
                 if (!knifeProjectiles[0].isChooseAttack)
                 {
-                    float maximumDistance = float.MaxValue;
-                    int id = 0;
+                    float nearestDistance = float.MaxValue;
+                    int nearestIndex = 0;
 
                     for (int j = 0; j < enemyAll.Count; j++)
                     {
-                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position) < maximumDistance)
+                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position) < nearestDistance)
                         {
-                            maximumDistance = Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position);
-                            id = j;
+                            nearestDistance = Vector2.Distance(knifeProjectiles[0].transform.position, enemyAll[j].transform.position);
+                            nearestIndex = j;
                         }
                         // This inner loop runs once for every enemy checked, relaunching all three
                         // knives at the nearest enemy found so far. The last launch uses the
                         // overall nearest to knife 0.
                         for (int i = 0; i < knifeProjectiles.Count; i++)
                         {
-                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[id].transform);
+                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyAll[nearestIndex].transform);
                         }
                     }
                 }
