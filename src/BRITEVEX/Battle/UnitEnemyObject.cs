@@ -296,12 +296,12 @@ namespace BRITEVEX.Battle
                 timeToAttack += Time.deltaTime;
 
                 // A distance of exactly zero counts as facing right.
-                float _distanceCho = heroPlayer.transform.position.x - transform.position.x;
-                if (_distanceCho >= 0 && isFacingRight == false)
+                float distance = heroPlayer.transform.position.x - transform.position.x;
+                if (distance >= 0 && isFacingRight == false)
                 {
                     Flip();
                 }
-                else if (_distanceCho < 0 && isFacingRight == true)
+                else if (distance < 0 && isFacingRight == true)
                 {
                     Flip();
                 }
@@ -324,13 +324,13 @@ namespace BRITEVEX.Battle
         }
         public virtual void Move()
         {
-            float dis = walkSpeed * Time.deltaTime;
+            float step = walkSpeed * Time.deltaTime;
             float _distance = Vector2.Distance(transform.position, heroPlayer.transform.position);
             // Movement stops once a single step would reach or pass the hero, so the enemy never
             // overshoots or jitters on top of the hero.
-            if (dis < _distance)
+            if (step < _distance)
             {
-                transform.position = Vector2.MoveTowards(transform.position, heroPlayer.transform.position, dis);
+                transform.position = Vector2.MoveTowards(transform.position, heroPlayer.transform.position, step);
             }
         }
 
@@ -383,10 +383,10 @@ namespace BRITEVEX.Battle
             else
             {
                 var _distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
-                var splashY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+                var differenceY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
                 if (_distance <= AttackRange + .25f)
                 {
-                    if (type == CONSTANTS.EnemyType.Melee ? splashY <= .5f : true)
+                    if (type == CONSTANTS.EnemyType.Melee ? differenceY <= .5f : true)
                     {
                         heroPlayer.TakeDamage(damage, false);
                     }
@@ -694,10 +694,10 @@ namespace BRITEVEX.Battle
             }
         }
 
-        public void PlaySound(AudioClip[] clip)
+        public void PlaySound(AudioClip[] clips)
         {
             // Needs a non-empty array; the random index covers every clip.
-            audioSource.PlayOneShot(clip[Random.Range(0, clip.Length)]);
+            audioSource.PlayOneShot(clips[Random.Range(0, clips.Length)]);
         }
     }
 }
