@@ -645,8 +645,7 @@ namespace BRITEVEX.Battle
         /// </summary>
         public void BeMagnet(Vector3 pos)
         {
-            var t = Time.deltaTime;
-            transform.position = Vector3.Lerp(transform.position, pos, t);
+            transform.position = Vector3.Lerp(transform.position, pos, Time.deltaTime);
         }
 
         /// <summary>
