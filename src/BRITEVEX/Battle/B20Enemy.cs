@@ -63,7 +63,7 @@ namespace BRITEVEX.Battle
 
         private float timeAttackRun;
 
-        private bool isAttack2MoHit;
+        private bool isAttack2RageHit;
 
         /// <summary>
         /// isRage tracks health below half and boosts damage and speed. IsRage is the phase flag
@@ -144,7 +144,7 @@ namespace BRITEVEX.Battle
         public override void Move()
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
-            float speed = RunSpeed * Time.deltaTime;
+            float step = RunSpeed * Time.deltaTime;
             // Chasing stops 1.25 units inside AttackRange, closer than the range that triggers
             // attacks.
             if (Mathf.Abs(distance) >= AttackRange - 1.25f)
@@ -152,7 +152,7 @@ namespace BRITEVEX.Battle
                 if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false &&
                     anim.GetCurrentAnimatorStateInfo(1).IsTag("Attack") == false)
                 {
-                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), speed);
+                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                     anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }
@@ -323,24 +323,24 @@ namespace BRITEVEX.Battle
             // from its facing, clamped 0.5 inside that section's gates. Random.Range with ints
             // excludes the top value, so 5 is never drawn.
             float posXTarget = heroPlayer.transform.position.x;
-            float posXTao = 0f;
+            float posXAppear = 0f;
             float distance = UnityEngine.Random.Range(3, 5);
             if (posXTarget > CONSTANTS.gate1_1.x && posXTarget < CONSTANTS.gate1_2.x)
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate1_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate1_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate1_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate1_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate1_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate1_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate1_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate1_1.x + 0.5f;
                     }
                 }
             }
@@ -348,18 +348,18 @@ namespace BRITEVEX.Battle
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate2_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate2_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate2_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate2_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate2_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate2_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate2_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate2_1.x + 0.5f;
                     }
                 }
             }
@@ -367,30 +367,30 @@ namespace BRITEVEX.Battle
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate3_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate3_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate3_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate3_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate3_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate3_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate3_1.x + 0.5f;
                     }
                 }
             }
-            // If the hero is in no listed section, posXTao stays 0 and the boss reappears at x 0.
-            this.transform.position = new Vector3(posXTao, this.transform.position.y, this.transform.position.z);
+            // If the hero is in no listed section, posXAppear stays 0 and the boss reappears at x 0.
+            this.transform.position = new Vector3(posXAppear, this.transform.position.y, this.transform.position.z);
             anim.SetTrigger("Appear");
             // The boss fires 2 or 3 volleys, one second apart. The integer range excludes 4.
-            int number = UnityEngine.Random.Range(2, 4);
+            int volleyCount = UnityEngine.Random.Range(2, 4);
 
 
             int count = 0;
-            while (count < number)
+            while (count < volleyCount)
             {
                 count++;
                 anim.SetTrigger("Attack2");
@@ -406,7 +406,7 @@ namespace BRITEVEX.Battle
             anim.SetTrigger("Hide2");
             yield return new WaitForSeconds(1.5f);
             float posXTarget = heroPlayer.transform.position.x;
-            float posXTao = 0f;
+            float posXAppear = 0f;
             // Uses the same section and clamp rules as Step2, with a 0.5 second pause before
             // Attack2Rage.
             float distance = UnityEngine.Random.Range(3, 5);
@@ -414,18 +414,18 @@ namespace BRITEVEX.Battle
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate1_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate1_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate1_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate1_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate1_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate1_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate1_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate1_1.x + 0.5f;
                     }
                 }
             }
@@ -433,18 +433,18 @@ namespace BRITEVEX.Battle
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate2_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate2_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate2_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate2_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate2_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate2_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate2_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate2_1.x + 0.5f;
                     }
                 }
             }
@@ -452,22 +452,22 @@ namespace BRITEVEX.Battle
             {
                 if (isFacingRight == false)
                 {
-                    posXTao = transform.position.x + distance;
-                    if (posXTao > CONSTANTS.gate3_2.x - 0.5f)
+                    posXAppear = transform.position.x + distance;
+                    if (posXAppear > CONSTANTS.gate3_2.x - 0.5f)
                     {
-                        posXTao = CONSTANTS.gate3_2.x - 0.5f;
+                        posXAppear = CONSTANTS.gate3_2.x - 0.5f;
                     }
                 }
                 else
                 {
-                    posXTao = transform.position.x - distance;
-                    if (posXTao < CONSTANTS.gate3_1.x + 0.5f)
+                    posXAppear = transform.position.x - distance;
+                    if (posXAppear < CONSTANTS.gate3_1.x + 0.5f)
                     {
-                        posXTao = CONSTANTS.gate3_1.x + 0.5f;
+                        posXAppear = CONSTANTS.gate3_1.x + 0.5f;
                     }
                 }
             }
-            this.transform.position = new Vector3(posXTao, this.transform.position.y, this.transform.position.z);
+            this.transform.position = new Vector3(posXAppear, this.transform.position.y, this.transform.position.z);
             anim.SetTrigger("Appear");
             yield return new WaitForSeconds(0.5f);
             anim.SetTrigger("Attack2Rage");
@@ -530,9 +530,9 @@ namespace BRITEVEX.Battle
                 weapon1.GetComponent<ProjectileObject>().AutoDestroyAfter(3f);
                 yield return new WaitForSeconds(0.40f);
             }
-            // isAttack2MoHit is set by any projectile hit and never cleared here. Once true, every
+            // isAttack2RageHit is set by any projectile hit and never cleared here. Once true, every
             // later barrage ends with a teleport onto the hero instead of a charge.
-            if (isAttack2MoHit == false)
+            if (isAttack2RageHit == false)
             {
                 anim.SetTrigger("RunAttackRage");
                 isAttack2Rage = false;
@@ -556,7 +556,7 @@ namespace BRITEVEX.Battle
                 if (heroPlayer.isAlive)
                 {
                     heroPlayer.TakeDamage(damage, false);
-                    isAttack2MoHit = true;
+                    isAttack2RageHit = true;
                 }
             }
         }
