@@ -41,7 +41,7 @@ namespace BRITEVEX.Battle
             // Runs when more than 3.5 units away horizontally and walks when closer.
             var isRun = Mathf.Abs(distance) > 3.5f;
             var speed = isRun ? runSpeed : walkSpeed;
-            var t = speed * Time.deltaTime;
+            var step = speed * Time.deltaTime;
 
 
             if (Mathf.Abs(distance) > AttackRange)
@@ -53,7 +53,7 @@ namespace BRITEVEX.Battle
                 if(!isPlaying)
                 {
                     transform.position = Vector2.MoveTowards(transform.position,
-                new Vector2(heroPlayer.transform.position.x, transform.position.y), t);
+                new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                    anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }
@@ -62,13 +62,13 @@ namespace BRITEVEX.Battle
         public override void MoveAndAttack()
         {
             _distance = heroPlayer.transform.position.x - transform.position.x;
-            var distance2 = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var offsetY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (Mathf.Abs(_distance) <= AttackRange)
             {
                 // A Ground enemy needs the hero within 0.5 units vertically;
                 // other types skip the vertical check.
                 if ((type == CONSTANTS.EnemyType.Ground
-                        ? distance2 <= 0.5f
+                        ? offsetY <= 0.5f
                         : true) &&
                     timeToAttack >= 1 / attackPersecond)
                 {
@@ -98,11 +98,11 @@ namespace BRITEVEX.Battle
             }
 
             var distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
-            var distance2 = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var offsetY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
 
             // The hit is checked with 0.25 of slack beyond AttackRange, so a hero drifting
             // slightly out during the swing is still struck.
-            if (distance <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Ground ? distance2 <= 0.5f : true))
+            if (distance <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Ground ? offsetY <= 0.5f : true))
             {
                 heroPlayer.TakeDamage(damage);
             }
