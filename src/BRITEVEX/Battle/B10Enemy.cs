@@ -204,8 +204,8 @@ namespace BRITEVEX.Battle
                 // The run attack closes in 0.5 faster than RunSpeed and strikes when within
                 // AttackRange - 0.5.
                 var move_this_step = (RunSpeed + 0.5f) * Time.deltaTime;
-                var f = heroPlayer.transform.position.x - transform.position.x;
-                if (Mathf.Abs(f) > (AttackRange - 0.5f))
+                var distance = heroPlayer.transform.position.x - transform.position.x;
+                if (Mathf.Abs(distance) > (AttackRange - 0.5f))
                 {
                     var opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
                     this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);

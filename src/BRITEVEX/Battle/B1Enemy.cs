@@ -43,15 +43,15 @@ namespace BRITEVEX.Battle
         }
         public override void Move()
         {
-            var f = heroPlayer.transform.position.x - transform.position.x;
+            var distance = heroPlayer.transform.position.x - transform.position.x;
             var opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var move_this_step = (Mathf.Abs(f) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
-            if (Mathf.Abs(f) >= this.AttackRange)
+            var move_this_step = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            if (Mathf.Abs(distance) >= this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
                     this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
-                    anim.SetFloat("Move", Mathf.Abs(f));
+                    anim.SetFloat("Move", Mathf.Abs(distance));
                 }
 
             }

@@ -52,15 +52,15 @@ namespace BRITEVEX.Battle
         }
         public override void Move()
         {
-            float f = heroPlayer.transform.position.x - transform.position.x;
+            float distance = heroPlayer.transform.position.x - transform.position.x;
             Vector2 opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var move_this_step = (Mathf.Abs(f) > 5f ? runSpeed : walkSpeed) * Time.deltaTime;
-            if (Mathf.Abs(f) > this.AttackRange)
+            var move_this_step = (Mathf.Abs(distance) > 5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            if (Mathf.Abs(distance) > this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
                     this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
-                    anim.SetFloat("Move", Mathf.Abs(f));
+                    anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }
         }
@@ -162,8 +162,8 @@ namespace BRITEVEX.Battle
                 obj.transform.position = new Vector2(isFacingRight ? this.transform.position.x + AttackRange : this.transform.position.x - AttackRange, -1.13f);
                 count++;
                 // The spawn point matches the VFX point, raised to 0.6.
-                M1MiniBossEnemy e = SpawnEnemyManager.ins.SpawnEnemy2(BRITEVEX.Contans.CONSTANTS.EnemyName.M1MiniBoss, this.levelM1, new Vector2(isFacingRight?this.transform.position.x + AttackRange: this.transform.position.x - AttackRange, 0.6f)).GetComponent<M1MiniBossEnemy>();
-                enemys.Add(e);
+                M1MiniBossEnemy minion = SpawnEnemyManager.ins.SpawnEnemy2(BRITEVEX.Contans.CONSTANTS.EnemyName.M1MiniBoss, this.levelM1, new Vector2(isFacingRight?this.transform.position.x + AttackRange: this.transform.position.x - AttackRange, 0.6f)).GetComponent<M1MiniBossEnemy>();
+                enemys.Add(minion);
                 yield return new WaitForSeconds(0.5f);
             }
             yield return null;
