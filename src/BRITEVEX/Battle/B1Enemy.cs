@@ -30,7 +30,7 @@ namespace BRITEVEX.Battle
         }
         void ShowBarHitPoint()
         {
-            BattleManager.ins.BarHitPointBossFristTime((float)hitPoint);
+            BattleManager.ins.BarHitPointBossFristTime(hitPoint);
         }
         public override void BossHealthChange()
         {

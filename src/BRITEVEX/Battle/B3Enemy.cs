@@ -44,7 +44,7 @@ namespace BRITEVEX.Battle
         }
         void ShowBarHitPoint()
         {
-            BattleManager.ins.BarHitPointBossFristTime((float)hitPoint);
+            BattleManager.ins.BarHitPointBossFristTime(hitPoint);
         }
         public override void BossHealthChange()
         {
