@@ -80,38 +80,38 @@ namespace BRITEVEX.Battle
             {
                 anim.ResetTrigger("Attack");
                 // There are two standing spots, one AttackRange to each side of the hero.
-                var temp1 = heroPlayer.transform.position.x + AttackRange;
-                var temp2 = heroPlayer.transform.position.x - AttackRange;
+                var posRight = heroPlayer.transform.position.x + AttackRange;
+                var posLeft = heroPlayer.transform.position.x - AttackRange;
 
                
 
                 // GetPosGave's x acts as the left edge and y as the right edge; a spot past an
                 // edge is swapped for the other side's spot.
-                if (temp2 <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
 
-                    temp2 = temp1;
+                    posLeft = posRight;
                    
                 }
 
-                if (temp1 >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGave().y)
                 {
                   
-                    temp1 = temp2;
+                    posRight = posLeft;
                 }
 
-                // On a tie the left spot (temp2) is chosen.
-                if (Mathf.Abs(temp1 - transform.position.x) < Mathf.Abs(temp2 - transform.position.x))
+                // On a tie the left spot (posLeft) is chosen.
+                if (Mathf.Abs(posRight - transform.position.x) < Mathf.Abs(posLeft - transform.position.x))
                 {
-                    pos = temp1;
+                    pos = posRight;
                 }else
                 {
-                    pos = temp2;
+                    pos = posLeft;
                 }
                 
-                var a = pos - transform.position.x;
+                var direction = pos - transform.position.x;
                 
-                if (a > 0)
+                if (direction > 0)
                 {
                     if (!isFacingRight)
                     {
@@ -128,11 +128,11 @@ namespace BRITEVEX.Battle
 
 
                 anim.SetFloat("Move", Mathf.Abs(4));
-                var t = runSpeed * Time.deltaTime;
+                var step = runSpeed * Time.deltaTime;
                 
                 transform.position = Vector2.MoveTowards(transform.position
                     , new Vector2(pos, transform.position.y),
-                    t);
+                    step);
 
                 // Exact float equality works here because MoveTowards returns the target itself
                 // once within one step.

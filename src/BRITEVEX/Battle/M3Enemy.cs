@@ -84,37 +84,37 @@ namespace BRITEVEX.Battle
                  anim.ResetTrigger("Attack");
      
 
-                var temp1 = heroPlayer.transform.position.x + AttackRange;
-                var temp2 = heroPlayer.transform.position.x - AttackRange;
+                var posRight = heroPlayer.transform.position.x + AttackRange;
+                var posLeft = heroPlayer.transform.position.x - AttackRange;
 
                
 
                 // GetPosGave's x and y are used as the left and right limits for the standing
                 // spot.
-                if (temp2 <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
 
-                    temp2 = temp1;
+                    posLeft = posRight;
                    
                 }
 
-                if (temp1 >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGave().y)
                 {
                   
-                    temp1 = temp2;
+                    posRight = posLeft;
                 }
 
-                if (Mathf.Abs(temp1 - transform.position.x) < Mathf.Abs(temp2 - transform.position.x))
+                if (Mathf.Abs(posRight - transform.position.x) < Mathf.Abs(posLeft - transform.position.x))
                 {
-                    pos = temp1;
+                    pos = posRight;
                 }else
                 {
-                    pos = temp2;
+                    pos = posLeft;
                 }
                 
-                var a = pos - transform.position.x;
+                var direction = pos - transform.position.x;
                 
-                if (a > 0)
+                if (direction > 0)
                 {
                     if (!isFacingRight)
                     {
@@ -131,11 +131,11 @@ namespace BRITEVEX.Battle
 
 
                 anim.SetFloat("Move", Mathf.Abs(4));
-                var t = runSpeed * Time.deltaTime;
+                var step = runSpeed * Time.deltaTime;
                 
                 transform.position = Vector2.MoveTowards(transform.position
                     , new Vector2(pos, transform.position.y),
-                    t);
+                    step);
 
                 // MoveTowards lands exactly on the target, which makes this equality reachable.
                 if (transform.position.x == pos)
