@@ -169,9 +169,9 @@ namespace BRITEVEX.Battle
             {
                 if (heroPlayer.isAlive)
                 {
-                    GameObject pro = BattleManager.ins.CreateVFX("VFXBombE3");
-                    pro.transform.position = heroPlayer.transform.position;
-                    pro.transform.SetParent(BattleManager.ins.transform);
+                    GameObject vfxBoom = BattleManager.ins.CreateVFX("VFXBombE3");
+                    vfxBoom.transform.position = heroPlayer.transform.position;
+                    vfxBoom.transform.SetParent(BattleManager.ins.transform);
                     heroPlayer.TakeDamage(damage, false);
                 }
             }

@@ -191,13 +191,13 @@ namespace BRITEVEX.Battle
             {
                 return;
             }
-            GameObject weapons = BattleManager.ins.CreateProjectile(nameWeapon);
+            GameObject projectile = BattleManager.ins.CreateProjectile(nameWeapon);
 
-            weapons.transform.position = ShootBone;
+            projectile.transform.position = ShootBone;
             // The projectile's scale is mirrored to match the facing.
-            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
-            weapons.transform.SetParent(BattleManager.ins.transform);
-            weapons.GetComponent<ProjectileObject>().FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit, 1f);
+            projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
+            projectile.transform.SetParent(BattleManager.ins.transform);
+            projectile.GetComponent<ProjectileObject>().FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit, 1f);
         }
 
         public void ProjectOnHit(ProjectileObject obj)

@@ -192,12 +192,12 @@ namespace BRITEVEX.Battle
                 return;
             }
 
-            GameObject weapons = BattleManager.ins.CreateProjectile("WeaponM3");
+            GameObject projectile = BattleManager.ins.CreateProjectile("WeaponM3");
 
-            weapons.transform.position = HeadShootBone;
-            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
-            weapons.transform.SetParent(BattleManager.ins.transform);
-            weapons.GetComponent<ProjectileObject>().FlyToPostionM3(heroPlayer.HeadPosition, ProjectOnHit, 1f);
+            projectile.transform.position = HeadShootBone;
+            projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
+            projectile.transform.SetParent(BattleManager.ins.transform);
+            projectile.GetComponent<ProjectileObject>().FlyToPostionM3(heroPlayer.HeadPosition, ProjectOnHit, 1f);
            
         }
 

@@ -193,11 +193,11 @@ namespace BRITEVEX.Battle
             }
 
 
-            GameObject weapons = BattleManager.ins.CreateProjectile("WeaponM5");
-            weapons.transform.position = BombBone;
-            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            weapons.transform.SetParent(BattleManager.ins.transform);
-            ProjectileObject projectileObject = weapons.GetComponent<ProjectileObject>();
+            GameObject projectile = BattleManager.ins.CreateProjectile("WeaponM5");
+            projectile.transform.position = BombBone;
+            projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            projectile.transform.SetParent(BattleManager.ins.transform);
+            ProjectileObject projectileObject = projectile.GetComponent<ProjectileObject>();
             projectileObject.FlyToPostionM5(heroPlayer.HeadPosition, ProjectOnHit, 1f);
 
             // The bomb is removed after timeExp seconds even if it hits nothing.

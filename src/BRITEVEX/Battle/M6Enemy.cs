@@ -222,12 +222,12 @@ namespace BRITEVEX.Battle
             }
 
 
-            GameObject weapons = BattleManager.ins.CreateProjectile("WeaponM6");
-                weapons.transform.position = shoot.position;
-                weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            weapons.transform.SetParent(BattleManager.ins.transform);
+            GameObject projectile = BattleManager.ins.CreateProjectile("WeaponM6");
+                projectile.transform.position = shoot.position;
+                projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            projectile.transform.SetParent(BattleManager.ins.transform);
 
-                ProjectileObject projectileObject = weapons.GetComponent<ProjectileObject>();
+                ProjectileObject projectileObject = projectile.GetComponent<ProjectileObject>();
             projectileObject.FlyToPostionM6(heroPlayer.HeadPosition, ProjectOnHit, 1f);
                 projectileObject.AutoDestroyAfter(2);
 

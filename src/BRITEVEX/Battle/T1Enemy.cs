@@ -37,35 +37,35 @@ namespace BRITEVEX.Battle
             if(!anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack"))
             {
                 anim.SetTrigger("Attack");
-                var pro = BattleManager.ins.CreateVFX("VFXT1");
+                var projectile = BattleManager.ins.CreateVFX("VFXT1");
                 // Random.Range with ints excludes 4, so each branch has a 1 in 4 chance. The last
                 // two both spawn at the bottom and differ only in the sign of the last Fly
                 // argument.
                 int ran = Random.Range(0, 4);
                 if(ran == 0)
                 {
-                    pro.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -25));
-                    pro.transform.position = bornPosRight.position;
-                    pro.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, -1.5f);
+                    projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -25));
+                    projectile.transform.position = bornPosRight.position;
+                    projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, -1.5f);
                 } else if(ran == 1)
                 {
-                    pro.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 205));
-                    pro.transform.position = bornPosLeft.position;
-                    pro.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, 1.5f);
+                    projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 205));
+                    projectile.transform.position = bornPosLeft.position;
+                    projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, 1.5f);
                 } else if (ran == 2)
                 {
-                    pro.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
-                    pro.transform.position = bornPosBottom.position;
-                    pro.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 0, -2);
+                    projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
+                    projectile.transform.position = bornPosBottom.position;
+                    projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 0, -2);
                 } else
                 {
-                    pro.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
-                    pro.transform.position = bornPosBottom.position;
-                    pro.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 0, 2);
+                    projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
+                    projectile.transform.position = bornPosBottom.position;
+                    projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 0, 2);
                 }
                 // The effect is parented to the battle manager so it does not follow this enemy's
                 // transform.
-                pro.transform.SetParent(BattleManager.ins.transform);
+                projectile.transform.SetParent(BattleManager.ins.transform);
                 PlaySound(attackClip);
                 timeToAttack = 0;
             }
