@@ -69,7 +69,7 @@ namespace BRITEVEX.Battle
         public override void MoveAndAttack()
         {
             _distance = heroPlayer.transform.position.x - transform.position.x;
-            var distanceZ = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             // Once the hero gets back to Attack2Range or farther, the enemy reverts to its opening
             // long-range attack.
             if (count == 1 && Mathf.Abs(_distance) >= Attack2Range)
@@ -81,7 +81,7 @@ namespace BRITEVEX.Battle
                 // For Ground types, the vertical gap must also be at most 0.5. The wait is 1 /
                 // attackPersecond, which equals timeperSec; for example, timeperSec 2 means one
                 // attack every 2 seconds.
-                if ((type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
+                if ((type == CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
                 {
                     DoAttack();
                 }
@@ -99,12 +99,12 @@ namespace BRITEVEX.Battle
         {
             if (heroPlayer == null) return;
             float distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
-            float distanceZ = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            float disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             // Damage lands only if the hero is still within the current range plus a 0.25 margin
             // when the hit frame plays, so a hero who stepped away escapes it.
             if (distance <= ((count == 0 ? Attack2Range : AttackRange) + 0.25f))
             {
-                if (type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true)
+                if (type == CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true)
                 {
                     heroPlayer.TakeDamage(damage, false);
                     if (count == 0)

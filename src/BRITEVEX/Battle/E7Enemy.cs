@@ -103,7 +103,7 @@ namespace BRITEVEX.Battle
         public override void MoveAndAttack()
         {
             _distance = heroPlayer.transform.position.x - transform.position.x;
-            var distanceZ = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             // Moving back to Attack2Range or farther resets the cycle to the opening attack.
             if (count == 1f && Mathf.Abs(_distance) >= Attack2Range)
             {
@@ -113,7 +113,7 @@ namespace BRITEVEX.Battle
             {
                 // The wait is 1 / attackPersecond, which equals timeperSec seconds. Ground types
                 // also need a vertical gap of 0.5 or less.
-                if ((type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
+                if ((type == CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true) && timeToAttack >= 1 / attackPersecond)
                 {
                     DoAttack();
                 }
@@ -131,12 +131,12 @@ namespace BRITEVEX.Battle
         {
             if (heroPlayer == null) return;
             float distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
-            float distanceZ = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            float disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             // The hit margin is 0.5 beyond the current range. The first hit deals damage and then
             // moves the cycle to the follow-up attack, which deals damage2.
             if (distance <= ((count == 0f ? Attack2Range : AttackRange) + 0.5f))
             {
-                if (type == CONSTANTS.EnemyType.Ground ? distanceZ <= 0.5f : true)
+                if (type == CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true)
                 {
                     if (count == 0f)
                     {

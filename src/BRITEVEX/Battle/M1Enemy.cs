@@ -25,27 +25,27 @@ namespace BRITEVEX.Battle
 
         public override void Move()
         {
-            float f = heroPlayer.transform.position.x - transform.position.x;
+            float distance = heroPlayer.transform.position.x - transform.position.x;
             Vector2 opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var move_this_step = (Mathf.Abs(f) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
-            if (Mathf.Abs(f) > this.AttackRange)
+            var speed = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            if (Mathf.Abs(distance) > this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
-                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
-                    anim.SetFloat("Move", Mathf.Abs(f));
+                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, speed);
+                    anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }
         }
         public override void MoveAndAttack()
         {
             _distance = heroPlayer.transform.position.x - transform.position.x;
-            var offsetY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (Mathf.Abs(_distance) <= AttackRange)
             {
                 // Ground types need a height gap of at most 0.5 to start a swing. OnHitAttack
                 // checks again with 0.25 extra reach.
-                if ((type == BRITEVEX.Contans.CONSTANTS.EnemyType.Ground ? offsetY <= 0.5f : true) && timeToAttack >= (1 / attackPersecond))
+                if ((type == BRITEVEX.Contans.CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true) && timeToAttack >= (1 / attackPersecond))
                 {
                     DoAttack();
                 }
@@ -64,10 +64,10 @@ namespace BRITEVEX.Battle
                 return;
             }
             var distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
-            var offsetY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
+            var disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (distance <= AttackRange + 0.25f)
             {
-                if (type == BRITEVEX.Contans.CONSTANTS.EnemyType.Ground ? offsetY <= 0.5f : true)
+                if (type == BRITEVEX.Contans.CONSTANTS.EnemyType.Ground ? disY <= 0.5f : true)
                 {
                     this.heroPlayer.TakeDamage(damage, false);
                 }
