@@ -118,8 +118,8 @@ namespace BRITEVEX.Battle
                 // before it switches to attacking.
                 if (transform.position.x == pos)
                 {
-                    var direction2 = heroPlayer.transform.position.x - transform.position.x;
-                    if (direction2 > 0)
+                    var distance = heroPlayer.transform.position.x - transform.position.x;
+                    if (distance > 0)
                     {
                         if (!isFacingRight) 
                         { 
@@ -226,10 +226,10 @@ namespace BRITEVEX.Battle
             // that case the timer also keeps running instead of resetting.
             if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack"))
             {
-                // Random.Range with ints excludes the upper bound, so ran is 0 or 1, giving an
+                // Random.Range with ints excludes the upper bound, so random is 0 or 1, giving an
                 // even split between Attack and Attack2.
-                int ran = UnityEngine.Random.Range(0, 2);
-                if (ran > 0)
+                int random = UnityEngine.Random.Range(0, 2);
+                if (random > 0)
                 {
                     anim.SetTrigger("Attack");
                 }

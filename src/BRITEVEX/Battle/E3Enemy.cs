@@ -116,8 +116,8 @@ namespace BRITEVEX.Battle
                 // MoveTowards stops exactly on pos, so this float equality is reached.
                 if (transform.position.x == pos)
                 {
-                    var direction2 = heroPlayer.transform.position.x - transform.position.x;
-                    if (direction2 > 0)
+                    var distance = heroPlayer.transform.position.x - transform.position.x;
+                    if (distance > 0)
                     {
                         if (!isFacingRight) Flip();
                     }

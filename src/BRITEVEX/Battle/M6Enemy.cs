@@ -94,14 +94,14 @@ namespace BRITEVEX.Battle
 
                 
 
-                float t = walkSpeed * Time.deltaTime;
+                float step = walkSpeed * Time.deltaTime;
 
             // attackRange2 sets where walking ends and rolling begins, and also bounds the Attack2
             // trigger.
             if (Mathf.Abs(_distance) > attackRange2)
                 {
                     transform.position = Vector2.MoveTowards(transform.position,
-                        new Vector2(heroPlayer.transform.position.x, transform.position.y), t);
+                        new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                 }
                 else
                 {

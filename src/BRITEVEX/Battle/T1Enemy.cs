@@ -41,18 +41,18 @@ namespace BRITEVEX.Battle
                 // Random.Range with ints excludes 4, so each branch has a 1 in 4 chance. The last
                 // two both spawn at the bottom and differ only in the sign of the last Fly
                 // argument.
-                int ran = Random.Range(0, 4);
-                if(ran == 0)
+                int random = Random.Range(0, 4);
+                if(random == 0)
                 {
                     projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -25));
                     projectile.transform.position = bornPosRight.position;
                     projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, -1.5f);
-                } else if(ran == 1)
+                } else if(random == 1)
                 {
                     projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 205));
                     projectile.transform.position = bornPosLeft.position;
                     projectile.GetComponent<T1VFXMove>().Fly(ProjectOnHit, 1, 1.5f);
-                } else if (ran == 2)
+                } else if (random == 2)
                 {
                     projectile.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
                     projectile.transform.position = bornPosBottom.position;
