@@ -36,7 +36,7 @@ namespace BRITEVEX.Battle
 
         private float groundCheckRadius = 0.05f;
 
-        private float dm;
+        private float currentDamage;
         private int numberCount;
 
         private bool isJumpAttack;
@@ -223,7 +223,7 @@ namespace BRITEVEX.Battle
                     timeToAttack = 0;
                     if (numberCount <= 3)
                     {
-                        dm = damage;
+                        currentDamage = damage;
                         anim.SetTrigger("Attack1");
                         // isStep3 marks the heavy fourth attack. OnHitAttack reads it to decide
                         // whether a miss arms the leap.
@@ -231,7 +231,7 @@ namespace BRITEVEX.Battle
                     }
                     else
                     {
-                        dm = damage2;
+                        currentDamage = damage2;
                         isStep3 = true;
                         anim.SetTrigger("Attack2");
                         numberCount = 0;
@@ -245,7 +245,7 @@ namespace BRITEVEX.Battle
                     // The leap attack adds an upward impulse of 90. The jump-state checks in
                     // Update follow from this.
                     rigid.AddForce(90f * Vector2.up, ForceMode2D.Impulse);
-                    dm = damage3;
+                    currentDamage = damage3;
                     Debug.Log(damage3.ToString());
                     // The leap is one-shot. The combo then resumes from the current numberCount.
                     isJumpAttack = false;
@@ -262,10 +262,10 @@ namespace BRITEVEX.Battle
             }
             float distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
             float disY = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
-            Debug.Log(dm.ToString() + "//////");
-            // This compares values, not attack kinds. Any hit whose dm equals damage3 shakes the
-            // camera.
-            if (dm == damage3)
+            Debug.Log(currentDamage.ToString() + "//////");
+            // This compares values, not attack kinds. Any hit whose currentDamage equals damage3
+            // shakes the camera.
+            if (currentDamage == damage3)
             {
                 CameraExtension.Shake(Camera.main, CameraShake.Types.LOW, CameraShake.TypesAxis.All);
             }
@@ -277,7 +277,7 @@ namespace BRITEVEX.Battle
             {
                 if ((type == CONSTANTS.EnemyType.Ground) ? (disY <= .5f) : true)
                 {
-                    heroPlayer.TakeDamage(dm, false);
+                    heroPlayer.TakeDamage(currentDamage, false);
                     // A landed hit returns early, so only a missed heavy attack arms the leap
                     // attack.
                     return;
