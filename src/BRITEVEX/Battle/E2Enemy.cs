@@ -144,7 +144,6 @@ namespace BRITEVEX.Battle
             }
             if (isAttack)
             {
-                var direction = heroPlayer.transform.position.x - transform.position.x;
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f)
                 {
                     isFindTarget = true;

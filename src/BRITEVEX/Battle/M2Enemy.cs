@@ -164,8 +164,6 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                var distance = heroPlayer.transform.position.x - transform.position.x;
-
                 // The foe goes back to seeking once the hero has moved off AttackRange; the 0.01
                 // slack covers the rounding of the spot, the hero's x plus AttackRange.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f))

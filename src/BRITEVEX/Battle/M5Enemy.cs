@@ -164,8 +164,6 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                var distance = heroPlayer.transform.position.x - transform.position.x;
-
                 // The foe seeks a new spot when the hero is closer than 1.5 or farther than
                 // AttackRange, so it attacks only within that band.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange))
