@@ -116,8 +116,8 @@ namespace BRITEVEX.Battle
                 // MoveTowards stops exactly on pos, so this float equality is reached.
                 if (transform.position.x == pos)
                 {
-                    var direction2 = heroPlayer.transform.position.x - transform.position.x;
-                    if (direction2 > 0)
+                    var distance = heroPlayer.transform.position.x - transform.position.x;
+                    if (distance > 0)
                     {
                         if (!isFacingRight) Flip();
                     }
@@ -169,9 +169,9 @@ namespace BRITEVEX.Battle
             {
                 if (heroPlayer.isAlive)
                 {
-                    GameObject pro = BattleManager.ins.CreateVFX("VFXBombE3");
-                    pro.transform.position = heroPlayer.transform.position;
-                    pro.transform.SetParent(BattleManager.ins.transform);
+                    GameObject vfxBoom = BattleManager.ins.CreateVFX("VFXBombE3");
+                    vfxBoom.transform.position = heroPlayer.transform.position;
+                    vfxBoom.transform.SetParent(BattleManager.ins.transform);
                     heroPlayer.TakeDamage(damage, false);
                 }
             }

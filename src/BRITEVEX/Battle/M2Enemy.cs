@@ -80,38 +80,38 @@ namespace BRITEVEX.Battle
             {
                 anim.ResetTrigger("Attack");
                 // There are two standing spots, one AttackRange to each side of the hero.
-                var temp1 = heroPlayer.transform.position.x + AttackRange;
-                var temp2 = heroPlayer.transform.position.x - AttackRange;
+                var posRight = heroPlayer.transform.position.x + AttackRange;
+                var posLeft = heroPlayer.transform.position.x - AttackRange;
 
                
 
                 // GetPosGave's x acts as the left edge and y as the right edge; a spot past an
                 // edge is swapped for the other side's spot.
-                if (temp2 <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
 
-                    temp2 = temp1;
+                    posLeft = posRight;
                    
                 }
 
-                if (temp1 >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGave().y)
                 {
                   
-                    temp1 = temp2;
+                    posRight = posLeft;
                 }
 
-                // On a tie the left spot (temp2) is chosen.
-                if (Mathf.Abs(temp1 - transform.position.x) < Mathf.Abs(temp2 - transform.position.x))
+                // On a tie the left spot (posLeft) is chosen.
+                if (Mathf.Abs(posRight - transform.position.x) < Mathf.Abs(posLeft - transform.position.x))
                 {
-                    pos = temp1;
+                    pos = posRight;
                 }else
                 {
-                    pos = temp2;
+                    pos = posLeft;
                 }
                 
-                var a = pos - transform.position.x;
+                var direction = pos - transform.position.x;
                 
-                if (a > 0)
+                if (direction > 0)
                 {
                     if (!isFacingRight)
                     {
@@ -128,11 +128,11 @@ namespace BRITEVEX.Battle
 
 
                 anim.SetFloat("Move", Mathf.Abs(4));
-                var t = runSpeed * Time.deltaTime;
+                var step = runSpeed * Time.deltaTime;
                 
                 transform.position = Vector2.MoveTowards(transform.position
                     , new Vector2(pos, transform.position.y),
-                    t);
+                    step);
 
                 // Exact float equality works here because MoveTowards returns the target itself
                 // once within one step.
@@ -164,8 +164,6 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                var distance = heroPlayer.transform.position.x - transform.position.x;
-
                 // The foe goes back to seeking once the hero has moved off AttackRange; the 0.01
                 // slack covers the rounding of the spot, the hero's x plus AttackRange.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.01f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.01f))
@@ -191,13 +189,13 @@ namespace BRITEVEX.Battle
             {
                 return;
             }
-            GameObject weapons = BattleManager.ins.CreateProjectile(nameWeapon);
+            GameObject projectile = BattleManager.ins.CreateProjectile(nameWeapon);
 
-            weapons.transform.position = ShootBone;
+            projectile.transform.position = ShootBone;
             // The projectile's scale is mirrored to match the facing.
-            weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
-            weapons.transform.SetParent(BattleManager.ins.transform);
-            weapons.GetComponent<ProjectileObject>().FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit, 1f);
+            projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One  ;
+            projectile.transform.SetParent(BattleManager.ins.transform);
+            projectile.GetComponent<ProjectileObject>().FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit, 1f);
         }
 
         public void ProjectOnHit(ProjectileObject obj)

@@ -94,14 +94,14 @@ namespace BRITEVEX.Battle
 
                 
 
-                float t = walkSpeed * Time.deltaTime;
+                float step = walkSpeed * Time.deltaTime;
 
             // attackRange2 sets where walking ends and rolling begins, and also bounds the Attack2
             // trigger.
             if (Mathf.Abs(_distance) > attackRange2)
                 {
                     transform.position = Vector2.MoveTowards(transform.position,
-                        new Vector2(heroPlayer.transform.position.x, transform.position.y), t);
+                        new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                 }
                 else
                 {
@@ -222,12 +222,12 @@ namespace BRITEVEX.Battle
             }
 
 
-            GameObject weapons = BattleManager.ins.CreateProjectile("WeaponM6");
-                weapons.transform.position = shoot.position;
-                weapons.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            weapons.transform.SetParent(BattleManager.ins.transform);
+            GameObject projectile = BattleManager.ins.CreateProjectile("WeaponM6");
+                projectile.transform.position = shoot.position;
+                projectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            projectile.transform.SetParent(BattleManager.ins.transform);
 
-                ProjectileObject projectileObject = weapons.GetComponent<ProjectileObject>();
+                ProjectileObject projectileObject = projectile.GetComponent<ProjectileObject>();
             projectileObject.FlyToPostionM6(heroPlayer.HeadPosition, ProjectOnHit, 1f);
                 projectileObject.AutoDestroyAfter(2);
 
