@@ -36,64 +36,64 @@ namespace BRITEVEX.Battle
         /// </summary>
         public void SpawnEnemy(BRITEVEX.Contans.CONSTANTS.EnemyName type, BRITEVEX.Contans.CONSTANTS.Difficulty diff, int level, int currentWave, bool isSpawnHealth)
         {
-            var spawn = 0f;
+            var gateOffset = 0f;
             // Enemy names past index 2 start a further 2 units outside the gate. With gate1_1.x =
             // 10, the left choice gives 10 - 2 = 8.
             if ((int)type > 2)
             {
-                spawn = 2;
+                gateOffset = 2;
             }
             var otherEnemySpawn = 0f;
             var spawnHealthPosition = 0f;
             if (currentWave == 1)
             {
                 // A coin flip picks one of the two gates, so edge spawners come from either side.
-                pos = new Vector3(Random.Range(0, 2) > 0? BRITEVEX.Contans.CONSTANTS.gate1_1.x - spawn : BRITEVEX.Contans.CONSTANTS.gate1_2.x + spawn, 0, 0);
+                pos = new Vector3(Random.Range(0, 2) > 0? BRITEVEX.Contans.CONSTANTS.gate1_1.x - gateOffset : BRITEVEX.Contans.CONSTANTS.gate1_2.x + gateOffset, 0, 0);
                 otherEnemySpawn = Random.Range(BRITEVEX.Contans.CONSTANTS.gate1_1.x,BRITEVEX.Contans.CONSTANTS.gate1_2.x);
                 // Midpoint of the two gates. Gates at 10 and 20 give 15.
                 spawnHealthPosition = (BRITEVEX.Contans.CONSTANTS.gate1_1.x + BRITEVEX.Contans.CONSTANTS.gate1_2.x)/2;
             }
             else if (currentWave == 2)
             {
-                pos = new Vector3(Random.Range(0, 2) > 0 ? BRITEVEX.Contans.CONSTANTS.gate2_1.x - spawn : BRITEVEX.Contans.CONSTANTS.gate2_2.x + spawn, 0, 0);
+                pos = new Vector3(Random.Range(0, 2) > 0 ? BRITEVEX.Contans.CONSTANTS.gate2_1.x - gateOffset : BRITEVEX.Contans.CONSTANTS.gate2_2.x + gateOffset, 0, 0);
                 otherEnemySpawn = Random.Range(BRITEVEX.Contans.CONSTANTS.gate2_1.x,BRITEVEX.Contans.CONSTANTS.gate2_2.x);
                 spawnHealthPosition = (BRITEVEX.Contans.CONSTANTS.gate2_1.x + BRITEVEX.Contans.CONSTANTS.gate2_2.x)/2;
             }
             else if (currentWave == 3)
             {
-                pos = new Vector3(Random.Range(0, 2) > 0 ? BRITEVEX.Contans.CONSTANTS.gate3_1.x - spawn : BRITEVEX.Contans.CONSTANTS.gate3_2.x + spawn, 0, 0);
+                pos = new Vector3(Random.Range(0, 2) > 0 ? BRITEVEX.Contans.CONSTANTS.gate3_1.x - gateOffset : BRITEVEX.Contans.CONSTANTS.gate3_2.x + gateOffset, 0, 0);
                 otherEnemySpawn = Random.Range(BRITEVEX.Contans.CONSTANTS.gate3_1.x,BRITEVEX.Contans.CONSTANTS.gate3_2.x);
                 spawnHealthPosition = (BRITEVEX.Contans.CONSTANTS.gate3_1.x + BRITEVEX.Contans.CONSTANTS.gate3_2.x)/2;
             }
             // The enemy spawns at the hidden position first and is moved only after its type is
             // known from the component.
-            var e = SimplePool.Spawn(enemyPertabs[(int)type], BRITEVEX.Contans.CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
-            if (e.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Fly)
+            var enemy = SimplePool.Spawn(enemyPertabs[(int)type], BRITEVEX.Contans.CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
+            if (enemy.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Fly)
             {
-                e.transform.position = new Vector2(pos.x, 0);
+                enemy.transform.position = new Vector2(pos.x, 0);
             }
-            else if (e.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Falling)
+            else if (enemy.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Falling)
             {
-                e.transform.position = new Vector2(pos.x, 0.3f);
+                enemy.transform.position = new Vector2(pos.x, 0.3f);
             }
-            else if (e.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Land)
+            else if (enemy.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Land)
             {
-                e.transform.position = new Vector2(otherEnemySpawn, 0);
+                enemy.transform.position = new Vector2(otherEnemySpawn, 0);
             }
-            else if (e.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Tower)
+            else if (enemy.type == BRITEVEX.Contans.CONSTANTS.EnemyType.Tower)
             {
-                e.transform.position = new Vector2(spawnHealthPosition, 0);
+                enemy.transform.position = new Vector2(spawnHealthPosition, 0);
             }
             else
             {
-                e.transform.position = new Vector2(pos.x, -0.2f);
+                enemy.transform.position = new Vector2(pos.x, -0.2f);
             }
             // Stats must be loaded by LauchEnemy before the enemy joins the list that the alive
             // checks read; a pooled enemy that comes again is in it already.
-            e.LauchEnemy(level, diff, isSpawnHealth);
-            if (!enemies.Contains(e))
+            enemy.LauchEnemy(level, diff, isSpawnHealth);
+            if (!enemies.Contains(enemy))
             {
-                enemies.Add(e);
+                enemies.Add(enemy);
             }
         }
 
@@ -103,13 +103,13 @@ namespace BRITEVEX.Battle
         /// </summary>
         public UnitEnemyObject SpawnEnemy2(BRITEVEX.Contans.CONSTANTS.EnemyName type, int level, Vector3 pos)
         {
-            var obj = SimplePool.Spawn(enemyPertabs[(int)type], pos, Quaternion.identity).GetComponent<UnitEnemyObject>();
-            obj.LauchEnemy(level, BRITEVEX.Contans.CONSTANTS.Difficulty.Normal, false);
-            if (!enemiesSpecial.Contains(obj))
+            var enemy = SimplePool.Spawn(enemyPertabs[(int)type], pos, Quaternion.identity).GetComponent<UnitEnemyObject>();
+            enemy.LauchEnemy(level, BRITEVEX.Contans.CONSTANTS.Difficulty.Normal, false);
+            if (!enemiesSpecial.Contains(enemy))
             {
-                enemiesSpecial.Add(obj);
+                enemiesSpecial.Add(enemy);
             }
-            return obj;
+            return enemy;
         }
 
         public GameObject SpawnFirstEnemy(BRITEVEX.Contans.CONSTANTS.EnemyName type)
