@@ -206,7 +206,7 @@ namespace BRITEVEX.Battle
                     spawns.RemoveAt(i--);
                 }
             }
-            if (spawns.Count == 0 && SpawnEnemyManager.ins.IsAnyEnemyAlive())
+            if (spawns.Count == 0 && SpawnEnemyManager.ins.IsNoEnemyAlive())
             {
                 checkPoint++;
                 if (checkPoint < LevelManager.ins.level.spawnLevel.Count)

@@ -119,7 +119,7 @@ namespace BRITEVEX.Battle
         /// <summary>
         /// Returns true when no wave enemy is alive, including when the list is empty.
         /// </summary>
-        public bool IsAnyEnemyAlive()
+        public bool IsNoEnemyAlive()
         {
             return enemies.Find(x => x.isAlive) == null;
         }
