@@ -287,10 +287,10 @@ namespace BRITEVEX.Battle
             {
                 DailyQuestManager.ins.valueReallyDialyQuest[8]++;
             }
-            var a = AchievementManager.ins.valueReallyAchievement;
-            a[(int)Achievementype.TotalGameWon]++;
-            a[(int)Achievementype.TotalGold] += gold;
-            a[(int)Achievementype.TotalMission] += (isMission2 ? 1 : 0) + (isMission3 ? 1 : 0);
+            var achievements = AchievementManager.ins.valueReallyAchievement;
+            achievements[(int)Achievementype.TotalGameWon]++;
+            achievements[(int)Achievementype.TotalGold] += gold;
+            achievements[(int)Achievementype.TotalMission] += (isMission2 ? 1 : 0) + (isMission3 ? 1 : 0);
             panelWin.Show(time);
             panelWin.CompleteMission(isMission2, isMission3, gold, exp, gem, skillPoint, best[index], true);
         }
@@ -329,28 +329,28 @@ namespace BRITEVEX.Battle
             }
             isPlay = false;
             soundBackGround.StopSound();
-            var q = DailyQuestManager.ins.valueReallyDialyQuest;
-            q[0] += allEnemy;
-            q[1] += enemyM1;
-            q[2] += enemyM5;
-            q[3] += enemyM2;
-            q[4] += killEnemyWeapon1;
-            q[5] += killEnemyWeapon2;
-            q[9] += enemyM4;
-            q[10] += enemyBoss;
-            var a = AchievementManager.ins.valueReallyAchievement;
-            a[(int)Achievementype.TotalGamePlayed]++;
-            a[(int)Achievementype.TotalEnemyKill] += allEnemy;
-            a[(int)Achievementype.EnemyKillHard] += allEnemyHard;
-            a[(int)Achievementype.EnemyKillCrazy] += allEnemyCrazy;
-            a[(int)Achievementype.TotalBossKill] += enemyBoss;
-            a[(int)Achievementype.BossKillHard] += enemyBossHard;
-            a[(int)Achievementype.BossKillCrazy] += enemyBossCrazy;
-            a[(int)Achievementype.KillWeapon1] += killEnemyWeapon1;
-            a[(int)Achievementype.KillWeapon2] += killEnemyWeapon2;
-            a[(int)Achievementype.KillCritical] += killCritEnemy;
-            a[(int)Achievementype.TotalKnockback] += countKnockback;
-            a[(int)Achievementype.TotalCombo] += maxCombo;
+            var dailyQuests = DailyQuestManager.ins.valueReallyDialyQuest;
+            dailyQuests[0] += allEnemy;
+            dailyQuests[1] += enemyM1;
+            dailyQuests[2] += enemyM5;
+            dailyQuests[3] += enemyM2;
+            dailyQuests[4] += killEnemyWeapon1;
+            dailyQuests[5] += killEnemyWeapon2;
+            dailyQuests[9] += enemyM4;
+            dailyQuests[10] += enemyBoss;
+            var achievements = AchievementManager.ins.valueReallyAchievement;
+            achievements[(int)Achievementype.TotalGamePlayed]++;
+            achievements[(int)Achievementype.TotalEnemyKill] += allEnemy;
+            achievements[(int)Achievementype.EnemyKillHard] += allEnemyHard;
+            achievements[(int)Achievementype.EnemyKillCrazy] += allEnemyCrazy;
+            achievements[(int)Achievementype.TotalBossKill] += enemyBoss;
+            achievements[(int)Achievementype.BossKillHard] += enemyBossHard;
+            achievements[(int)Achievementype.BossKillCrazy] += enemyBossCrazy;
+            achievements[(int)Achievementype.KillWeapon1] += killEnemyWeapon1;
+            achievements[(int)Achievementype.KillWeapon2] += killEnemyWeapon2;
+            achievements[(int)Achievementype.KillCritical] += killCritEnemy;
+            achievements[(int)Achievementype.TotalKnockback] += countKnockback;
+            achievements[(int)Achievementype.TotalCombo] += maxCombo;
         }
 
         /// <summary>
