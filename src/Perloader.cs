@@ -188,8 +188,6 @@ void Init(){
 
           
         dailyQuestManager.CallRandomDailyQuest();
-        DateTime dt = new DateTime();
-        dt = DateTime.Today;
         // A new day clears the five video-watch counters. oldDay is set from the save string, so
         // LoadLocal must run first.
         if (oldDay != Today)
