@@ -1207,74 +1207,74 @@ void Init(){
         }
 
 
-        string[] a1 = data[5].Split('%');
-        for (int i = 0; i < a1.Length; i++)
+        string[] world1Normal = data[5].Split('%');
+        for (int i = 0; i < world1Normal.Length; i++)
         {
-            World1Mission_Normal[i] = int.Parse(a1[i]);
+            World1Mission_Normal[i] = int.Parse(world1Normal[i]);
         }
 
-        string[] a2 = data[6].Split('%');
-        for (int i = 0; i < a2.Length; i++)
+        string[] world1Hard = data[6].Split('%');
+        for (int i = 0; i < world1Hard.Length; i++)
         {
-            World1Mission_Hard[i] = int.Parse(a2[i]);
+            World1Mission_Hard[i] = int.Parse(world1Hard[i]);
         }
 
-        string[] a3 = data[7].Split('%');
-        for (int i = 0; i < a3.Length; i++)
+        string[] world1Crazy = data[7].Split('%');
+        for (int i = 0; i < world1Crazy.Length; i++)
         {
-            World1Mission_Crazy[i] = int.Parse(a3[i]);
+            World1Mission_Crazy[i] = int.Parse(world1Crazy[i]);
         }
 
 
-        string[] b1 = data[8].Split('%');
+        string[] achievementLevels = data[8].Split('%');
 
-        for (int i = 0; i < b1.Length; i++)
+        for (int i = 0; i < achievementLevels.Length; i++)
         {
-            achievementManager.levelAchievement[i] = int.Parse(b1[i]);
+            achievementManager.levelAchievement[i] = int.Parse(achievementLevels[i]);
         }
 
-        string[] b2 = data[9].Split('%');
+        string[] achievementValues = data[9].Split('%');
 
-        for (int i = 0; i < b2.Length; i++)
+        for (int i = 0; i < achievementValues.Length; i++)
         {
-            achievementManager.valueReallyAchievement[i] = int.Parse(b2[i]);
+            achievementManager.valueReallyAchievement[i] = int.Parse(achievementValues[i]);
         }
 
-        string[] b3 = data[10].Split('%');
+        string[] dailyQuestValues = data[10].Split('%');
 
         // This loop runs over the array length. A saved section with fewer values than the array
-        // throws on b3[i].
+        // throws on dailyQuestValues[i].
         for (int i = 0; i < dailyQuestManager.valueReallyDialyQuest.Length; i++)
         {
-            dailyQuestManager.valueReallyDialyQuest[i] = int.Parse(b3[i]);
+            dailyQuestManager.valueReallyDialyQuest[i] = int.Parse(dailyQuestValues[i]);
         }
 
-        string[] b4 = data[11].Split('%');
+        string[] dailyQuestNumbers = data[11].Split('%');
 
         for (int i = 0; i < dailyQuestManager.numberDialyQuestToday.Length; i++)
         {
-            dailyQuestManager.numberDialyQuestToday[i] = int.Parse(b4[i]);
+            dailyQuestManager.numberDialyQuestToday[i] = int.Parse(dailyQuestNumbers[i]);
         }
 
-        string[] b5 = data[12].Split('%');
+        string[] dailyQuestLevels = data[12].Split('%');
 
         for (int i = 0; i < dailyQuestManager.levelDialyQuestToday.Length; i++)
         {
-            dailyQuestManager.levelDialyQuestToday[i] = int.Parse(b5[i]);
+            dailyQuestManager.levelDialyQuestToday[i] = int.Parse(dailyQuestLevels[i]);
         }
 
-        string[] b6 = data[13].Split('%');
+        string[] world1TimeBest = data[13].Split('%');
 
         for (int i = 0; i < World1_TimeBest.Length; i++)
         {
-            World1_TimeBest[i] = int.Parse(b6[i]);
+            World1_TimeBest[i] = int.Parse(world1TimeBest[i]);
         }
 
-        string[] b7 = data[14].Split('%');
+        string[] rankClaims = data[14].Split('%');
 
         for (int i = 0; i < ClaimRank.Length; i++)
         {
-            ClaimRank[i] = int.Parse(b7[i]);
+            ClaimRank[i] = int.Parse(rankClaims[i]);
         }
 
         string[] b8 = data[15].Split('%');
@@ -1305,75 +1305,75 @@ void Init(){
 
         TimeLeftInvestment = data[19];
 
-        string[] d1 = data[20].Split('%');
-        for (int i = 0; i < d1.Length; i++)
+        string[] world2Normal = data[20].Split('%');
+        for (int i = 0; i < world2Normal.Length; i++)
         {
-            World2Mission_Normal[i] = int.Parse(d1[i]);
+            World2Mission_Normal[i] = int.Parse(world2Normal[i]);
         }
 
-        string[] d2 = data[21].Split('%');
-        for (int i = 0; i < d2.Length; i++)
+        string[] world2Hard = data[21].Split('%');
+        for (int i = 0; i < world2Hard.Length; i++)
         {
-            World2Mission_Hard[i] = int.Parse(d2[i]);
+            World2Mission_Hard[i] = int.Parse(world2Hard[i]);
         }
 
-        string[] d3 = data[22].Split('%');
-        for (int i = 0; i < d3.Length; i++)
+        string[] world2Crazy = data[22].Split('%');
+        for (int i = 0; i < world2Crazy.Length; i++)
         {
-            World2Mission_Crazy[i] = int.Parse(d3[i]);
+            World2Mission_Crazy[i] = int.Parse(world2Crazy[i]);
         }
 
         Name = data[23];
 
 
-        string[] e1 = data[24].Split('%');
+        string[] tutorials = data[24].Split('%');
         for (int i = 0; i < Tutorials.Length; i++)
         {
-            Tutorials[i] = int.Parse(e1[i]);
+            Tutorials[i] = int.Parse(tutorials[i]);
         }
 
        
 
 
-        string[] f1 = data[25].Split('%');
+        string[] achievementCloses = data[25].Split('%');
 
         for (int i = 0; i < achievementManager.achievenment3Close.Length; i++)
         {
-            achievementManager.achievenment3Close[i] = int.Parse(f1[i]);
+            achievementManager.achievenment3Close[i] = int.Parse(achievementCloses[i]);
         }
 
-        string[] g1 = data[26].Split('%');
+        string[] char2 = data[26].Split('%');
 
-        levelHealthHero2 = int.Parse(g1[0]);
+        levelHealthHero2 = int.Parse(char2[0]);
         if (levelHealthHero2 == 0)
         {
             levelHealthHero2 = 1;
         }
-        levelWeapon1Hero2 = int.Parse(g1[1]);
+        levelWeapon1Hero2 = int.Parse(char2[1]);
         if (levelWeapon1Hero2 == 0)
         {
             levelWeapon1Hero2 = 1;
         }
-        levelWeapon2Hero2 = int.Parse(g1[2]);
+        levelWeapon2Hero2 = int.Parse(char2[2]);
         if (levelWeapon2Hero2 == 0)
         {
             levelWeapon2Hero2 = 1;
         }
-        levelArmorHero2 = int.Parse(g1[3]);
+        levelArmorHero2 = int.Parse(char2[3]);
         if (levelArmorHero2 == 0)
         {
             levelArmorHero2 = 1;
         }
-        levelSpeedHero2 = int.Parse(g1[4]);
+        levelSpeedHero2 = int.Parse(char2[4]);
         if (levelSpeedHero2 == 0)
         {
             levelSpeedHero2 = 1;
         }
 
-        string[] g2 = data[27].Split('%');
+        string[] skillHero2 = data[27].Split('%');
         for (int i = 0; i < SkillLevelHero2.Length; i++)
         {
-            SkillLevelHero2[i] = int.Parse(g2[i]);
+            SkillLevelHero2[i] = int.Parse(skillHero2[i]);
 
             if (SkillLevelHero2[0] == 0)
             {
@@ -1389,10 +1389,10 @@ void Init(){
     /// </summary>
     string GetEmptySaveString()
     {
-        string emptyData = GetSaveString();
+        string saveString = GetSaveString();
         string emptyResult = "";
 
-        string[] data = emptyData.Split('|');
+        string[] data = saveString.Split('|');
 
         for (int i = 0; i < data.Length; i++)
         {
