@@ -45,7 +45,7 @@ namespace BRITEVEX.UI.Upgrade
         /// Zero-based index of the last skill with level above zero, or 0 when no skill is owned
         /// yet.
         /// </summary>
-        int firstSkill;
+        int lastOwnedSkill;
 
         // Use this for initialization
         void Start()
@@ -64,19 +64,18 @@ namespace BRITEVEX.UI.Upgrade
             // Locking first clears state left over from a previous hero or visit, because the
             // unlock helpers below only ever open items.
             LockAllItem();
-            firstSkill = 0;
+            lastOwnedSkill = 0;
 
-            // Only indexHero 0 and 1 are handled. For any other value firstSkill stays 0.
+            // Only indexHero 0 and 1 are handled. For any other value lastOwnedSkill stays 0.
             if(Perloader.ins.indexHero == 0)
             {
-                // The loop keeps overwriting firstSkill, so it ends on the highest index with a
-                // level above zero, not the first one. For example, levels {3,1,0,2,0} give
-                // firstSkill = 3.
+                // The loop keeps overwriting lastOwnedSkill, so it ends on the highest index with
+                // a level above zero. For example, levels {3,1,0,2,0} give lastOwnedSkill = 3.
                 for (int i = 0; i < Perloader.ins.SkillLevel.Length; i++)
                 {
                     if (Perloader.ins.SkillLevel[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
             }
@@ -86,26 +85,26 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevelHero2[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
             }
 
 
-            Debug.Log(firstSkill.ToString()+"////");
+            Debug.Log(lastOwnedSkill.ToString()+"////");
             Debug.Log(itemSkills.Length.ToString()+"////");
             // objLight must be set here before SetSkill runs, because OpenCircle deactivates the
             // current objLight and would fail on null.
-            objLight = itemSkills[firstSkill].Click();
+            objLight = itemSkills[lastOwnedSkill].Click();
             SetSkillPoint();
             // The unlock helpers take 1-based numbers, hence the + 1. "After" opens the chosen
             // skill and its successors, and "Before" reopens the path leading to it.
-            UnlockSkillAfter(firstSkill + 1 );
-            UnlockSkillBefore(firstSkill + 1);
+            UnlockSkillAfter(lastOwnedSkill + 1 );
+            UnlockSkillBefore(lastOwnedSkill + 1);
 
-            // SetSkill also calls OpenCircle, which turns off the highlight that was just set on
-            // line 72 and highlights the same item again.
-            SetSkill(firstSkill + 1);
+            // SetSkill also calls OpenCircle, which turns off the highlight that was just set
+            // above and highlights the same item again.
+            SetSkill(lastOwnedSkill + 1);
 
 
         }
@@ -1427,13 +1426,13 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevel[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
                 // A level of 5 would index past the last cost, so maxed skills are skipped.
-                if (Perloader.ins.SkillLevel[firstSkill] < 5)
+                if (Perloader.ins.SkillLevel[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[firstSkill].CostSkill[Perloader.ins.SkillLevel[firstSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevel[lastOwnedSkill]]; ;
                     // The comparison is against SkillPoint even when the level is above zero,
                     // where SetSkill charges gems.
                     if (Perloader.ins.SkillPoint >= costBuySkill)
@@ -1448,12 +1447,12 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevelHero2[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
-                if (Perloader.ins.SkillLevelHero2[firstSkill] < 5)
+                if (Perloader.ins.SkillLevelHero2[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[firstSkill].CostSkill[Perloader.ins.SkillLevelHero2[firstSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevelHero2[lastOwnedSkill]]; ;
                     if (Perloader.ins.SkillPoint >= costBuySkill)
                     {
                         upgradeRedImg.SetActive(true);
