@@ -110,13 +110,13 @@ namespace BRITEVEX.UI.Upgrade
         }
 
         /// <summary>
-        /// Moves the selection highlight to 1-based skill a. The previously highlighted object is
-        /// hidden before the new one is taken from Click().
+        /// Moves the selection highlight to 1-based skill numberSkill. The previously highlighted
+        /// object is hidden before the new one is taken from Click().
         /// </summary>
-        void OpenCircle(int a)
+        void OpenCircle(int numberSkill)
         {
             objLight.SetActive(false);
-            objLight = itemSkills[a - 1].Click();
+            objLight = itemSkills[numberSkill - 1].Click();
         }
 
         /// <summary>
@@ -131,20 +131,20 @@ namespace BRITEVEX.UI.Upgrade
 
             skillNameText.text = Perloader.ins.skillInfomations[numberSkill - 1].NameSkill;
             skillImg.sprite = spirteSkill[numberSkill - 1];
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if(Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if(Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
             }
 
             // The level cap of 5 is hard-coded here, in UnLockButton and in OnCloseCheck, so all
             // of them must change together.
-            levelText.text = temSkillLevel + "/5";
-            if (temSkillLevel >= 5)
+            levelText.text = skillLevel + "/5";
+            if (skillLevel >= 5)
             {
               
                 MaxSkill(true);
@@ -154,22 +154,22 @@ namespace BRITEVEX.UI.Upgrade
             {
                 // Level 0 means not yet opened. Its cost is paid in skill points (sprite 1), and
                 // every later level is paid in gems (sprite 0). UnlockOrUp uses the same split.
-                if (temSkillLevel == 0)
+                if (skillLevel == 0)
                 {
                     // CostSkill and ValueSkill are indexed by the current level, so they need at
                     // least 5 entries (levels 0 to 4).
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[1];
                 }
                 else
                 {
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[0];
                 }
 
                 // The bonus of the next level is shown, for example "+ 10" followed by DesSkill
                 // for a skill at level 2 with ValueSkill[2] = 10.
-                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[temSkillLevel] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
+                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[skillLevel] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
                 MaxSkill(false);
             }
 
@@ -1288,24 +1288,24 @@ namespace BRITEVEX.UI.Upgrade
                 grButtonBuy.interactable = false;
                 Debug.Log("Test inter button");
             }
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
             }
 
 
             if (itemSkills[numberSkill - 1].isUnLock)
             {
-                if (temSkillLevel <= 0)
+                if (skillLevel <= 0)
                 {
                     // Opening from level 0 is paid in skill points, and later levels are paid in
                     // gems. The currencies are never mixed.
-                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel])
+                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                     {
                         grButtonBuy.alpha = 1f;
                         grButtonBuy.interactable = true;
@@ -1318,7 +1318,7 @@ namespace BRITEVEX.UI.Upgrade
 
                 }
                 else
-                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel])
+                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                 {
                     grButtonBuy.alpha = 1f;
                     grButtonBuy.interactable = true;
@@ -1339,19 +1339,19 @@ namespace BRITEVEX.UI.Upgrade
         /// </summary>
         public void UnlockOrUp()
         {
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
+                skillLevel = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1];
             }
 
             // The gem cost is read from the displayed text. A non-numeric costText would make
             // int.Parse throw.
-            if (temSkillLevel > 0)
+            if (skillLevel > 0)
             {
                 if (Perloader.ins.Gem >= int.Parse(costText.text))
                 {
