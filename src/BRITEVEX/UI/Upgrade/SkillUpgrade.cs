@@ -241,7 +241,7 @@ namespace BRITEVEX.UI.Upgrade
                                 UnLockItem(numberSkill + 2);
                             }
                         }
-                        else if(Perloader.ins.indexHero == 1.0 && Perloader.ins.SkillLevelHero2[numberSkill] > 0)
+                        else if(Perloader.ins.indexHero == 1 && Perloader.ins.SkillLevelHero2[numberSkill] > 0)
                         {                           
                             UnLockItem(numberSkill + 2);
                         }
@@ -1432,7 +1432,7 @@ namespace BRITEVEX.UI.Upgrade
                 // A level of 5 would index past the last cost, so maxed skills are skipped.
                 if (Perloader.ins.SkillLevel[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevel[lastOwnedSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevel[lastOwnedSkill]];
                     // The comparison is against SkillPoint even when the level is above zero,
                     // where SetSkill charges gems.
                     if (Perloader.ins.SkillPoint >= costBuySkill)
@@ -1452,7 +1452,7 @@ namespace BRITEVEX.UI.Upgrade
                 }
                 if (Perloader.ins.SkillLevelHero2[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevelHero2[lastOwnedSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevelHero2[lastOwnedSkill]];
                     if (Perloader.ins.SkillPoint >= costBuySkill)
                     {
                         upgradeRedImg.SetActive(true);
