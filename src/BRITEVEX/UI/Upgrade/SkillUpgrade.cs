@@ -45,7 +45,7 @@ namespace BRITEVEX.UI.Upgrade
         /// Zero-based index of the last skill with level above zero, or 0 when no skill is owned
         /// yet.
         /// </summary>
-        int firstSkill;
+        int lastOwnedSkill;
 
         // Use this for initialization
         void Start()
@@ -64,19 +64,18 @@ namespace BRITEVEX.UI.Upgrade
             // Locking first clears state left over from a previous hero or visit, because the
             // unlock helpers below only ever open items.
             LockAllItem();
-            firstSkill = 0;
+            lastOwnedSkill = 0;
 
-            // Only indexHero 0 and 1 are handled. For any other value firstSkill stays 0.
+            // Only indexHero 0 and 1 are handled. For any other value lastOwnedSkill stays 0.
             if(Perloader.ins.indexHero == 0)
             {
-                // The loop keeps overwriting firstSkill, so it ends on the highest index with a
-                // level above zero, not the first one. For example, levels {3,1,0,2,0} give
-                // firstSkill = 3.
+                // The loop keeps overwriting lastOwnedSkill, so it ends on the highest index with
+                // a level above zero. For example, levels {3,1,0,2,0} give lastOwnedSkill = 3.
                 for (int i = 0; i < Perloader.ins.SkillLevel.Length; i++)
                 {
                     if (Perloader.ins.SkillLevel[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
             }
@@ -86,38 +85,38 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevelHero2[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
             }
 
 
-            Debug.Log(firstSkill.ToString()+"////");
+            Debug.Log(lastOwnedSkill.ToString()+"////");
             Debug.Log(itemSkills.Length.ToString()+"////");
             // objLight must be set here before SetSkill runs, because OpenCircle deactivates the
             // current objLight and would fail on null.
-            objLight = itemSkills[firstSkill].Click();
+            objLight = itemSkills[lastOwnedSkill].Click();
             SetSkillPoint();
             // The unlock helpers take 1-based numbers, hence the + 1. "After" opens the chosen
             // skill and its successors, and "Before" reopens the path leading to it.
-            UnlockSkillAfter(firstSkill + 1 );
-            UnlockSkillBefore(firstSkill + 1);
+            UnlockSkillAfter(lastOwnedSkill + 1 );
+            UnlockSkillBefore(lastOwnedSkill + 1);
 
-            // SetSkill also calls OpenCircle, which turns off the highlight that was just set on
-            // line 72 and highlights the same item again.
-            SetSkill(firstSkill + 1);
+            // SetSkill also calls OpenCircle, which turns off the highlight that was just set
+            // above and highlights the same item again.
+            SetSkill(lastOwnedSkill + 1);
 
 
         }
 
         /// <summary>
-        /// Moves the selection highlight to 1-based skill a. The previously highlighted object is
-        /// hidden before the new one is taken from Click().
+        /// Moves the selection highlight to 1-based skill numberSkill. The previously highlighted
+        /// object is hidden before the new one is taken from Click().
         /// </summary>
-        void OpenCircle(int a)
+        void OpenCircle(int numberSkill)
         {
             objLight.SetActive(false);
-            objLight = itemSkills[a - 1].Click();
+            objLight = itemSkills[numberSkill - 1].Click();
         }
 
         /// <summary>
@@ -132,20 +131,20 @@ namespace BRITEVEX.UI.Upgrade
 
             skillNameText.text = Perloader.ins.skillInfomations[numberSkill - 1].NameSkill;
             skillImg.sprite = spirteSkill[numberSkill - 1];
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if(Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if(Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
             }
 
             // The level cap of 5 is hard-coded here, in UnLockButton and in OnCloseCheck, so all
             // of them must change together.
-            levelText.text = temSkillLevel + "/5";
-            if (temSkillLevel >= 5)
+            levelText.text = skillLevel + "/5";
+            if (skillLevel >= 5)
             {
               
                 MaxSkill(true);
@@ -155,22 +154,22 @@ namespace BRITEVEX.UI.Upgrade
             {
                 // Level 0 means not yet opened. Its cost is paid in skill points (sprite 1), and
                 // every later level is paid in gems (sprite 0). UnlockOrUp uses the same split.
-                if (temSkillLevel == 0)
+                if (skillLevel == 0)
                 {
                     // CostSkill and ValueSkill are indexed by the current level, so they need at
                     // least 5 entries (levels 0 to 4).
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[1];
                 }
                 else
                 {
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[0];
                 }
 
                 // The bonus of the next level is shown, for example "+ 10" followed by DesSkill
                 // for a skill at level 2 with ValueSkill[2] = 10.
-                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[temSkillLevel] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
+                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[skillLevel] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
                 MaxSkill(false);
             }
 
@@ -242,7 +241,7 @@ namespace BRITEVEX.UI.Upgrade
                                 UnLockItem(numberSkill + 2);
                             }
                         }
-                        else if(Perloader.ins.indexHero == 1.0 && Perloader.ins.SkillLevelHero2[numberSkill] > 0)
+                        else if(Perloader.ins.indexHero == 1 && Perloader.ins.SkillLevelHero2[numberSkill] > 0)
                         {                           
                             UnLockItem(numberSkill + 2);
                         }
@@ -1289,24 +1288,24 @@ namespace BRITEVEX.UI.Upgrade
                 grButtonBuy.interactable = false;
                 Debug.Log("Test inter button");
             }
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1];
             }
 
 
             if (itemSkills[numberSkill - 1].isUnLock)
             {
-                if (temSkillLevel <= 0)
+                if (skillLevel <= 0)
                 {
                     // Opening from level 0 is paid in skill points, and later levels are paid in
                     // gems. The currencies are never mixed.
-                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel])
+                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                     {
                         grButtonBuy.alpha = 1f;
                         grButtonBuy.interactable = true;
@@ -1319,7 +1318,7 @@ namespace BRITEVEX.UI.Upgrade
 
                 }
                 else
-                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[temSkillLevel])
+                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                 {
                     grButtonBuy.alpha = 1f;
                     grButtonBuy.interactable = true;
@@ -1340,19 +1339,19 @@ namespace BRITEVEX.UI.Upgrade
         /// </summary>
         public void UnlockOrUp()
         {
-            int temSkillLevel = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                temSkillLevel = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
+                skillLevel = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                temSkillLevel = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1];
+                skillLevel = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1];
             }
 
             // The gem cost is read from the displayed text. A non-numeric costText would make
             // int.Parse throw.
-            if (temSkillLevel > 0)
+            if (skillLevel > 0)
             {
                 if (Perloader.ins.Gem >= int.Parse(costText.text))
                 {
@@ -1427,13 +1426,13 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevel[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
                 // A level of 5 would index past the last cost, so maxed skills are skipped.
-                if (Perloader.ins.SkillLevel[firstSkill] < 5)
+                if (Perloader.ins.SkillLevel[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[firstSkill].CostSkill[Perloader.ins.SkillLevel[firstSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevel[lastOwnedSkill]];
                     // The comparison is against SkillPoint even when the level is above zero,
                     // where SetSkill charges gems.
                     if (Perloader.ins.SkillPoint >= costBuySkill)
@@ -1448,12 +1447,12 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     if (Perloader.ins.SkillLevelHero2[i] > 0)
                     {
-                        firstSkill = i;
+                        lastOwnedSkill = i;
                     }
                 }
-                if (Perloader.ins.SkillLevelHero2[firstSkill] < 5)
+                if (Perloader.ins.SkillLevelHero2[lastOwnedSkill] < 5)
                 {
-                    int costBuySkill = Perloader.ins.skillInfomations[firstSkill].CostSkill[Perloader.ins.SkillLevelHero2[firstSkill]]; ;
+                    int costBuySkill = Perloader.ins.skillInfomations[lastOwnedSkill].CostSkill[Perloader.ins.SkillLevelHero2[lastOwnedSkill]];
                     if (Perloader.ins.SkillPoint >= costBuySkill)
                     {
                         upgradeRedImg.SetActive(true);
