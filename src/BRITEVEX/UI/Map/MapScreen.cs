@@ -21,7 +21,7 @@ namespace BRITEVEX.UI.Map
         /// Crazy. Crazy outranks Hard, and Hard outranks Normal, because later loops overwrite
         /// earlier ones. For example, Hard mission 4 cleared gives 13.
         /// </summary>
-        int number;
+        int progressCode;
 
         [SerializeField] private Image imgBackGround;
         [SerializeField] private Button nextBtn;
@@ -75,12 +75,12 @@ namespace BRITEVEX.UI.Map
         }
 
         /// <summary>
-        /// Rebuilds the current world's map from saved progress. number is reset first so a value
+        /// Rebuilds the current world's map from saved progress. progressCode is reset first so a value
         /// left from an earlier world or call does not leak in.
         /// </summary>
         public void InitScreen()
         {
-            number=0;
+            progressCode=0;
             if (LevelManager.ins.indexWorld == 1)
             {
                 if (holdObject != null)
@@ -98,7 +98,7 @@ namespace BRITEVEX.UI.Map
                     // contiguous.
                     if (Perloader.ins.World1Mission_Normal[i] > 0)
                     {
-                        number=i;
+                        progressCode=i;
                     }
                 }
 
@@ -106,31 +106,31 @@ namespace BRITEVEX.UI.Map
                 {
                     if (Perloader.ins.World1Mission_Hard[i] > 0)
                     {
-                        number = i+10;
+                        progressCode = i+10;
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World1Mission_Crazy.Length; i++)
                 {
                     if (Perloader.ins.World1Mission_Crazy[i] > 0)
                     {
-                        number = i+20;
+                        progressCode = i+20;
                     }
                 }
 
                 // Each band of 10 is one difficulty. The 9, 19 and 29 cut-offs treat index 9 as
                 // that difficulty's last mission, so each band assumes 10 missions per difficulty.
-                if (number < 10)
+                if (progressCode < 10)
                 {
                     // Normal not yet finished: stay on Normal and light the mission after the last
                     // cleared one.
-                    if (number < 9)
+                    if (progressCode < 9)
                     {
                         toggleDiff[0].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Normal;
                         InitMap1(CONSTANTS.Difficulty.Normal);
-                        // number 0 can mean either nothing cleared or only mission 1 cleared, so
+                        // progressCode 0 can mean either nothing cleared or only mission 1 cleared, so
                         // the saved entry decides which one is lit.
-                        if (number == 0)
+                        if (progressCode == 0)
                         {
                             if (Perloader.ins.World1Mission_Normal[0] > 0)
                             {
@@ -143,9 +143,9 @@ namespace BRITEVEX.UI.Map
                         }
                         else
                         {
-                            // Lights the next tile. For example, number 4 lights
+                            // Lights the next tile. For example, progressCode 4 lights
                             // cellMapsWorld1[5], the sixth mission.
-                            cellMapsWorld1[number + 1].OpenLight();
+                            cellMapsWorld1[progressCode + 1].OpenLight();
                         }
 
                     }
@@ -160,15 +160,15 @@ namespace BRITEVEX.UI.Map
                     }
                 }
 
-                else if (number < 20)
+                else if (progressCode < 20)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
                         toggleDiff[1].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Hard;
                         InitMap1(CONSTANTS.Difficulty.Hard);
-                        // For example, number 13 lights cellMapsWorld1[4], Hard's fifth mission.
-                        cellMapsWorld1[number - 10 + 1].OpenLight();
+                        // For example, progressCode 13 lights cellMapsWorld1[4], Hard's fifth mission.
+                        cellMapsWorld1[progressCode - 10 + 1].OpenLight();
                     }
                     else
                     {
@@ -180,12 +180,12 @@ namespace BRITEVEX.UI.Map
                         cellMapsWorld1[0].OpenLight();
                     }
                 }
-                else if (number < 29)
+                else if (progressCode < 29)
                 {
                     toggleDiff[2].isOn = true;
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap1(CONSTANTS.Difficulty.Crazy);
-                    cellMapsWorld1[number - 20 + 1].OpenLight();
+                    cellMapsWorld1[progressCode - 20 + 1].OpenLight();
                 }
                 else
                 {
@@ -212,32 +212,32 @@ namespace BRITEVEX.UI.Map
                 {
                     if (Perloader.ins.World2Mission_Normal[i] > 0)
                     {
-                        number= i ; 
+                        progressCode= i ; 
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World2Mission_Hard.Length; i++)
                 {
                     if (Perloader.ins.World2Mission_Hard[i] > 0)
                     {
-                        number = i + 10;
+                        progressCode = i + 10;
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World2Mission_Crazy.Length; i++)
                 {
                     if (Perloader.ins.World2Mission_Crazy[i] > 0)
                     {
-                        number= i+20;
+                        progressCode= i+20;
                     }
                 }
 
-                if (number < 10)
+                if (progressCode < 10)
                 {
-                    if (number < 9)
+                    if (progressCode < 9)
                     {
                         toggleDiff[0].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Normal;
                         InitMap2(CONSTANTS.Difficulty.Normal);
-                        if (number == 0)
+                        if (progressCode == 0)
                         {
                             if (Perloader.ins.World2Mission_Normal[0] > 0)
                             {
@@ -248,13 +248,13 @@ namespace BRITEVEX.UI.Map
                            { 
                                 cellMapsWorld2[0].OpenLight();
                                 Debug.Log("dev test 2 ");
-                                    Debug.Log(number + "////");
+                                    Debug.Log(progressCode + "////");
 
                             }
                         }
                         else
                         {
-                            cellMapsWorld2[number + 1].OpenLight();
+                            cellMapsWorld2[progressCode + 1].OpenLight();
                         }
 
                     }
@@ -267,14 +267,14 @@ namespace BRITEVEX.UI.Map
                     }
                 }
 
-                else if (number < 20)
+                else if (progressCode < 20)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
                         toggleDiff[1].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Hard;
                         InitMap2(CONSTANTS.Difficulty.Hard);
-                        cellMapsWorld2[number - 10 + 1].OpenLight();
+                        cellMapsWorld2[progressCode - 10 + 1].OpenLight();
                     }
                     else
                     {
@@ -284,12 +284,12 @@ namespace BRITEVEX.UI.Map
                         cellMapsWorld2[0].OpenLight();
                     }
                 }
-                else if (number < 29)
+                else if (progressCode < 29)
                 {
                     toggleDiff[2].isOn = true;
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap2(CONSTANTS.Difficulty.Crazy);
-                    cellMapsWorld2[number - 20 + 1].OpenLight();
+                    cellMapsWorld2[progressCode - 20 + 1].OpenLight();
                 }
                 else
                 {
@@ -305,12 +305,12 @@ namespace BRITEVEX.UI.Map
         }
 
         /// <summary>
-        /// Variant used when paging worlds. number is reset first so the previous world's progress
+        /// Variant used when paging worlds. progressCode is reset first so the previous world's progress
         /// does not leak in.
         /// </summary>
         public void InitScreen2()
         {
-            number=0;
+            progressCode=0;
             if (LevelManager.ins.indexWorld == 1)
             {
                 if (holdObject != null)
@@ -326,7 +326,7 @@ namespace BRITEVEX.UI.Map
                 {
                     if (Perloader.ins.World1Mission_Normal[i] > 0)
                     {
-                        number = i;
+                        progressCode = i;
                     }
                 }
 
@@ -334,25 +334,25 @@ namespace BRITEVEX.UI.Map
                 {
                     if (Perloader.ins.World1Mission_Hard[i] > 0)
                     {
-                        number = i + 10;
+                        progressCode = i + 10;
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World1Mission_Crazy.Length; i++)
                 {
                     if (Perloader.ins.World1Mission_Crazy[i] > 0)
                     {
-                        number = i + 20;
+                        progressCode = i + 20;
                     }
                 }
 
-                if (number < 10)
+                if (progressCode < 10)
                 {
-                    if (number < 9)
+                    if (progressCode < 9)
                     {
                         toggleDiff[0].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Normal;
                         InitMap1(CONSTANTS.Difficulty.Normal);
-                        if (number == 0)
+                        if (progressCode == 0)
                         {
                             if (Perloader.ins.World1Mission_Normal[0] > 0)
                             {
@@ -365,7 +365,7 @@ namespace BRITEVEX.UI.Map
                         }
                         else
                         {
-                            cellMapsWorld1[number + 1].OpenLight();
+                            cellMapsWorld1[progressCode + 1].OpenLight();
                         }
 
                     }
@@ -378,14 +378,14 @@ namespace BRITEVEX.UI.Map
                     }
                 }
 
-                else if (number < 20)
+                else if (progressCode < 20)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
                         toggleDiff[1].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Hard;
                         InitMap1(CONSTANTS.Difficulty.Hard);
-                        cellMapsWorld1[number - 10 + 1].OpenLight();
+                        cellMapsWorld1[progressCode - 10 + 1].OpenLight();
                     }
                     else
                     {
@@ -395,12 +395,12 @@ namespace BRITEVEX.UI.Map
                         cellMapsWorld1[0].OpenLight();
                     }
                 }
-                else if (number < 29)
+                else if (progressCode < 29)
                 {
                     toggleDiff[2].isOn = true;
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap1(CONSTANTS.Difficulty.Crazy);
-                    cellMapsWorld1[number - 20 + 1].OpenLight();
+                    cellMapsWorld1[progressCode - 20 + 1].OpenLight();
                 }
                 #endregion
             }
@@ -418,32 +418,32 @@ namespace BRITEVEX.UI.Map
                 {
                     if (Perloader.ins.World2Mission_Normal[i] > 0)
                     {
-                        number = i;
+                        progressCode = i;
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World2Mission_Hard.Length; i++)
                 {
                     if (Perloader.ins.World2Mission_Hard[i] > 0)
                     {
-                        number = i + 10;
+                        progressCode = i + 10;
                     }
                 }
                 for (int i = 0; i < Perloader.ins.World2Mission_Crazy.Length; i++)
                 {
                     if (Perloader.ins.World2Mission_Crazy[i] > 0)
                     {
-                        number = i + 20;
+                        progressCode = i + 20;
                     }
                 }
 
-                if (number < 10)
+                if (progressCode < 10)
                 {
-                    if (number < 9)
+                    if (progressCode < 9)
                     {
                         toggleDiff[0].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Normal;
                         InitMap2(CONSTANTS.Difficulty.Normal);
-                        if (number == 0)
+                        if (progressCode == 0)
                         {
                             if (Perloader.ins.World2Mission_Normal[0] > 0)
                             {
@@ -454,13 +454,13 @@ namespace BRITEVEX.UI.Map
                             {
                                 cellMapsWorld2[0].OpenLight();
                                 Debug.Log("dev test 2 ");
-                                Debug.Log(number + "////");
+                                Debug.Log(progressCode + "////");
 
                             }
                         }
                         else
                         {
-                            cellMapsWorld2[number + 1].OpenLight();
+                            cellMapsWorld2[progressCode + 1].OpenLight();
                         }
                     }
                     else
@@ -472,14 +472,14 @@ namespace BRITEVEX.UI.Map
                     }
                 }
 
-                else if (number < 20)
+                else if (progressCode < 20)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
                         toggleDiff[1].isOn = true;
                         LevelManager.ins.diff = CONSTANTS.Difficulty.Hard;
                         InitMap2(CONSTANTS.Difficulty.Hard);
-                        cellMapsWorld2[number - 10 + 1].OpenLight();
+                        cellMapsWorld2[progressCode - 10 + 1].OpenLight();
                     }
                     else
                     {
@@ -489,12 +489,12 @@ namespace BRITEVEX.UI.Map
                         cellMapsWorld2[0].OpenLight();
                     }
                 }
-                else if (number < 29)
+                else if (progressCode < 29)
                 {
                     toggleDiff[2].isOn = true;
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap2(CONSTANTS.Difficulty.Crazy);
-                    cellMapsWorld2[number - 20 + 1].OpenLight();
+                    cellMapsWorld2[progressCode - 20 + 1].OpenLight();
                 }
                 #endregion
             }
@@ -568,20 +568,20 @@ namespace BRITEVEX.UI.Map
             // When viewing a difficulty other than the one in progress, the progress tile's light
             // is turned off. An exception applies when that difficulty was just finished: the next
             // difficulty's first tile is lit instead.
-            if (number < 10)
+            if (progressCode < 10)
             {
                 if (diff != CONSTANTS.Difficulty.Normal)
                 {
-                    if (number == 0)
+                    if (progressCode == 0)
                     {
                         cellMapsWorld1[0].OffLight();
                         cellMapsWorld1[1].OffLight();
                     }
                     else
                     {
-                        if (number < 9)
+                        if (progressCode < 9)
                         {
-                            cellMapsWorld1[number + 1].OffLight();
+                            cellMapsWorld1[progressCode + 1].OffLight();
                             cellMapsWorld1[0].OffLight();
                         }
                         else
@@ -599,7 +599,7 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
-                    if (number == 0)
+                    if (progressCode == 0)
                     {
                         if (Perloader.ins.World1Mission_Normal[0] == 0)
                         {
@@ -612,9 +612,9 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
-                        if (number < 9)
+                        if (progressCode < 9)
                         {
-                            cellMapsWorld1[number + 1].OpenLight();
+                            cellMapsWorld1[progressCode + 1].OpenLight();
                         }
                         // Once beyond the first mission, tile 0 keeps no highlight. OffLight
                         // leaves its click listener in place.
@@ -624,13 +624,13 @@ namespace BRITEVEX.UI.Map
                 }
 
             }
-            else if (number < 20)
+            else if (progressCode < 20)
             {
                 if (diff != CONSTANTS.Difficulty.Hard)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
-                        cellMapsWorld1[number - 10 + 1].OffLight();
+                        cellMapsWorld1[progressCode - 10 + 1].OffLight();
                     }
                     else
                     {
@@ -645,9 +645,9 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
-                        cellMapsWorld1[number - 10 + 1].OpenLight();
+                        cellMapsWorld1[progressCode - 10 + 1].OpenLight();
                     }
                     cellMapsWorld1[0].OffLight();
 
@@ -658,16 +658,16 @@ namespace BRITEVEX.UI.Map
             {
                 if (diff != CONSTANTS.Difficulty.Crazy)
                 {
-                    if (number < 29)
+                    if (progressCode < 29)
                     {
-                        cellMapsWorld1[number - 20 + 1].OffLight();
+                        cellMapsWorld1[progressCode - 20 + 1].OffLight();
                     }
                 }
                 else
                 {
-                    if (number < 29)
+                    if (progressCode < 29)
                     {
-                        cellMapsWorld1[number - 20 + 1].OpenLight();
+                        cellMapsWorld1[progressCode - 20 + 1].OpenLight();
                     }
                     cellMapsWorld1[0].OffLight();
                 }
@@ -683,17 +683,17 @@ namespace BRITEVEX.UI.Map
         /// </summary>
         public void InitMap2(CONSTANTS.Difficulty diff)
         {
-            Debug.Log(number + " number");
+            Debug.Log(progressCode + " number");
             for (int i = 0; i < cellMapsWorld2.Length; i++)
             {
                 cellMapsWorld2[i].InitMap2(diff);
             }
             #region Map2
-            if (number < 10)
+            if (progressCode < 10)
             {
                 if (diff != CONSTANTS.Difficulty.Normal)
                 {
-                    if (number == 0)
+                    if (progressCode == 0)
                     {
                         cellMapsWorld2[0].OffLight();
                         cellMapsWorld2[1].OffLight();
@@ -701,9 +701,9 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
-                        if (number < 9)
+                        if (progressCode < 9)
                         {
-                            cellMapsWorld2[number + 1].OffLight();
+                            cellMapsWorld2[progressCode + 1].OffLight();
                             cellMapsWorld2[0].OffLight();
                         }
                         else
@@ -722,7 +722,7 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
-                    if (number == 0)
+                    if (progressCode == 0)
                     {
                         if (Perloader.ins.World2Mission_Normal[0] == 0)
                         {
@@ -740,22 +740,22 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
-                        if (number < 9)
+                        if (progressCode < 9)
                         {
-                            cellMapsWorld2[number + 1].OpenLight();
+                            cellMapsWorld2[progressCode + 1].OpenLight();
                         }
                         cellMapsWorld2[0].OffLight();
                     }
 
                 }
             }
-            else if (number < 20)
+            else if (progressCode < 20)
             {
                 if (diff != CONSTANTS.Difficulty.Hard)
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
-                        cellMapsWorld2[number - 10 + 1].OffLight();
+                        cellMapsWorld2[progressCode - 10 + 1].OffLight();
                     }
                     else
                     {
@@ -770,9 +770,9 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
-                    if (number < 19)
+                    if (progressCode < 19)
                     {
-                        cellMapsWorld2[number - 10 + 1].OpenLight();
+                        cellMapsWorld2[progressCode - 10 + 1].OpenLight();
                     }
                     cellMapsWorld2[0].OffLight();
 
@@ -783,16 +783,16 @@ namespace BRITEVEX.UI.Map
             {
                 if (diff != CONSTANTS.Difficulty.Crazy)
                 {
-                    if (number < 29)
+                    if (progressCode < 29)
                     {
-                        cellMapsWorld2[number - 20 + 1].OffLight();
+                        cellMapsWorld2[progressCode - 20 + 1].OffLight();
                     }
                 }
                 else
                 {
-                    if (number < 29)
+                    if (progressCode < 29)
                     {
-                        cellMapsWorld2[number - 20 + 1].OpenLight();
+                        cellMapsWorld2[progressCode - 20 + 1].OpenLight();
                     }
                     cellMapsWorld2[0].OffLight();
                 }
