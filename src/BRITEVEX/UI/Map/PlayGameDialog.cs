@@ -68,16 +68,16 @@ namespace BRITEVEX.UI.Map
 			LoadingPanel.ins.LoadLevel("Battle");
 			// Holds one flag per booster, so circles must not have more than six entries or the
 			// loop runs past this array.
-			bool[] _bool = new bool[6];
+			bool[] boosterCanUse = new bool[6];
 			for(int i = 0; i < circles.Length; i++){
 				if(circles[i].activeInHierarchy){
-					_bool[i] = true;
+					boosterCanUse[i] = true;
 					if(i != 0 && i != 1) Perloader.ins.CountBooster[i]--;
 				}
 			}
 			// The battle reads these flags by booster index, so the order of circles must match
 			// the order of boosterInformations.
-			LevelManager.ins.boosterCanUse = _bool;
+			LevelManager.ins.boosterCanUse = boosterCanUse;
 		}
 		public override void Show()
 		{
