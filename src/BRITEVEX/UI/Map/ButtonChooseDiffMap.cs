@@ -75,20 +75,20 @@ namespace BRITEVEX.UI.Map
         {
             // Names the prerequisite mode: Hard needs normal, Crazy needs hard, and Normal, blocked
             // only in a world beyond the current one, needs the previous world's crazy.
-            string diff1 = string.Empty;
+            string requiredMode = string.Empty;
             if(diff == CONSTANTS.Difficulty.Hard)
             {
-                diff1 = "normal";
+                requiredMode = "normal";
             }
             else if(diff == CONSTANTS.Difficulty.Normal)
             {
-                diff1 = "crazy";
+                requiredMode = "crazy";
             }
             else
             {
-                diff1 = "hard";
+                requiredMode = "hard";
             }
-            return diff1;            
+            return requiredMode;            
         }
     }
 }
