@@ -23,8 +23,8 @@ namespace BRITEVEX.UI.Map
         [SerializeField] private Sprite[] mapOpenOrNot;
 
         [SerializeField] private GameObject lightObj;
-        private int currentLevel;
-        private int beforeLevel;
+        private int currentStars;
+        private int beforeStars;
         public bool isTutorials;
         // Start is called before the first frame update
         void Start()
@@ -83,15 +83,15 @@ namespace BRITEVEX.UI.Map
         /// </summary>
         public void InitMap1(CONSTANTS.Difficulty diff)
         {
-            // A stale beforeLevel from an earlier call must not unlock the tile if a branch skips
+            // A stale beforeStars from an earlier call must not unlock the tile if a branch skips
             // assignment.
-            beforeLevel = 0;
+            beforeStars = 0;
             if (diff == CONSTANTS.Difficulty.Normal)
             {
-                currentLevel = Perloader.ins.World1Mission_Normal[index - 1];
+                currentStars = Perloader.ins.World1Mission_Normal[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World1Mission_Normal[index - 2];
+                    beforeStars = Perloader.ins.World1Mission_Normal[index - 2];
 
                 }
                 else
@@ -99,39 +99,39 @@ namespace BRITEVEX.UI.Map
                     // The first mission has no predecessor, so it checks its own entry. A
                     // never-played first mission therefore stays unclickable here and relies on
                     // OpenLight to become reachable.
-                    beforeLevel = Perloader.ins.World1Mission_Normal[index - 1];
+                    beforeStars = Perloader.ins.World1Mission_Normal[index - 1];
                 }
 
             }
             else if (diff == CONSTANTS.Difficulty.Hard)
             {
-                currentLevel = Perloader.ins.World1Mission_Hard[index - 1];
+                currentStars = Perloader.ins.World1Mission_Hard[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World1Mission_Hard[index - 2];
+                    beforeStars = Perloader.ins.World1Mission_Hard[index - 2];
                 }
                 else
                 {
-                    beforeLevel = Perloader.ins.World1Mission_Hard[index - 1];
+                    beforeStars = Perloader.ins.World1Mission_Hard[index - 1];
                 }
             }
             else
             {
-                currentLevel = Perloader.ins.World1Mission_Crazy[index - 1];
+                currentStars = Perloader.ins.World1Mission_Crazy[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World1Mission_Crazy[index - 2];
+                    beforeStars = Perloader.ins.World1Mission_Crazy[index - 2];
                 }
                 else
                 {
-                    beforeLevel = Perloader.ins.World1Mission_Crazy[index - 1];
+                    beforeStars = Perloader.ins.World1Mission_Crazy[index - 1];
                 }
             }
 
             // Star count decides how many star sprites are lit. 0 shows all three dim and a closed
             // map. 1 lights one star, 2 or 3 light two, and 4 or more lights all three. For
             // example, a stored value of 3 shows two lit stars.
-            if (currentLevel == 0)
+            if (currentStars == 0)
             {
                 starts[0].sprite = startOpenOrNot[1];
                 starts[1].sprite = startOpenOrNot[1];
@@ -139,7 +139,7 @@ namespace BRITEVEX.UI.Map
                 mapOpen.sprite = mapOpenOrNot[1];
             }
             else
-            if (currentLevel == 1)
+            if (currentStars == 1)
             {
                 starts[0].sprite = startOpenOrNot[0];
                 starts[1].sprite = startOpenOrNot[1];
@@ -148,7 +148,7 @@ namespace BRITEVEX.UI.Map
             }
 
             else
-            if (currentLevel == 2 || currentLevel == 3)
+            if (currentStars == 2 || currentStars == 3)
             {
                 starts[0].sprite = startOpenOrNot[0];
                 starts[1].sprite = startOpenOrNot[0];
@@ -165,7 +165,7 @@ namespace BRITEVEX.UI.Map
             }
             // A tile is clickable only once the previous mission has a nonzero score.
             // RemoveListener also clears a listener added on an earlier difficulty.
-            if (beforeLevel == 0)
+            if (beforeStars == 0)
             {
                 button.onClick.RemoveListener(OpenDialogFight);
             }
@@ -181,51 +181,51 @@ namespace BRITEVEX.UI.Map
         /// </summary>
         public void InitMap2(CONSTANTS.Difficulty diff)
         {
-            beforeLevel = 0;
+            beforeStars = 0;
             if (diff == CONSTANTS.Difficulty.Normal)
             {
-                currentLevel = Perloader.ins.World2Mission_Normal[index - 1];
+                currentStars = Perloader.ins.World2Mission_Normal[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Normal[index - 2];
+                    beforeStars = Perloader.ins.World2Mission_Normal[index - 2];
 
                 }
                 else
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Normal[index - 1];
+                    beforeStars = Perloader.ins.World2Mission_Normal[index - 1];
                 }
 
             }
             else if (diff == CONSTANTS.Difficulty.Hard)
             {
-                currentLevel = Perloader.ins.World2Mission_Hard[index - 1];
+                currentStars = Perloader.ins.World2Mission_Hard[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Hard[index - 2];
+                    beforeStars = Perloader.ins.World2Mission_Hard[index - 2];
 
                 }
                 else
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Hard[index - 1];
+                    beforeStars = Perloader.ins.World2Mission_Hard[index - 1];
                 }
             }
             else
             {
-                currentLevel = Perloader.ins.World2Mission_Crazy[index - 1];
+                currentStars = Perloader.ins.World2Mission_Crazy[index - 1];
                 if (index > 1)
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Crazy[index - 2];
+                    beforeStars = Perloader.ins.World2Mission_Crazy[index - 2];
 
                 }
                 else
                 {
-                    beforeLevel = Perloader.ins.World2Mission_Crazy[index - 1];
+                    beforeStars = Perloader.ins.World2Mission_Crazy[index - 1];
                 }
             }
 
             // Same star mapping as InitMap1: 0 shows none and a closed map, 1 shows one, 2 or 3
             // show two, and otherwise all three.
-            if (currentLevel == 0)
+            if (currentStars == 0)
             {
                 starts[0].sprite = startOpenOrNot[1];
                 starts[1].sprite = startOpenOrNot[1];
@@ -233,7 +233,7 @@ namespace BRITEVEX.UI.Map
                 mapOpen.sprite = mapOpenOrNot[1];
             }
             else
-            if (currentLevel == 1)
+            if (currentStars == 1)
             {
                 starts[0].sprite = startOpenOrNot[0];
                 starts[1].sprite = startOpenOrNot[1];
@@ -242,7 +242,7 @@ namespace BRITEVEX.UI.Map
             }
 
             else
-            if (currentLevel == 2 || currentLevel == 3)
+            if (currentStars == 2 || currentStars == 3)
             {
                 starts[0].sprite = startOpenOrNot[0];
                 starts[1].sprite = startOpenOrNot[0];
@@ -258,7 +258,7 @@ namespace BRITEVEX.UI.Map
                 mapOpen.sprite = mapOpenOrNot[0];
             }
             // Unlocks on the predecessor's score, the same as world 1.
-            if (beforeLevel == 0)
+            if (beforeStars == 0)
             {
                 button.onClick.RemoveListener(OpenDialogFight);
             }
