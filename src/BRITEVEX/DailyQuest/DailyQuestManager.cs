@@ -17,7 +17,7 @@ namespace BRITEVEX.DailyQuest
         public int[] numberDialyQuestToday;
         public int[] levelDialyQuestToday;
         public int oldDate;  
-        private int a;
+        private int questIndex;
         void Awake()
         {
 
@@ -64,32 +64,32 @@ namespace BRITEVEX.DailyQuest
         void RandomDailyQuest()
         {
             DailyQuestContainer dailyQuest = new DailyQuestContainer();
-            a = Random.Range(0, 11);
-            numberDialyQuestToday[0] = a;
-            Debug.Log(a + "////");
-            dailyQuest = listDailyQuest[a];
+            questIndex = Random.Range(0, 11);
+            numberDialyQuestToday[0] = questIndex;
+            Debug.Log(questIndex + "////");
+            dailyQuest = listDailyQuest[questIndex];
             // listDailyQuestToDay is appended to, never cleared, so each call adds five more
             // entries.
             listDailyQuestToDay.Add(dailyQuest);
             dailyQuest = new DailyQuestContainer();
-            a = Random.Range(11, 18);
-            numberDialyQuestToday[1] = a;
-            dailyQuest = listDailyQuest[a];
+            questIndex = Random.Range(11, 18);
+            numberDialyQuestToday[1] = questIndex;
+            dailyQuest = listDailyQuest[questIndex];
             listDailyQuestToDay.Add(dailyQuest);
             dailyQuest = new DailyQuestContainer();
-            a = Random.Range(18, 24);
-            numberDialyQuestToday[2] = a;
-            dailyQuest = listDailyQuest[a];
+            questIndex = Random.Range(18, 24);
+            numberDialyQuestToday[2] = questIndex;
+            dailyQuest = listDailyQuest[questIndex];
             listDailyQuestToDay.Add(dailyQuest);
             dailyQuest = new DailyQuestContainer();
-            a = Random.Range(24, 26);
-            numberDialyQuestToday[3] = a;
-            dailyQuest = listDailyQuest[a];
+            questIndex = Random.Range(24, 26);
+            numberDialyQuestToday[3] = questIndex;
+            dailyQuest = listDailyQuest[questIndex];
             listDailyQuestToDay.Add(dailyQuest);
             dailyQuest = new DailyQuestContainer();
-            a = Random.Range(26, 26);
-            numberDialyQuestToday[4] = a;
-            dailyQuest = listDailyQuest[a];
+            questIndex = Random.Range(26, 26);
+            numberDialyQuestToday[4] = questIndex;
+            dailyQuest = listDailyQuest[questIndex];
             listDailyQuestToDay.Add(dailyQuest);
             // Claims and progress are cleared only after the new picks are stored.
             levelDialyQuestToday = new int[5];
