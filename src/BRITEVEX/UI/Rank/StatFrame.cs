@@ -132,22 +132,22 @@ namespace BRITEVEX.UI.Rank
             tourText.text = "0 of 0";
             totalCoin.text = Perloader.ins.GoldAll.ToString();
             //star
-            int s1 = 0;
+            int starsWorld1 = 0;
             // Per-mission state maps to stars: 1 gives one star, 2 or 3 give two, 4 gives three,
             // and any other value (such as 0) gives none.
             for (int i = 0; i < Perloader.ins.World1Mission_Normal.Length; i++)
             {
                 if (Perloader.ins.World1Mission_Normal[i] == 1)
                 {
-                    s1 += 1;
+                    starsWorld1 += 1;
                 }
                 else if (Perloader.ins.World1Mission_Normal[i] == 2 || Perloader.ins.World1Mission_Normal[i] == 3)
                 {
-                    s1 += 2;
+                    starsWorld1 += 2;
                 }
                 else if (Perloader.ins.World1Mission_Normal[i] == 4)
                 {
-                    s1 += 3;
+                    starsWorld1 += 3;
                 }
             }
             // Same star rule as the normal missions, added into the same world 1 total.
@@ -155,83 +155,84 @@ namespace BRITEVEX.UI.Rank
             {
                 if (Perloader.ins.World1Mission_Hard[i] == 1)
                 {
-                    s1 += 1;
+                    starsWorld1 += 1;
                 }
                 else if (Perloader.ins.World1Mission_Hard[i] == 2 || Perloader.ins.World1Mission_Hard[i] == 3)
                 {
-                    s1 += 2;
+                    starsWorld1 += 2;
                 }
                 else if (Perloader.ins.World1Mission_Hard[i] == 4)
                 {
-                    s1 += 3;
+                    starsWorld1 += 3;
                 }
             }
-            // Crazy missions count into the world 1 total too, so s1 sums all three difficulties.
+            // Crazy missions count into the world 1 total too, so starsWorld1 sums all three
+            // difficulties.
             for (int i = 0; i < Perloader.ins.World1Mission_Crazy.Length; i++)
             {
                 if (Perloader.ins.World1Mission_Crazy[i] == 1)
                 {
-                    s1 += 1;
+                    starsWorld1 += 1;
                 }
                 else if (Perloader.ins.World1Mission_Crazy[i] == 2 || Perloader.ins.World1Mission_Crazy[i] == 3)
                 {
-                    s1 += 2;
+                    starsWorld1 += 2;
                 }
                 else if (Perloader.ins.World1Mission_Crazy[i] == 4)
                 {
-                    s1 += 3;
+                    starsWorld1 += 3;
                 }
             }
             // World 2 total uses the same star rule over its three mission arrays.
-            int s2 = 0;
+            int starsWorld2 = 0;
             for (int i = 0; i < Perloader.ins.World2Mission_Normal.Length; i++)
             {
                 if (Perloader.ins.World2Mission_Normal[i] == 1)
                 {
-                    s2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if (Perloader.ins.World2Mission_Normal[i] == 2 || Perloader.ins.World2Mission_Normal[i] == 3)
                 {
-                    s2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if (Perloader.ins.World2Mission_Normal[i] == 4)
                 {
-                    s2 += 3;
+                    starsWorld2 += 3;
                 }
             }
             for (int i = 0; i < Perloader.ins.World2Mission_Hard.Length; i++)
             {
                 if (Perloader.ins.World2Mission_Hard[i] == 1)
                 {
-                    s2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if (Perloader.ins.World2Mission_Hard[i] == 2 || Perloader.ins.World2Mission_Hard[i] == 3)
                 {
-                    s2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if (Perloader.ins.World2Mission_Hard[i] == 4)
                 {
-                    s2 += 3;
+                    starsWorld2 += 3;
                 }
             }
             for (int i = 0; i < Perloader.ins.World2Mission_Crazy.Length; i++)
             {
                 if (Perloader.ins.World2Mission_Crazy[i] == 1)
                 {
-                    s2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if (Perloader.ins.World2Mission_Crazy[i] == 2 || Perloader.ins.World2Mission_Crazy[i] == 3)
                 {
-                    s2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if (Perloader.ins.World2Mission_Crazy[i] == 4)
                 {
-                    s2 += 3;
+                    starsWorld2 += 3;
                 }
             }
             // The 90 denominator is fixed here and does not follow the mission array lengths.
-            textStarWorld1.text = s1 + "/90";
-            textStarWorld2.text = s2 + "/90";
+            textStarWorld1.text = starsWorld1 + "/90";
+            textStarWorld2.text = starsWorld2 + "/90";
             // World 3 always shows zero stars.
             textStarWorld3.text = "0/90";
             //achievement
