@@ -22,13 +22,13 @@ namespace BRITEVEX.UI.DailyQuest
         public Image gemorGoldImg;
         public Button claimBtn;
         public GameObject chooseObj;
-        BRITEVEX.DailyQuest.TypeBonusDailyQuest types;
+        BRITEVEX.DailyQuest.TypeBonusDailyQuest typeBonus;
         int numberBonusGoldorGem;
-        int numberExp1;
+        int numberExp;
 
         void Start()
         {           
-            claimBtn.onClick.AddListener(OnClamp);           
+            claimBtn.onClick.AddListener(OnClaim);           
         }
         public void SetDailyQuestItem(int index , string des, int maxvalue ,BRITEVEX.DailyQuest.TypeBonusDailyQuest type,int numberbonus, int numberexp, CallBackOnClick callback = null)
         {   
@@ -62,21 +62,21 @@ namespace BRITEVEX.UI.DailyQuest
                 claimBtn.gameObject.SetActive(false);
                 chooseObj.gameObject.SetActive(true);
             }
-            types = type;
+            typeBonus = type;
             numberBonusGoldorGem = numberbonus;
-            numberExp1 = numberexp;
+            numberExp = numberexp;
             this.callbackOnClick = callback;
         }
         /// <summary>
         /// Claim pays coins into Gold and GoldAll, or gems into Gem, plus exp into Exp and ExpAll.
         /// </summary>
-        void OnClamp()
+        void OnClaim()
         {
             
             claimBtn.gameObject.SetActive(false);
             chooseObj.gameObject.SetActive(true);
             BRITEVEX.DailyQuest.DailyQuestManager.ins.levelDialyQuestToday[numberDialog] += 1;
-            if (types == BRITEVEX.DailyQuest.TypeBonusDailyQuest.Coin)
+            if (typeBonus == BRITEVEX.DailyQuest.TypeBonusDailyQuest.Coin)
             {
                 Perloader.ins.Gold += numberBonusGoldorGem;
                 Perloader.ins.GoldAll += numberBonusGoldorGem;
@@ -85,8 +85,8 @@ namespace BRITEVEX.UI.DailyQuest
             {
                 Perloader.ins.Gem += numberBonusGoldorGem;
             }
-            Perloader.ins.Exp += numberExp1;
-            Perloader.ins.ExpAll += numberExp1;
+            Perloader.ins.Exp += numberExp;
+            Perloader.ins.ExpAll += numberExp;
             // Each claim also advances quest 26, capped at 5. The callback fires only while that
             // count is below 5.
             if (BRITEVEX.DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[26] < 5)
