@@ -145,7 +145,7 @@ namespace Tests
                 var coin = (FrameCoin)Build.Get(GameManager.ins.leaderboardDialog, "frameCoin");
                 var loading = (GameObject)Build.Get(coin, "panelLoading");
                 loading.SetActive(true);
-                coin.GetListExp();
+                coin.GetListGold();
                 Thread.Sleep(200);
                 Assert.True(loading.activeSelf);
                 p.Do("wait 0.02");

@@ -32,7 +32,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
-                GetListExp();
+                GetListGold();
                 panelLoading.SetActive(true);
                 loaded = true;
             }
@@ -45,7 +45,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
         {
             if (!loaded&&Application.internetReachability != NetworkReachability.NotReachable)
             {
-                GetListExp();
+                GetListGold();
                 panelLoading.SetActive(true);
                 loaded = true;
                 textNeedInternet.gameObject.SetActive(false);
@@ -77,7 +77,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
             cellView.SetData(dataIndex, _data[dataIndex]);
             return cellView;
         }
-        public void GetListExp()
+        public void GetListGold()
         {
             Debug.Log("test leaderboard");
             // The list is rebuilt on each fetch, and the transaction handler fills it.
@@ -90,18 +90,18 @@ namespace BRITEVEX.UI.LeaderBoardDialog
             {
                 // The value comes back as a List<object> only when it is stored as an array; any
                 // other shape is treated as empty.
-                List<object> listBossFirebase = mutableData.Value as List<object>;
+                List<object> listGoldFirebase = mutableData.Value as List<object>;
                 string name;
                 int score;
-                if (listBossFirebase == null)
+                if (listGoldFirebase == null)
                 {
-                    listBossFirebase = new List<object>();
+                    listGoldFirebase = new List<object>();
                 }
                 // Firebase may run the handler more than once (first on cached data), so each run
                 // refills the list from empty.
                 _data.Clear();
 
-                foreach (var child in listBossFirebase)
+                foreach (var child in listGoldFirebase)
                 {
                     // Entries that are not maps are skipped; each entry needs "name" and "score",
                     // with score parsed as an integer.
