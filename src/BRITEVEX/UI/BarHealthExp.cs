@@ -21,7 +21,7 @@ namespace BRITEVEX.UI
 
         public float currentPoint;
         public float maxPoint;
-        private float buttonAngle;
+        private float pointAngle;
         #region WORK
 
         // Start is called before the first frame update
@@ -47,15 +47,15 @@ namespace BRITEVEX.UI
             bar.fillAmount = amount;
             if (typeBar == TypeBar.Health)
             {
-                buttonAngle = amount * 180;
-                imgPoint.localEulerAngles = new Vector3(0, 0, -buttonAngle);
+                pointAngle = amount * 180;
+                imgPoint.localEulerAngles = new Vector3(0, 0, -pointAngle);
                 text.text = Mathf.Ceil(amount * 100) + "%";
             }
             else
             {
                 text.text = (int)(amount * 100) + "%";
-                buttonAngle = amount * 180;
-                imgPoint.localEulerAngles = new Vector3(0, 0, buttonAngle);
+                pointAngle = amount * 180;
+                imgPoint.localEulerAngles = new Vector3(0, 0, pointAngle);
             }
         }
 
