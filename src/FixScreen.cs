@@ -20,36 +20,36 @@ public class FixScreen : MonoBehaviour
         // 1920x1080 gives 1.78. Wider screens get a smaller orthographic size, and unlisted ratios
         // fall back to 3.2.
         float ratio = (float)Screen.width / (float)Screen.height;
-        float ration = Mathf.Round(ratio * 100) / 100;
-        if (ration == 2.17f)
+        float roundedRatio = Mathf.Round(ratio * 100) / 100;
+        if (roundedRatio == 2.17f)
         {
             camera.orthographicSize = 2.16f;
         }
-        else if (ration == 2.06f)
+        else if (roundedRatio == 2.06f)
         {
             camera.orthographicSize = 2.33f;
         }
-        else if (ration == 1.78f)
+        else if (roundedRatio == 1.78f)
         {
             camera.orthographicSize = 2.56f;
         }
-        else if (ration == 1.71f)
+        else if (roundedRatio == 1.71f)
         {
             camera.orthographicSize = 2.7f;
         }
-        else if (ration == 1.67f)
+        else if (roundedRatio == 1.67f)
         {
             camera.orthographicSize = 2.93f;
         }
-        else if (ration == 1.6f)
+        else if (roundedRatio == 1.6f)
         {
             camera.orthographicSize = 3.3f;
         }
-        else if (ration == 1.5f)
+        else if (roundedRatio == 1.5f)
         {
             camera.orthographicSize = 3.6f;
         }
-        else if (ration == 1.33f)
+        else if (roundedRatio == 1.33f)
         {
             camera.orthographicSize = 4.06f;
         }
@@ -59,6 +59,6 @@ public class FixScreen : MonoBehaviour
         }
 
 
-        Debug.Log(string.Empty + ration);
+        Debug.Log(string.Empty + roundedRatio);
     }
 }
