@@ -20,7 +20,7 @@ namespace BRITEVEX.UI.InGame
             {
                 // For 47, img2 shows 7 and img1 shows 4; for 7 the tens digit is 0 and img1 is
                 // hidden.
-                int img2var = score % 10;
+                int onesDigit = score % 10;
                 score /= 10;
                 if (score > 0)
                 {
@@ -34,7 +34,7 @@ namespace BRITEVEX.UI.InGame
                 {
                     img1.enabled = false;
                 }
-                img2.sprite = comboTextSprires[img2var];
+                img2.sprite = comboTextSprires[onesDigit];
             }
 
             gameObject.SetActive(true);
