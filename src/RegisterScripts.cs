@@ -19,8 +19,8 @@ public class RegisterScripts : MonoBehaviour
     {
         // Names are split on Windows or bare line endings; empty lines, such as after the last
         // name, are dropped.
-        string[] tempArr = new string[2] { "\r\n", "\n" };
-        names = assetName.text.Split(tempArr, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] lineEndings = new string[2] { "\r\n", "\n" };
+        names = assetName.text.Split(lineEndings, System.StringSplitOptions.RemoveEmptyEntries);
         btnRandom.onClick.AddListener(OnRandom);
     }
     /// <summary>
@@ -29,13 +29,13 @@ public class RegisterScripts : MonoBehaviour
     private void OnRandom()
     {
         // Random.Range with ints excludes the upper bound, so every name can be picked.
-        int temp = Random.Range(0, names.Length);
+        int index = Random.Range(0, names.Length);
         // Only one reroll is made, so the same name can still repeat twice in a row.
-        if (temp == lastIndex)
+        if (index == lastIndex)
         {
-            temp = Random.Range(0, names.Length);
+            index = Random.Range(0, names.Length);
         }
-        inputText.text = names[temp];
-        lastIndex = temp;
+        inputText.text = names[index];
+        lastIndex = index;
     }
 }
