@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ContainerCircle : MonoBehaviour
 {
-    int a;
+    int angle;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,7 +17,7 @@ public class ContainerCircle : MonoBehaviour
     {
         // int accumulates without wrapping until overflow. Euler takes the angle modulo 360
         // anyway.
-        a += 2;
-        transform.rotation = Quaternion.Euler(0f, 0f, a);
+        angle += 2;
+        transform.rotation = Quaternion.Euler(0f, 0f, angle);
     }
 }
