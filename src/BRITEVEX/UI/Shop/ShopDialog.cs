@@ -53,14 +53,14 @@ namespace BRITEVEX.UI.Shop
 		/// frames are also set directly because onValueChanged does not fire if the toggle is
 		/// already on.
 		/// </summary>
-		public void SetToggle(int a){
-			if(a == 0) {
+		public void SetToggle(int tab){
+			if(tab == 0) {
 				tooglePackage.isOn = true;
 				framePackage.SetActive(true);
 				frameInvestment.SetActive(false);
 				frameGem.SetActive(false);
 			}
-			else if(a == 1) {
+			else if(tab == 1) {
 				toogleInvestment.isOn = true;
 				framePackage.SetActive(false);
 				frameInvestment.SetActive(true);
