@@ -24,7 +24,7 @@ namespace BRITEVEX.Achievement
         public TextMeshProUGUI remun3Txt;
         public Button btnClaim;
         public Sprite[] iconRemunerative;
-        Sprite sp;
+        Sprite icon;
         int index;
         AchievementContainer holdAchievement;
         TypeAchievement typeBonus;
@@ -169,31 +169,31 @@ namespace BRITEVEX.Achievement
             switch (type)
             {
                 case TypeAchievement.Coin:
-                    sp = iconRemunerative[0];
+                    icon = iconRemunerative[0];
                     break;
                 case TypeAchievement.Gem:
-                    sp = iconRemunerative[1];
+                    icon = iconRemunerative[1];
                     break;
                 case TypeAchievement.Hp:
-                    sp = iconRemunerative[2];
+                    icon = iconRemunerative[2];
                     break;
                 case TypeAchievement.Power:
-                    sp = iconRemunerative[3];
+                    icon = iconRemunerative[3];
                     break;
                 case TypeAchievement.Damage:
-                    sp = iconRemunerative[4];
+                    icon = iconRemunerative[4];
                     break;
                 case TypeAchievement.Magnet:
-                    sp = iconRemunerative[5];
+                    icon = iconRemunerative[5];
                     break;
                 case TypeAchievement.Speed:
-                    sp = iconRemunerative[6];
+                    icon = iconRemunerative[6];
                     break;
                 case TypeAchievement.Critical:
-                    sp = iconRemunerative[7];
+                    icon = iconRemunerative[7];
                     break;
             }
-            return sp;
+            return icon;
 
         }
 
