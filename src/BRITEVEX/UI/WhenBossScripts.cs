@@ -4,9 +4,9 @@ namespace BRITEVEX.UI
     public class WhenBossScripts : MonoBehaviour
     {
         private CanvasGroup fadeGr;
-        private float loadTime;
+        private float openTime;
         private bool isLoad = true;
-        private float minimumLogotime = 5;
+        private float minimumShowTime = 5;
         // Start is called before the first frame update
         void Start()
         {
@@ -20,13 +20,13 @@ namespace BRITEVEX.UI
             {
                 return;
             }
-            // Alpha is driven by the time since loadTime, which Open sets.
-            fadeGr.alpha = 1f - (Time.time - loadTime);
-            if (Time.time - loadTime > minimumLogotime && loadTime != 0f)
+            // Alpha is driven by the time since openTime, which Open sets.
+            fadeGr.alpha = 1f - (Time.time - openTime);
+            if (Time.time - openTime > minimumShowTime && openTime != 0f)
             {
-                // Once minimumLogotime has passed since loadTime, alpha rises one per second. At 1
+                // Once minimumShowTime has passed since openTime, alpha rises one per second. At 1
                 // the group is hidden and Update stops working again.
-                fadeGr.alpha = Time.time - loadTime - minimumLogotime;
+                fadeGr.alpha = Time.time - openTime - minimumShowTime;
                 if (fadeGr.alpha >= 1)
                 {
                     fadeGr.alpha = 0f;
@@ -36,20 +36,20 @@ namespace BRITEVEX.UI
         }
 
         /// <summary>
-        /// Shows the group fully opaque. loadTime is never below minimumLogotime, so it is nonzero
+        /// Shows the group fully opaque. openTime is never below minimumShowTime, so it is nonzero
         /// for the check in Update.
         /// </summary>
         public void Open()
         {
             isLoad = false;
             fadeGr.alpha = 1f;
-            if (Time.time < minimumLogotime)
+            if (Time.time < minimumShowTime)
             {
-                loadTime = minimumLogotime;
+                openTime = minimumShowTime;
             }
             else
             {
-                loadTime = Time.time;
+                openTime = Time.time;
             }
             Debug.Log("test");
 
