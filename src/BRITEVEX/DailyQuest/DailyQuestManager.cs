@@ -45,10 +45,7 @@ namespace BRITEVEX.DailyQuest
         /// </summary>
         public void CallRandomDailyQuest()
         {
-            System.DateTime time;
-            time = new System.DateTime();           
-            time = System.DateTime.Today;
-            Debug.Log(time.Day + ("current date"));
+            Debug.Log(System.DateTime.Today.Day + ("current date"));
             // A new day rerolls the quests and clears progress; the same day rebuilds the list
             // from the stored indices.
             if (Perloader.Today != Perloader.ins.oldDay)
