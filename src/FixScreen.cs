@@ -19,7 +19,7 @@ public class FixScreen : MonoBehaviour
         // The aspect ratio is rounded to two decimals before matching the listed ratios, e.g.
         // 1920x1080 gives 1.78. Wider screens get a smaller orthographic size, and unlisted ratios
         // fall back to 3.2.
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         float roundedRatio = Mathf.Round(ratio * 100) / 100;
         if (roundedRatio == 2.17f)
         {

@@ -35,7 +35,7 @@ namespace BRITEVEX.UI.DailyQuest
             descriptionTxt.text = des;
             // Progress is a ratio, for example 45 of 100 gives 0.45 and shows "45%". Slider clamps
             // to its range, so overshooting progress still reads 1.
-            sliderValue.value = (float)BRITEVEX.DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[index] / (float)maxvalue;
+            sliderValue.value = (float)BRITEVEX.DailyQuest.DailyQuestManager.ins.valueReallyDialyQuest[index] / maxvalue;
             percentValueTxt.text = sliderValue.value * 100 + "%";
             if(type == BRITEVEX.DailyQuest.TypeBonusDailyQuest.Coin)
             {
