@@ -11,7 +11,7 @@ namespace BRITEVEX.UI
         [SerializeField]
         private Image skillFill;
 
-        private bool currentCoolDownSkill;
+        private bool isCoolingDown;
         private float coolDownSkill;
         private void LoadSkill(string name, float coolDownSkill)
         {
@@ -21,7 +21,7 @@ namespace BRITEVEX.UI
 
         private void Update()
         {
-            if (currentCoolDownSkill)
+            if (isCoolingDown)
             {
                 // Drains a full fill in coolDownSkill seconds; with 4 seconds it drops 0.25 per
                 // second. It snaps to zero below 0.01, which ends the cooldown.
@@ -29,7 +29,7 @@ namespace BRITEVEX.UI
                 if (skillFill.fillAmount <= 0.01f)
                 {
                     skillFill.fillAmount = 0;
-                    currentCoolDownSkill = false;
+                    isCoolingDown = false;
                 }
             }
         }
