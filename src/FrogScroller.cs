@@ -14,7 +14,7 @@ public class FrogScroller : MonoBehaviour
     void Update()
     {
         // Scrolls left at speed and jumps back to the start every 16 units.
-        float newPos = Mathf.Repeat(Time.time * speed, 16);
-        transform.position = (startPos + Vector2.left * newPos);
+        float offset = Mathf.Repeat(Time.time * speed, 16);
+        transform.position = (startPos + Vector2.left * offset);
     }
 }
