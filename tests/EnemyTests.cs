@@ -193,7 +193,7 @@ namespace Tests
             WaitUntil(p, () => m6.transform.position.x > Hero.transform.position.x + 1);
             Assert.Equal(20, hp - Hero.currenthitPoint);
             WaitUntil(p, () => !m6.isFacingRight, 10, 1 / 60f);
-            Assert.Equal(BattleManager.ins.GetPosGave().y, m6.transform.position.x, 1);
+            Assert.Equal(BattleManager.ins.GetPosGate().y, m6.transform.position.x, 1);
             Assert.True(In(m6, "Roll"));
 
             // The hero jumps over it: the roll misses, so at the next edge its thorns come out and

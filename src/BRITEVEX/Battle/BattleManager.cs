@@ -227,13 +227,13 @@ namespace BRITEVEX.Battle
         {
             spawns = new List<SpawnInfomation>(LevelManager.ins.level.spawnLevel[checkPoint].spawnCheckPoint);
             timeCheckPoint = 0f;
-            cameraManager.SetClampX(CONSTANTS.gate1_1.x + 5f, GetPosGave().y - 5f);
+            cameraManager.SetClampX(CONSTANTS.gate1_1.x + 5f, GetPosGate().y - 5f);
         }
 
         /// <summary>
         /// The left (x) and right (y) edge of the current checkpoint's section.
         /// </summary>
-        public Vector2 GetPosGave()
+        public Vector2 GetPosGate()
         {
             if (checkPoint == 0)
             {

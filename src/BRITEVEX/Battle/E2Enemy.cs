@@ -73,14 +73,14 @@ namespace BRITEVEX.Battle
                 float posRight = heroPlayer.transform.position.x + AttackRange;
                 float posLeft = heroPlayer.transform.position.x - AttackRange;
 
-                // GetPosGave appears to hold the walkable x bounds, with x as the left edge and y
+                // GetPosGate appears to hold the walkable x bounds, with x as the left edge and y
                 // as the right edge. A spot past an edge is replaced by the other spot, so both
                 // may end up equal.
-                if (posLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGate().x)
                 {
                     posLeft = posRight;
                 }
-                if (posRight >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGate().y)
                 {
                     posRight = posLeft;
                 }

@@ -83,12 +83,12 @@ namespace BRITEVEX.Battle
                 float posLeft = heroPlayer.transform.position.x - AttackRange;
 
                 // The spot selection works as in E2Enemy: one AttackRange either side of the hero,
-                // kept inside the GetPosGave x bounds, choosing the nearer spot.
-                if (posLeft <= BattleManager.ins.GetPosGave().x)
+                // kept inside the GetPosGate x bounds, choosing the nearer spot.
+                if (posLeft <= BattleManager.ins.GetPosGate().x)
                 {
                     posLeft = posRight;
                 }
-                if (posRight >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGate().y)
                 {
                     posRight = posLeft;
                 }

@@ -85,16 +85,16 @@ namespace BRITEVEX.Battle
 
                
 
-                // GetPosGave's x acts as the left edge and y as the right edge; a spot past an
+                // GetPosGate's x acts as the left edge and y as the right edge; a spot past an
                 // edge is swapped for the other side's spot.
-                if (posLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGate().x)
                 {
 
                     posLeft = posRight;
                    
                 }
 
-                if (posRight >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGate().y)
                 {
                   
                     posRight = posLeft;

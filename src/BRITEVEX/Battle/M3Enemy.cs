@@ -89,16 +89,16 @@ namespace BRITEVEX.Battle
 
                
 
-                // GetPosGave's x and y are used as the left and right limits for the standing
+                // GetPosGate's x and y are used as the left and right limits for the standing
                 // spot.
-                if (posLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGate().x)
                 {
 
                     posLeft = posRight;
                    
                 }
 
-                if (posRight >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGate().y)
                 {
                   
                     posRight = posLeft;

@@ -87,14 +87,14 @@ namespace BRITEVEX.Battle
 
                 // A standing spot past the left (x) or right (y) limit is swapped for the spot on
                 // the other side.
-                if (posLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGate().x)
                 {
 
                     posLeft = posRight;
 
                 }
 
-                if (posRight >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGate().y)
                 {
 
                     posRight = posLeft;

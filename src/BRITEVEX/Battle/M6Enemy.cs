@@ -124,7 +124,7 @@ namespace BRITEVEX.Battle
                         
                         // Rolls to the right limit (y) when facing right and to the left limit (x)
                         // otherwise.
-                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGave().y,
+                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGate().y,
                             transform.position.y), speed);
                         
                     }
@@ -132,14 +132,14 @@ namespace BRITEVEX.Battle
                     {
                       
                             
-                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGave().x,
+                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGate().x,
                             transform.position.y), speed);
                         
                     }
 
                     // Exact equality holds because MoveTowards snaps onto the edge; the foe turns
                     // back there.
-                    if (transform.position.x == BattleManager.ins.GetPosGave().y || transform.position.x == BattleManager.ins.GetPosGave().x)
+                    if (transform.position.x == BattleManager.ins.GetPosGate().y || transform.position.x == BattleManager.ins.GetPosGate().x)
                     {
                         Flip();
                         // Thorn mode follows only if the last roll contact missed; a hit keeps it
@@ -195,7 +195,7 @@ namespace BRITEVEX.Battle
                     {
                         
                         
-                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGave().y,
+                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGate().y,
                             transform.position.y), speed);
                         
                     }
@@ -203,7 +203,7 @@ namespace BRITEVEX.Battle
                     {
                       
                             
-                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGave().x,
+                        transform.position = Vector2.MoveTowards(transform.position, new Vector2(BattleManager.ins.GetPosGate().x,
                             transform.position.y), speed);
                         
                     }
