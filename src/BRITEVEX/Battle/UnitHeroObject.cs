@@ -779,7 +779,7 @@ namespace BRITEVEX.Battle
                         countBulletJumpShoot = false;
                     }
                     timeToJumpAttack2 = 0f;
-                    TestJumpShoot();
+                    ShootInJump();
                 }
             }
 
@@ -1851,7 +1851,7 @@ namespace BRITEVEX.Battle
             }
         }
 
-        public void TestJumpShoot()
+        public void ShootInJump()
         {
             // The shot direction runs from the shoot bone to posFireShoot, and the projectile
             // rotation is built from that angle.
