@@ -169,12 +169,12 @@ namespace BRITEVEX.Battle
         {
             float _distance = heroPlayer.transform.position.x - transform.position.x;
             var opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var move_this_step = this.runSpeed * Time.deltaTime;
+            var step = this.runSpeed * Time.deltaTime;
             if (Mathf.Abs(_distance) >= this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
-                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
+                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, step);
                     anim.SetFloat("Move", Mathf.Abs(_distance));
                 }
             }
@@ -203,12 +203,12 @@ namespace BRITEVEX.Battle
             {
                 // The run attack closes in 0.5 faster than RunSpeed and strikes when within
                 // AttackRange - 0.5.
-                var move_this_step = (RunSpeed + 0.5f) * Time.deltaTime;
+                var step = (RunSpeed + 0.5f) * Time.deltaTime;
                 var distance = heroPlayer.transform.position.x - transform.position.x;
                 if (Mathf.Abs(distance) > (AttackRange - 0.5f))
                 {
                     var opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
+                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, step);
                 }
                 else
                 {

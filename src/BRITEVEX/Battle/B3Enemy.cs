@@ -54,12 +54,12 @@ namespace BRITEVEX.Battle
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
             Vector2 opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var move_this_step = (Mathf.Abs(distance) > 5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            var step = (Mathf.Abs(distance) > 5f ? runSpeed : walkSpeed) * Time.deltaTime;
             if (Mathf.Abs(distance) > this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
-                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, move_this_step);
+                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, step);
                     anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }

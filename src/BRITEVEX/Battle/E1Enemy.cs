@@ -58,14 +58,14 @@ namespace BRITEVEX.Battle
         public override void Move()
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
-            float speed = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            float step = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
             // The check is strict, so the enemy stops at exactly AttackRange. MoveAndAttack
             // attacks at that same distance.
             if (Mathf.Abs(distance) > AttackRange)
             {
                 if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false)
                 {
-                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), speed);
+                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                     anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }

@@ -27,12 +27,12 @@ namespace BRITEVEX.Battle
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
             Vector2 opositionPosition = new Vector2(heroPlayer.transform.position.x, this.transform.position.y);
-            var speed = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            var step = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
             if (Mathf.Abs(distance) > this.AttackRange)
             {
                 if (!(anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack")))
                 {
-                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, speed);
+                    this.transform.position = Vector2.MoveTowards(transform.position, opositionPosition, step);
                     anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }

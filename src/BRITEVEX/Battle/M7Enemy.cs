@@ -173,12 +173,12 @@ namespace BRITEVEX.Battle
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
             // The enemy runs when more than 3.5 units away and walks when closer.
-            float speed = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+            float step = (Mathf.Abs(distance) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
             if (Mathf.Abs(distance) >= AttackRange)
             {
                 if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") == false)
                 {
-                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), speed);
+                    transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), step);
                     anim.SetFloat("Move", Mathf.Abs(distance));
                 }
             }
