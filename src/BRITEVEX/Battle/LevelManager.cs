@@ -195,7 +195,7 @@ namespace BRITEVEX.Battle
                 var spawn = new SpawnInfomation();
                 spawn.time = enemyTimeCp1 * 3 + enemyWaveCp1 * 2;
                 spawn.type = ToEnum(dbLevelsMap1[indexMap - 1].typeEnemy1_3_3);
-                spawn.level = Random.Range(enemyLevelMinCp1,enemyLevelMaxCp1 + 1);;
+                spawn.level = Random.Range(enemyLevelMinCp1,enemyLevelMaxCp1 + 1);
                 cp1.spawnCheckPoint.Add(spawn);
             }
             for (var i = 0; i < dbLevelsMap1[indexMap - 1].countEnemy1_4_1; i++)
@@ -303,7 +303,7 @@ namespace BRITEVEX.Battle
                 var spawn = new SpawnInfomation();
                 spawn.time = enemyTimeCp2 * 3 + enemyWaveCp2 * 2;
                 spawn.type = ToEnum(dbLevelsMap1[indexMap - 1].typeEnemy2_3_3);
-                spawn.level = Random.Range(enemyLevelMinCp2,enemyLevelMaxCp2 + 1);;
+                spawn.level = Random.Range(enemyLevelMinCp2,enemyLevelMaxCp2 + 1);
                 cp2.spawnCheckPoint.Add(spawn);
             }
             for (var i = 0; i < dbLevelsMap1[indexMap - 1].countEnemy2_4_1; i++)
@@ -542,7 +542,7 @@ namespace BRITEVEX.Battle
                 var spawn = new SpawnInfomation();
                 spawn.time = enemyTimeCp1 * 3 + enemyWaveCp1 * 2;
                 spawn.type = ToEnum(dbLevelsMap2[indexMap - 1].typeEnemy1_3_3);
-                spawn.level = Random.Range(enemyLevelMinCp1,enemyLevelMaxCp1 + 1);;
+                spawn.level = Random.Range(enemyLevelMinCp1,enemyLevelMaxCp1 + 1);
                 cp1.spawnCheckPoint.Add(spawn);
             }
             for (var i = 0; i < dbLevelsMap2[indexMap - 1].countEnemy1_4_1; i++)
@@ -648,7 +648,7 @@ namespace BRITEVEX.Battle
                 var spawn = new SpawnInfomation();
                 spawn.time = enemyTimeCp2 * 3 + enemyWaveCp2 * 2;
                 spawn.type = ToEnum(dbLevelsMap2[indexMap - 1].typeEnemy2_3_3);
-                spawn.level = Random.Range(enemyLevelMinCp2,enemyLevelMaxCp2 + 1);;
+                spawn.level = Random.Range(enemyLevelMinCp2,enemyLevelMaxCp2 + 1);
                 cp2.spawnCheckPoint.Add(spawn);
             }
             for (var i = 0; i < dbLevelsMap2[indexMap - 1].countEnemy2_4_1; i++)
